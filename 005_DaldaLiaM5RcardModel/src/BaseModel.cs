@@ -1,0 +1,76 @@
+using System;
+using System.Diagnostics;
+using System.Reflection;
+using System.Windows.Threading;
+using Microsoft.Practices.Prism.ViewModel;
+
+namespace DaldaLia.M5.RcardModel
+{
+    /// <summary>
+    /// Base class for models.
+    /// </summary>
+    public abstract class BaseModel : NotificationObject, IEquatable<BaseModel>
+    {
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        protected BaseModel()
+        {
+            // Records the thread that created the model. Models must be created on the thread
+            // whose dispatcher should be used.
+            Dispatcher = Dispatcher.CurrentDispatcher;
+        }
+
+        public string ChangedTimeStamp { get; set; }
+
+        /// <summary>
+        /// Don't change unless completely sure what you're doing!
+        /// </summary>
+        protected Dispatcher Dispatcher { get; set; }
+
+        /// <summary>
+        /// Calls are compiled in only when the symbol "Debug" is defined.
+        /// </summary>
+        [Conditional("Debug")]
+        protected void ConfirmOnUIThread()
+        {
+        }
+
+
+        /// <param name="propertyName"></param>
+        [Conditional("Debug")]
+        private void ConfirmPropertyName(string propertyName)
+        {
+        }
+
+        #region IEquatable<BaseModel> Members
+
+        /// <summary>
+        /// Indicates whether the current object is equal to another object of the same type.
+        /// </summary>
+        /// <param name="other">An object to compare with this object.</param>
+        /// <returns>
+        /// true if the current object is equal to the <paramref name="other"/> parameter;
+        /// otherwise, false.
+        /// </returns>
+        public bool Equals(BaseModel other)
+        {
+            PropertyInfo thisModelId = GetType().GetProperty("Id");
+            PropertyInfo otherModelId = other.GetType().GetProperty("Id");
+            if ((thisModelId == null) || (otherModelId == null))
+            {
+                return false;
+            }
+            var thisModelIdValue = thisModelId.GetValue(this, null);
+            var otherIdValue = otherModelId.GetValue(other, null);
+            // A missing Id property or a non-int Id always gives false.
+            if ((thisModelIdValue is Int32) && (otherIdValue is Int32))
+            {
+                return (((int)thisModelIdValue).Equals((int)otherIdValue));
+            }
+            return false;
+        }
+
+        #endregion
+    }   
+}
