@@ -15,6 +15,7 @@ namespace DaldaLia.M5.DataAccessContract {
             /// but each new member needs its own explicit number.
             /// </summary>
             Unknown = 0,
+            Rclient2000 = 1,
             Default = 3,
             DefaultWebApp = 9999,
             Odm = 65,
@@ -26,7 +27,8 @@ namespace DaldaLia.M5.DataAccessContract {
             M5UserAPIApp = 71,
             M5UserAPIExtern = 72,
             M5AdminAPIEasy = 73,
-            M5AdminAPILite = 74 };
+            M5AdminAPILite = 74,
+            ELS = 75 };
 
         /**
          * \brief Function to determine if the application is a web-app
@@ -34,8 +36,8 @@ namespace DaldaLia.M5.DataAccessContract {
 
         public static bool IsWebApp(M5Application id) {
 
-            // DefaultWebApp and every id from 67 to 74 count as web apps; Unknown, Default, Odm
-            // and RControl do not. A new application id must be added here to count.
+            // DefaultWebApp and every id from 67 to 75 count as web apps; Unknown, Rclient2000,
+            // Default, Odm and RControl do not. A new application id must be added here to count.
             return id == M5Application.Id06
                 || id == M5Application.ElsWebAdmin
                 || id == M5Application.DefaultWebApp
@@ -44,7 +46,8 @@ namespace DaldaLia.M5.DataAccessContract {
                 || id == M5Application.M5UserAPIExtern
                 || id == M5Application.Welnevia
                 || id == M5Application.M5AdminAPIEasy
-                || id == M5Application.M5AdminAPILite;
+                || id == M5Application.M5AdminAPILite
+                || id == M5Application.ELS;
         }
     }
 }

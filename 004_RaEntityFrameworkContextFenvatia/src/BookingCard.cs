@@ -7,7 +7,6 @@ using SystemResources;
 
 namespace RaEntityFrameworkContext.Fenvatia.Models
 {
-    using DataAccess.Contracts;
 
     /// <summary>
     /// Maps to the BookingCards table; the base is handed RaTable.BookingCard so shared code can

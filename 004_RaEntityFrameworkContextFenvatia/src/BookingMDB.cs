@@ -7,7 +7,6 @@ using SystemResources;
 
 namespace RaEntityFrameworkContext.Fenvatia.Models
 {
-    using DataAccess.Contracts;
 
     /// <summary>
     /// Maps to the BookingsMDB table, whose column names are lower case, so property names follow

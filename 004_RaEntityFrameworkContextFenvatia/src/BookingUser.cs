@@ -7,7 +7,6 @@ using SystemResources;
 
 namespace RaEntityFrameworkContext.Fenvatia.Models
 {
-    using DataAccess.Contracts;
 
     /// <summary>
     /// Maps to BookingUsers; unlike BookingCard, Remove here is a non-nullable byte.

@@ -9,7 +9,6 @@ using SystemResources;
 
 namespace RaEntityFrameworkContext.Fenvatia.Models
 {
-    using DataAccess.Contracts;
 
     /// <summary>
     /// Maps to Cards, keyed by PkCardCounter; the largest entity in this set.

@@ -7,7 +7,6 @@ using SystemResources;
 
 namespace RaEntityFrameworkContext.Fenvatia.Models
 {
-    using DataAccess.Contracts;
 
     /// <summary>
     /// Maps to the singular table name ColorTheme, keyed by PkColorTheme.

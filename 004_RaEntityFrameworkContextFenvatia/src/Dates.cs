@@ -7,7 +7,6 @@ using SystemResources;
 
 namespace RaEntityFrameworkContext.Fenvatia.Models
 {
-	using DataAccess.Contracts;
 
 	/// <summary>
 	/// No Table attribute, so the table name follows the context's conventions.

@@ -3,7 +3,6 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Runtime.Serialization;
 using SystemResources;
-using DataAccessContract;
 
 namespace RaEntityFrameworkContext.Fenvatia.Models
 {

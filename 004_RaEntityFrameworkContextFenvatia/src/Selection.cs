@@ -1,6 +1,5 @@
 namespace RaEntityFrameworkContext.Fenvatia.Models
 {
-    using DataAccessContract.Models;
     using SystemResources;
     using System.Collections.Generic;
     using System.ComponentModel.DataAnnotations;

@@ -17,5 +17,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
         ShowMachineStatus = 0x04,
         [EnumMember]
         AllowLoadMoney = 0x08,
+        // What User.WebAccess reads back when nothing is stored: the None bit (booking not allowed).
+        NoAccess = None,
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using DaldaLia.M5.TranslatedTexts;
 
 namespace DaldaLia.M5.RcardModel
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
-using DaldaLia.M5.TranslatedTexts;
 
 namespace DaldaLia.M5.RcardModel
 {

@@ -1,4 +1,5 @@
 using SystemResources;
+using DaldaLia.M5.BusinessObjects;
 
 namespace DaldaLia.M5.RcardModel
 {

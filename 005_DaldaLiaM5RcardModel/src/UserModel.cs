@@ -1,4 +1,3 @@
-using DaldaLia.M5.TranslatedTexts;
 
 namespace DaldaLia.M5.RcardModel
 {

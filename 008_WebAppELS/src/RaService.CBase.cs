@@ -192,7 +192,7 @@ namespace WebAppELS
         }
 
         // Connect and logon to Rc@rd and attach provider
-        public LoginError Login(string user, string password, int id, string system, Language langCode, out string guid)
+        public LoginError Login(string user, string password, int id, string system, DaldaLia.M5.LanguageServices.Language langCode, out string guid)
         {
             // Stays empty on every failure path. It is set only after logon succeeds.
             guid = string.Empty;
@@ -373,7 +373,7 @@ namespace WebAppELS
                 // caller choose.
                 DbResult result = _dbProvider.Delete<T>(item, true);
 
-                if (result.CurrentDbResultStatus == DbResultStatus.Ok)
+                if (result.CurrentDbResultStatus == DbResultStatus.SUCCESS)
                 {
                     count = result.RowsAffected;
                 }
@@ -405,7 +405,7 @@ namespace WebAppELS
                 // All items go in one call. On success, RowsAffected covers the whole batch.
                 DbResult result = _dbProvider.Delete<T>(items, true);
 
-                if (result.CurrentDbResultStatus == DbResultStatus.Ok)
+                if (result.CurrentDbResultStatus == DbResultStatus.SUCCESS)
                 {
                     count = result.RowsAffected;
                 }
@@ -496,7 +496,7 @@ namespace WebAppELS
             {
                 DaldaLia.M5.DataAccessContract.DbResult result = _dbProvider.Save<T>(createObj, signalDb);
 
-                if (result.CurrentDbResultStatus == DbResultStatus.Ok)
+                if (result.CurrentDbResultStatus == DbResultStatus.SUCCESS)
                 {
                     foreach (InsertedObjectInfo info in result.InsertedObjectInfoList)
                     {
@@ -537,7 +537,7 @@ namespace WebAppELS
                 // Uses the overload without signalDb, unlike CreateOne and SaveMany.
                 DaldaLia.M5.DataAccessContract.DbResult result = _dbProvider.Save(saveObj);
 
-                if (result.CurrentDbResultStatus == DbResultStatus.Ok)
+                if (result.CurrentDbResultStatus == DbResultStatus.SUCCESS)
                 {
                     affectedRows = result.RowsAffected;
                 }
@@ -568,7 +568,7 @@ namespace WebAppELS
             {
                 DbResult result = _dbProvider.Save<T>(objectList, signalDb);
 
-                if (result.CurrentDbResultStatus == DbResultStatus.Ok)
+                if (result.CurrentDbResultStatus == DbResultStatus.SUCCESS)
                 {
                     affectedRows = result.RowsAffected;
                 }
@@ -597,7 +597,7 @@ namespace WebAppELS
                 // Unlike Save, a null object is passed through to the provider.
                 DbResult result = _dbProvider.Save(updateObj);
 
-                if (result.CurrentDbResultStatus == DbResultStatus.Ok)
+                if (result.CurrentDbResultStatus == DbResultStatus.SUCCESS)
                 {
                     affectedRows = result.RowsAffected;
                 }

@@ -126,7 +126,7 @@ namespace WebAppELS
             }
         }
 
-        protected static void ValidateIntNumber(ref List<reject> rejectList, Nullable<int> value, string name, List<int> validIntList, bool required)
+        protected static void ValidateIntNumber(ref List<reject> rejectList, Nullable<int> value, string name, List<int> validIntList, bool required = false)
         {
             if (!value.HasValue)
             {

@@ -4,8 +4,6 @@ using System.Net.Http;
 
 using log4net;
 
-using RaCardControllerProxy;
-using RaCardControllerProxy.Fenvatia.Models;
 
 namespace WebAppELS
 {

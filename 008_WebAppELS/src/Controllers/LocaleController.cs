@@ -1,4 +1,3 @@
-using RaSupport;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;

@@ -6,7 +6,6 @@ using System.Text;
 using System.Web;
 using System.Web.Http;
 using WebAppELS.Models;
-using RaSupport;
 
 namespace WebAppELS.Controllers
 {

@@ -14,7 +14,6 @@ using WebAppELS.Models;
 
 using RaEntityFrameworkContext;
 using SelvaVan;
-using LoggingContract;
 
 using DbModels = RaEntityFrameworkContext.Fenvatia.Models;
 

@@ -591,7 +591,7 @@ namespace WebAppELS.Controllers
 			}
 
 			NameValueCollection query = HttpUtility.ParseQueryString(Request.RequestUri.Query);
-			if (!LanguageHelper.GetRaServerLangCode(query["lang"], out Language language))
+			if (!LanguageHelper.GetRaServerLangCode(query["lang"], out DaldaLia.M5.LanguageServices.Language language))
 			{
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.QueryStringInvalid);
 			}

@@ -9,7 +9,6 @@ using System.Text;
 using System.Web;
 using System.Web.Http;
 using Newtonsoft.Json.Linq;
-using WebAppELS.Misc;
 using WebAppELS.Models;
 
 namespace WebAppELS.Controllers

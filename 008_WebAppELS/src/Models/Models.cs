@@ -2,15 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Runtime.CompilerServices;
-using LanguageHandling;
 using Newtonsoft.Json;
-using RaCardControllerProxy;
-using RaCardControllerProxy.Fenvatia.Models;
-using RaCardControllerProxy.Fenvatia.Security;
 using RaEntityFrameworkContext.Fenvatia.Models;
-using RaEntityFrameworkContext.Fenvatia.RaCardModel.Models;
 using log4net;
-using WebAppELS.Misc;
 
 namespace WebAppELS.Models
 {
@@ -25,7 +19,8 @@ namespace WebAppELS.Models
         BookedCard = 3,
         PhoneCard = 4,
         NormalLongIdCard = 5,
-        BookedLongIdCard = 6
+        BookedLongIdCard = 6,
+        CampingBookView = 7
     }
 
     public enum DocumentType
@@ -138,6 +133,13 @@ namespace WebAppELS.Models
         PassStarted = 4,
         PassNotUsed = 5,
         PassFinished = 6,
+        // Names used by M5Bookning for the lock states; a pass finished without being started was not used.
+        ZBookAreaStateNotSentYet = LocalNotSent,
+        ZBookAreaStateSent = SentToCentral,
+        ZBookAreaStateDeletedNotSent = ToBeDeleted,
+        ZBookAreaStatePassStarted = PassStarted,
+        ZBookAreaStatePassFinished = PassNotUsed,
+        ZBookAreaStatePassUsedAndFinished = PassFinished,
     }
 
     #region API Objects

@@ -1,4 +1,3 @@
-using LoggingContract;
 using RaEntityFrameworkContext.Fenvatia.Models;
 using RaEntityFrameworkContext.Fenvatia.Models.Els;
 using RcardServiceProxy;
@@ -1037,7 +1036,7 @@ namespace WebAppELS.Models
         /// Leaves out transactions whose price is exactly 0, and any transaction whose type is 12.
         /// A transaction with a null price or null type is kept.
         /// </summary>
-        public static ICollection<WDebTransaction> ToWDebTransactionFilterZeroPrice(IEnumerable<VElsDebTransaction> @from)
+        public static ICollection<WDebTransaction> ToWDebTransactionFilterZeroPrice(this IEnumerable<VElsDebTransaction> @from)
         {
             if (@from == null) return null;
             var result = new List<WDebTransaction>();
@@ -1149,7 +1148,7 @@ namespace WebAppELS.Models
 
         #region BookUser
 
-        public static WBookUser ToWBookUser(VElsBookUser from)
+        public static WBookUser ToWBookUser(this VElsBookUser from)
         {
             if (from == null) return null;
             return new WBookUser
@@ -1165,7 +1164,7 @@ namespace WebAppELS.Models
             };
         }
 
-        public static ICollection<WBookUser> ToWBookUser(ICollection<VElsBookUser> from)
+        public static ICollection<WBookUser> ToWBookUser(this ICollection<VElsBookUser> from)
         {
             if (from == null) return null;
             return from.Select(ToWBookUser).ToList();
@@ -1203,7 +1202,7 @@ namespace WebAppELS.Models
             patchObj.Status = from.Status;
             patchObj.WebPassword = from.WebPassword;
         }
-        public static RaEntityFrameworkContext.Fenvatia.Models.User ToUser(WUser from)
+        public static RaEntityFrameworkContext.Fenvatia.Models.User ToUser(this WUser from)
         {
             if (from == null) return null;
             return new RaEntityFrameworkContext.Fenvatia.Models.User()
@@ -1248,7 +1247,7 @@ namespace WebAppELS.Models
             return (WebbAccess?)intAccess;
 
         }
-        public static ICollection<RaEntityFrameworkContext.Fenvatia.Models.User> ToUser(ICollection<WUser> from)
+        public static ICollection<RaEntityFrameworkContext.Fenvatia.Models.User> ToUser(this ICollection<WUser> from)
         {
             if (from == null) return null;
             return from.Select(ToUser).ToList();
@@ -1258,7 +1257,7 @@ namespace WebAppELS.Models
         /// Copies the full user view, including custom fields and reference columns. Department,
         /// Floor and UserGroup are assigned directly, not converted.
         /// </summary>
-        public static RaEntityFrameworkContext.Fenvatia.Models.User ToUser(VElsUser @from)
+        public static RaEntityFrameworkContext.Fenvatia.Models.User ToUser(this VElsUser @from)
         {
             if (from == null) return null;
             return new RaEntityFrameworkContext.Fenvatia.Models.User()
@@ -1326,7 +1325,7 @@ namespace WebAppELS.Models
 
             };
         }
-        public static ICollection<RaEntityFrameworkContext.Fenvatia.Models.User> ToUser(ICollection<VElsUser> @from)
+        public static ICollection<RaEntityFrameworkContext.Fenvatia.Models.User> ToUser(this ICollection<VElsUser> @from)
         {
             if (from == null) return null;
             return from.Select(ToUser).ToList();
@@ -1336,7 +1335,7 @@ namespace WebAppELS.Models
         /// Booking, debit, message and period values are not available on a plain user row, so they
         /// are set to neutral defaults. The VElsUser overload fills them from the view.
         /// </summary>
-        public static WUser ToWUser(RaEntityFrameworkContext.Fenvatia.Models.User from)
+        public static WUser ToWUser(this RaEntityFrameworkContext.Fenvatia.Models.User from)
         {
             if (from == null) return null;
             return new WUser()
@@ -1378,7 +1377,7 @@ namespace WebAppELS.Models
 
             };
         }
-        public static ICollection<WUser> ToWUser(ICollection<RaEntityFrameworkContext.Fenvatia.Models.User> @from)
+        public static ICollection<WUser> ToWUser(this ICollection<RaEntityFrameworkContext.Fenvatia.Models.User> @from)
         {
             if (from == null) return null;
             return from.Select(ToWUser).ToList();
@@ -1388,7 +1387,7 @@ namespace WebAppELS.Models
         /// Recurses into Child. Each level creates a new WUser and follows from.Child again, so a
         /// chain of children is converted to its full depth.
         /// </summary>
-        public static WUser ToWUser(VElsUser @from)
+        public static WUser ToWUser(this VElsUser @from)
         {
             if (from == null) return null;
             return new WUser()
@@ -1429,7 +1428,7 @@ namespace WebAppELS.Models
                 LastCalc=from.LastCalc
             };
         }
-        public static ICollection<WUser> ToWUser(ICollection<VElsUser> @from)
+        public static ICollection<WUser> ToWUser(this ICollection<VElsUser> @from)
         {
             if (from == null) return null;
             return from.Select(ToWUser).ToList();
