@@ -6,8 +6,9 @@ namespace RtfDomParser
     using System.Drawing;
 
     /// <summary>
-    /// Character and paragraph format of a DOM element. FontSize is in points when RTF is loaded
-    /// (\fs24 gives 12); a DOM built by hand holds whatever unit its builder uses.
+    /// Character and paragraph format of a DOM element. LoadRTFText fills FontSize in points (\fs24
+    /// gives 12); a new object starts at 24, the RTF default size in the half points that
+    /// ParseHtml uses for the DOM it builds and writes as \fs.
     /// </summary>
     public class DocumentFormatInfo
     {
@@ -16,7 +17,7 @@ namespace RtfDomParser
         public DocumentFormatInfo()
         {
             FontName = "Arial";
-            FontSize = 12;
+            FontSize = 24;
             TextColor = Color.Black;
             Align = RTFAlignment.Left;
         }

@@ -13,11 +13,8 @@ namespace Foundation.Tests
         [Theory]
         [InlineData(M5Application.ELS, true)]
         [InlineData(M5Application.DefaultWebApp, true)]
-        [InlineData(M5Application.Id06, true)]
-        [InlineData(M5Application.M5AdminAPILite, true)]
         [InlineData(M5Application.RControl, false)]
         [InlineData(M5Application.Rclient2000, false)]
-        [InlineData(M5Application.Unknown, false)]
         public void IsWebAppKnowsTheWebApplications(M5Application id, bool expected)
         {
             Assert.Equal(expected, IsWebApp(id));

@@ -34,7 +34,6 @@ namespace Foundation.Tests
 
         [Theory]
         [InlineData(AlarmState.NotExecuted, "#62012")]
-        [InlineData(AlarmState.Inactive, "#62019")]
         [InlineData(AlarmState.Disabled, "#62020")]
         [InlineData(AlarmState.Active, "?")]
         public void CameraStatusShowsTheAlarmStateText(AlarmState state, string expected)

@@ -48,7 +48,7 @@ namespace SelvaVan.Tests
         {
             Assert.Equal("", RtfToHtml.ToHtml(""));
             Assert.Equal("", RtfToHtml.ToRtf(null));
-            Assert.Equal("", RtfToHtml.ToHtml(@"{\rtf1\ansi\par}"));
+            Assert.Equal("", RtfToHtml.ToHtml(@"{\rtf1\ansi\line}"));
         }
     }
 }

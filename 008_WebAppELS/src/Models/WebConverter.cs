@@ -1,6 +1,5 @@
 using RaEntityFrameworkContext.Fenvatia.Models;
 using RaEntityFrameworkContext.Fenvatia.Models.Els;
-using RcardServiceProxy;
 using SelvaVan;
 using System;
 using System.Collections.Generic;

@@ -1,0 +1,1 @@
+<%@ Application Inherits="WebAppELS.WebApiApplication" Language="C#" %>
