@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using RaEntityFrameworkContext.Fenvatia.Models;
 using DaldaLia.M5.DataAccessContract;
-using DaldaLia.M5.DataAccessContract.M5ApplicationId;
+using static DaldaLia.M5.DataAccessContract.M5ApplicationId;
 using DaldaLia.M5.RcardModel;
 using DaldaLia.M5.RcardService.DataTransferObjects;
 using SystemResources;
-using M5Server.Misc;
+using DaldaLia.M5.DataAccessContract.RaCliCommand;
 
 namespace DaldaLia.M5.RcardService.Proxy
 {

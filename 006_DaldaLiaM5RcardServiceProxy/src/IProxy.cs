@@ -1,13 +1,10 @@
 using System;
-using M5Server.DataAccessContract;
-using M5Server.MessageBase;
 using DaldaLia.M5.DataAccessContract;
 using DaldaLia.M5.DataAccessContract.DataObjects;
-using DaldaLia.M5.DataAccessContract.M5ApplicationId;
+using static DaldaLia.M5.DataAccessContract.M5ApplicationId;
 using DaldaLia.M5.RcardModel;
 using DaldaLia.M5.RcardService.DataTransferObjects;
 using DaldaLia.M5.RcardService.MessageBase;
-using DaldaLia.M5.WcfCertService;
 using SystemResources;
 
 namespace DaldaLia.M5.RcardService.Proxy

@@ -16,7 +16,7 @@ using DaldaLia.M5.RcardService.Messages;
 using DaldaLia.M5.RcardService.Messages.OfflineUnits;
 using DaldaLia.M5.RcardService.Messages.Unit;
 using SystemResources;
-using ImageToolkit;
+using DaldaLia.M5.DataAccessContract.RaCliCommand;
 
 namespace DaldaLia.M5.RcardService.Proxy
 {

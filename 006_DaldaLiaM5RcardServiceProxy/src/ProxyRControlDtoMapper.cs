@@ -294,7 +294,7 @@ namespace DaldaLia.M5.RcardService.Proxy
 			var dAttAreaMod = new DrawingAttendanceAreaModel()
 			{
 				AllowAdjustCounter = CreateBoolProperty(di.AllowAdjustCounter),
-				AllowResetArea = CreateBoolProperty(di.AllowAdjustCounter),
+				AllowResetArea = CreateBoolProperty(di.AllowResetArea),
 				AllowResetCard = CreateBoolProperty(di.AllowResetCard),
 				AllowStopAntiPassback = CreateBoolProperty(di.AllowStopAntiPassback),
 				AllowStopCounter = CreateBoolProperty(di.AllowStopCounter),

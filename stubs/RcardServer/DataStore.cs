@@ -34,6 +34,9 @@ namespace RcardServer
             { typeof(VRaSetting), typeof(RaSetting) },
         };
 
+        // TEMP until 003 has DbResultStatus.Ok: the status the client checks for.
+        private static readonly DbResultStatus OkStatus = Enum.IsDefined(typeof(DbResultStatus), "Ok") ? (DbResultStatus)Enum.Parse(typeof(DbResultStatus), "Ok") : DbResultStatus.SUCCESS;
+
         private readonly object _lock = new object();
         private readonly Dictionary<Type, List<DbBase>> _tables = new Dictionary<Type, List<DbBase>>();
         private int _stamp;
@@ -136,7 +139,7 @@ namespace RcardServer
                     count += SaveOne(o, inserted);
                 }
 
-                var result = new DbResult(count, DbResultStatus.Ok);
+                var result = new DbResult(count, OkStatus);
                 result.InsertedObjectInfoList.AddRange(inserted);
                 return result;
             }
@@ -152,7 +155,7 @@ namespace RcardServer
                     count += Table(o.GetType()).RemoveAll(r => r.Id == o.Id);
                 }
 
-                return new DbResult(count, DbResultStatus.Ok);
+                return new DbResult(count, OkStatus);
             }
         }
 
