@@ -5,7 +5,8 @@
 # what it started (by PID). Runtime files go to .run/.
 #
 # Settings (environment): PORT (web port, default 8080), SERVER_PORT (port the stand-in listens on,
-# default 8090, as in 008_WebAppELS/App_Data/rcoservers.xml), SERVER_EXE (the stand-in program),
+# default 8090, as in 008_WebAppELS/App_Data/rcoservers.xml; given to the stand-in as its first
+# argument), SERVER_EXE (the stand-in program, default stubs/RcardServer/bin/RcardServer.exe),
 # START_TIMEOUT (seconds to wait for each part, default 60).
 set -euo pipefail
 
@@ -19,7 +20,7 @@ SERVER_PROJECT="$ROOT/stubs/RcardServer/RcardServer.csproj"
 
 find_server_exe() {
   ls "$ROOT"/stubs/RcardServer/bin/RcardServer.exe "$ROOT"/stubs/RcardServer/bin/*/RcardServer.exe \
-     "$ROOT"/stubs/RcardServer/bin/*/*/RcardServer.exe 2>/dev/null | head -1
+     "$ROOT"/stubs/RcardServer/bin/*/*/RcardServer.exe 2>/dev/null | head -1 || true
 }
 
 port_open() { (exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null; }
@@ -38,15 +39,18 @@ if [ -f "$RUN/pids" ]; then
   exit 1
 fi
 
-if needs_build "$SITE/bin/WebAppELS.dll"; then
+# A build leaves a stamp in bin/ (an up-to-date build does not rewrite its outputs).
+if needs_build "$SITE/bin/.build-stamp" || [ ! -f "$SITE/bin/WebAppELS.dll" ]; then
   echo "Building 008_WebAppELS ..."
   dotnet build "$SITE/WebAppELS.csproj" -nologo -v q -clp:ErrorsOnly
+  touch "$SITE/bin/.build-stamp"
 fi
 SERVER_EXE="${SERVER_EXE:-$(find_server_exe)}"
-if [ -f "$SERVER_PROJECT" ] && { [ -z "$SERVER_EXE" ] || needs_build "$SERVER_EXE"; }; then
+if [ -f "$SERVER_PROJECT" ] && { [ -z "$SERVER_EXE" ] || needs_build "$(dirname "$SERVER_PROJECT")/bin/.build-stamp"; }; then
   echo "Building the server stand-in ..."
   dotnet build "$SERVER_PROJECT" -nologo -v q -clp:ErrorsOnly
-  SERVER_EXE="$(find_server_exe)"
+  touch "$(dirname "$SERVER_PROJECT")/bin/.build-stamp"
+  SERVER_EXE="${SERVER_EXE:-$(find_server_exe)}"
 fi
 [ -n "$SERVER_EXE" ] && [ -f "$SERVER_EXE" ] || { echo "Server stand-in not found (set SERVER_EXE)." >&2; exit 1; }
 
@@ -55,6 +59,7 @@ for p in "$PORT" "$SERVER_PORT"; do
 done
 
 PIDS=()
+echo "$$ start.sh" > "$RUN/pids"
 stop_all() {
   trap - INT TERM EXIT
   local i
@@ -83,7 +88,7 @@ wait_for() { # what, test command...
 }
 
 # 1. The server stand-in (its folder is its working directory, for the seed file beside it).
-( cd "$(dirname "$SERVER_EXE")" && exec mono "$SERVER_EXE" ) > "$RUN/server.log" 2>&1 &
+( cd "$(dirname "$SERVER_EXE")" && exec mono "$SERVER_EXE" "$SERVER_PORT" ) > "$RUN/server.log" 2>&1 &
 started $! server
 wait_for "The server stand-in (port $SERVER_PORT)" port_open "$SERVER_PORT"
 
@@ -132,6 +137,7 @@ wait_for "The web app (http://127.0.0.1:$PORT)" version_ok
 
 echo "Back end is up: http://127.0.0.1:$PORT/api/  (e.g. http://127.0.0.1:$PORT/api/system)"
 echo "Ctrl-C or ./stop.sh stops it."
-trap 'stop_all; exit 0' INT TERM
+trap 'echo "Stopping."; stop_all; exit 0' INT TERM
 wait -n "${PIDS[@]}" || true
 echo "A part of Back end ended (see the logs in $RUN); stopping the rest." >&2
+exit 1

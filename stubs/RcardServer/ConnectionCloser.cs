@@ -14,6 +14,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
+using System.Runtime.Remoting;
 using System.ServiceModel;
 using System.Text;
 
@@ -80,7 +81,7 @@ namespace RcardServer
                     if (!Wrapped.TryGetValue(tcp, out var wrapper))
                     {
                         var inner = (Stream)streamField.GetValue(frame);
-                        wrapper = new CloseAfterReplyStream(inner, client.Client);
+                        wrapper = new CloseAfterReplyStream(inner, client.Client, tcp, AcceptedChannels(tcp));
                         streamField.SetValue(frame, wrapper);
                         Wrapped.Add(tcp, wrapper);
                     }
@@ -93,17 +94,48 @@ namespace RcardServer
             }
             catch (Exception ex)
             {
-                Console.Error.WriteLine("RcardServer: close-after-reply not set up: " + ex.Message);
+                Console.Error.WriteLine("RcardServer: close-after-reply not set up: " + ex);
                 return false;
             }
+        }
+
+        // The listener's list of accepted channels (Mono's TcpChannelListener.accepted_channels). Mono compares a new
+        // client's address with every channel in it; a channel whose socket is being closed breaks that compare and
+        // the new client is dropped, so a reset channel is taken off the list first.
+        private static object AcceptedChannels(object tcp)
+        {
+            object listener = null;
+            for (var t = tcp.GetType(); t != null && listener == null; t = t.BaseType)
+            {
+                listener = t.GetField("channel_listener_base", Any | BindingFlags.DeclaredOnly)?.GetValue(tcp);
+            }
+
+            while (listener != null)
+            {
+                var list = listener.GetType().GetField("accepted_channels", Any)?.GetValue(listener);
+                if (list != null)
+                {
+                    return list;
+                }
+
+                listener = listener.GetType().GetField("inner_listener", Any)?.GetValue(listener);
+            }
+
+            return null;
         }
 
         // Walks the channel's fields (a few levels deep) to Mono's TcpDuplexSessionChannel.
         private static object FindTcpChannel(object o, int depth)
         {
-            if (o == null || depth > 3)
+            if (o == null || depth > 4)
             {
                 return null;
+            }
+
+            if (RemotingServices.IsTransparentProxy(o))
+            {
+                // The callback channel Mono gives the operation context is a proxy: look in its real proxy.
+                o = RemotingServices.GetRealProxy(o);
             }
 
             if (o.GetType().Name == "TcpDuplexSessionChannel")
@@ -116,7 +148,7 @@ namespace RcardServer
                 foreach (var f in t.GetFields(Any | BindingFlags.DeclaredOnly))
                 {
                     if (f.FieldType.IsValueType || f.FieldType == typeof(string) ||
-                        !(typeof(System.ServiceModel.Channels.IChannel).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(object)))
+                        !(typeof(System.ServiceModel.Channels.IChannel).IsAssignableFrom(f.FieldType) || f.FieldType.Name.EndsWith("ContextChannel")))
                     {
                         continue;
                     }
@@ -154,11 +186,15 @@ namespace RcardServer
         {
             private readonly Stream _inner;
             private readonly Socket _socket;
+            private readonly object _channel;
+            private readonly object _acceptedChannels;
 
-            public CloseAfterReplyStream(Stream inner, Socket socket)
+            public CloseAfterReplyStream(Stream inner, Socket socket, object channel, object acceptedChannels)
             {
                 _inner = inner;
                 _socket = socket;
+                _channel = channel;
+                _acceptedChannels = acceptedChannels;
             }
 
             public volatile bool Armed;
@@ -183,6 +219,15 @@ namespace RcardServer
                 Buffer.BlockCopy(fault, 0, all, count, fault.Length);
                 Dead = true;
                 Armed = false;
+                try
+                {
+                    _acceptedChannels?.GetType().GetMethod("Remove")?.Invoke(_acceptedChannels, new[] { _channel });
+                }
+                catch (Exception ex)
+                {
+                    Console.Error.WriteLine("RcardServer: channel not taken off the listener: " + ex.Message);
+                }
+
                 _inner.Write(all, 0, all.Length);
                 _inner.Flush();
                 Reset();

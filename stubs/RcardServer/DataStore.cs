@@ -34,7 +34,7 @@ namespace RcardServer
             { typeof(VRaSetting), typeof(RaSetting) },
         };
 
-        // TEMP until 003 has DbResultStatus.Ok: the status the client checks for.
+        // The status the client (008) checks for is DbResultStatus.Ok; 003's enum may only name it SUCCESS.
         private static readonly DbResultStatus OkStatus = Enum.IsDefined(typeof(DbResultStatus), "Ok") ? (DbResultStatus)Enum.Parse(typeof(DbResultStatus), "Ok") : DbResultStatus.SUCCESS;
 
         private readonly object _lock = new object();

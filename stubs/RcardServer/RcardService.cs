@@ -275,6 +275,7 @@ namespace RcardServer
                 s.Language = request.Language;
                 r.UserName = s.Operator.Name;
                 r.SystemName = _seed.SystemName;
+                SessionsChanged();
             });
         }
 
@@ -350,7 +351,11 @@ namespace RcardServer
 
         public DefaultResponse Logoff(LogoffRequest request)
         {
-            var response = Call<DefaultResponse>(request, Need.Known, (s, r) => _sessions.End(s));
+            var response = Call<DefaultResponse>(request, Need.Known, (s, r) =>
+            {
+                _sessions.End(s);
+                SessionsChanged();
+            });
             ConnectionCloser.CloseAfterReply();
             return response;
         }
@@ -437,6 +442,13 @@ namespace RcardServer
         public SystemTimeResponse GetSystemTime(DefaultRequest request)
         {
             return Call<SystemTimeResponse>(request, Need.Known, (s, r) => r.SystemTime = DateTime.Now);
+        }
+
+        // Extra event 2 (number of sessions) to the sessions subscribed to events.
+        private void SessionsChanged()
+        {
+            var count = _sessions.All.Count(x => x.Operator != null).ToString();
+            Notify(x => x.EventsSubscribed, cb => cb.ExtraEventRaised(2, count));
         }
 
         private void CheckSystem(RcardSystemTransferObject system)

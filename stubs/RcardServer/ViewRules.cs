@@ -27,6 +27,11 @@ namespace RcardServer
                     u.PeriodEndDate = period?.EndDate;
                     u.MessageCount = store.RowsOf(typeof(MessageRelation)).Cast<MessageRelation>().Count(m => m.FkRelation == user.Id);
                     break;
+                case VElsCard c:
+                    // Held cards show in the entrance panel's register; cards in a card group can book.
+                    c.HasPanel = c.FkUserNumber.HasValue && c.FkUserNumber > 0 ? 1 : 0;
+                    c.HasBooking = c.FkBookCardGroup > 0 ? 1 : 0;
+                    break;
                 case VElsDebTransaction t:
                     t.TransactionTime = ((DEBTransaction)source).StartTime;
                     t.UserBalance2 = store.RowsOf(typeof(ZBookCardGroup)).Cast<ZBookCardGroup>().FirstOrDefault(g => g.FkUser == t.FkUser)?.Balance;
