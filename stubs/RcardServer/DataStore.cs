@@ -34,8 +34,6 @@ namespace RcardServer
             { typeof(VRaSetting), typeof(RaSetting) },
         };
 
-        // The status the client (008) checks for is DbResultStatus.Ok; 003's enum may only name it SUCCESS.
-        private static readonly DbResultStatus OkStatus = Enum.IsDefined(typeof(DbResultStatus), "Ok") ? (DbResultStatus)Enum.Parse(typeof(DbResultStatus), "Ok") : DbResultStatus.SUCCESS;
 
         private readonly object _lock = new object();
         private readonly Dictionary<Type, List<DbBase>> _tables = new Dictionary<Type, List<DbBase>>();
@@ -139,7 +137,7 @@ namespace RcardServer
                     count += SaveOne(o, inserted);
                 }
 
-                var result = new DbResult(count, OkStatus);
+                var result = new DbResult(count, DbResultStatus.SUCCESS);
                 result.InsertedObjectInfoList.AddRange(inserted);
                 return result;
             }
@@ -155,7 +153,7 @@ namespace RcardServer
                     count += Table(o.GetType()).RemoveAll(r => r.Id == o.Id);
                 }
 
-                return new DbResult(count, OkStatus);
+                return new DbResult(count, DbResultStatus.SUCCESS);
             }
         }
 

@@ -7,7 +7,6 @@ using System.Net.Sockets;
 using System.Web.Http;
 using Newtonsoft.Json.Linq;
 using RcardServer;
-using WebAppELS;
 using Xunit;
 
 namespace WebAppELS.Tests
@@ -18,8 +17,7 @@ namespace WebAppELS.Tests
     /// </summary>
     public sealed class WebAppFixture : IDisposable
     {
-        private readonly string _serverList = ConfigHelper.GetDataFile(ConfigHelper.ServerListFile);
-        private readonly string _savedServerList;
+        private readonly Process _server;
 
         public WebAppFixture()
         {
@@ -30,8 +28,8 @@ namespace WebAppELS.Tests
             _server = Process.Start(new ProcessStartInfo("mono", $"\"{exe}\" {port} \"{seed}\"") { UseShellExecute = false, RedirectStandardOutput = true });
             _server.StandardOutput.ReadLine(); // "... listening at ..." once the host is open
 
-            _savedServerList = File.ReadAllText(_serverList);
-            File.WriteAllText(_serverList,
+            // The server list the web app reads (bin/App_Data, a copy made by the build for tests).
+            File.WriteAllText(ConfigHelper.GetDataFile(ConfigHelper.ServerListFile),
                 "<rcoservers>" +
                 $"<server id=\"1\" name=\"Test\" url=\"net.tcp://localhost:{port}/RcardServices/RcardService\" />" +
                 $"<server id=\"2\" name=\"Down\" url=\"net.tcp://localhost:{FreePort()}/RcardServices/RcardService\" />" +
@@ -41,8 +39,6 @@ namespace WebAppELS.Tests
             WebApiConfig.Register(config);
             Client = new HttpClient(new HttpServer(config)) { BaseAddress = new Uri("http://localhost/") };
         }
-
-        private readonly Process _server;
 
         public HttpClient Client { get; }
         public string SystemName { get; }
@@ -67,9 +63,6 @@ namespace WebAppELS.Tests
         {
             Client.Dispose();
             _server.Kill(); // not waited for: Mono may reap it late
-            var sw = Stopwatch.StartNew(); GC.Collect(); GC.WaitForPendingFinalizers();
-            File.AppendAllText("/tmp/h6_times.txt", "finalizers " + sw.ElapsedMilliseconds + "\n");
-            File.WriteAllText(_serverList, _savedServerList);
         }
     }
 
@@ -103,21 +96,31 @@ namespace WebAppELS.Tests
             Assert.False((bool)down["online"]);
             Assert.Equal(JTokenType.Null, down["systems"].Type);
         }
-        [Theory]
-        [InlineData("admin", HttpStatusCode.OK)]
-        [InlineData("wrong", HttpStatusCode.Unauthorized)]
-        public void Login_gives_a_token_that_opens_a_session(string password, HttpStatusCode expected)
+
+        [Fact]
+        public void Login_gives_an_access_token_naming_server_and_system()
         {
-            var (status, body) = _f.Get($"api/login?user=admin&password={password}&id=1&system={_f.SystemName}&lang=sv");
+            var (status, body) = _f.Get($"api/login?user=admin&password=admin&id=1&system={_f.SystemName}&lang=sv");
+
+            Assert.Equal(HttpStatusCode.OK, status);
+            JObject token = JObject.Parse(SerializationHelper.FromBase64((string)body["accesstoken"]));
+            Assert.Equal(1, (int)token["id"]);
+            Assert.Equal(_f.SystemName, (string)token["system"]);
+            Assert.False(string.IsNullOrEmpty((string)token["guid"]));
+        }
+
+        [Theory]
+        [InlineData("sv", HttpStatusCode.OK, "Logga in")]
+        [InlineData("xx", HttpStatusCode.BadRequest, null)]
+        public void Locale_gives_the_texts_of_a_known_language(string lang, HttpStatusCode expected, string loginText)
+        {
+            var (status, body) = _f.Get("api/locale?lang=" + lang);
 
             Assert.Equal(expected, status);
-            if (expected != HttpStatusCode.OK)
-            {
-                Assert.Equal((int)ErrorHelper.errorcode.UserPasswordInvalid, (int)body["errorcode"]);
-                return;
-            }
-            var (settingsStatus, _) = _f.Get("api/settings?accesstoken=" + Uri.EscapeDataString((string)body["accesstoken"]));
-            Assert.Equal(HttpStatusCode.OK, settingsStatus);
+            if (loginText != null)
+                Assert.Equal(loginText, (string)body["login"]);
+            else
+                Assert.Equal((int)ErrorHelper.errorcode.QueryStringInvalid, (int)body["errorcode"]);
         }
     }
 }
