@@ -7,7 +7,7 @@
 // quietly) and then resets the TCP connection at once (connect(fd, AF_UNSPEC) on Linux), so the client's
 // End record write fails and Close() falls through to Abort(). Mono's host channel
 // (TcpDuplexSessionChannel: fields "client" and "frame"; the frame manager writes through its field "s")
-// is reached by reflection. Only used after calls that end a connection (GetServerInfo, Logoff, LogoffUser).
+// is reached by reflection. Only used after calls that end a connection (GetServerInfo, Logoff, LogoffUser, a refused Logon).
 using System;
 using System.IO;
 using System.Net.Sockets;

@@ -327,7 +327,8 @@ namespace RcardServer
             {
                 // Reference: the row's own foreign key names the target.
                 var fk = ForeignKeyOf(row.GetType(), nav);
-                var id = fk == null ? null : GetInt(fk, row);
+                // (no key: a view sharing the row's key column, such as VMessageInfo's PkMessage, is the row's own)
+                var id = fk == null ? (KeyColumn(row.GetType()) != null && KeyColumn(row.GetType()) == KeyColumn(nav.PropertyType) ? row.Id : (int?)null) : GetInt(fk, row);
                 var target = id == null ? null : Rows(nav.PropertyType).FirstOrDefault(r => r.Id == id);
                 return target == null ? null : Clone(target);
             }
@@ -372,6 +373,10 @@ namespace RcardServer
             names.Add("Fk" + nav.Name + "Number");
             names.Add("Fk" + nav.PropertyType.Name);
             names.Add(nav.Name == "Child" ? "FkChild" : nav.Name == "Parent" ? "FkParent" : "Fk" + nav.Name);
+            if (KeyColumn(nav.PropertyType) is string key && key.StartsWith("Pk"))
+            {
+                names.Add("Fk" + key.Substring(2)); // PkMessage -> FkMessage
+            }
             return names.Select(n => type.GetProperty(n)).FirstOrDefault(p => p != null && IsIntLike(p.PropertyType));
         }
 
@@ -404,6 +409,8 @@ namespace RcardServer
 
             return null;
         }
+
+        private static string KeyColumn(Type t) => t.GetProperty("Id")?.GetCustomAttribute<ColumnAttribute>()?.Name;
 
         private static bool IsIntLike(Type t) => t == typeof(int) || t == typeof(int?);
 
@@ -443,6 +450,12 @@ namespace RcardServer
         // The stored rows of a table, or a view's rows made from its base table.
         private List<DbBase> Rows(Type t)
         {
+            var joined = ViewRules.Joined(this, t);
+            if (joined != null)
+            {
+                return joined;
+            }
+
             if (!Views.TryGetValue(t, out var b))
             {
                 return Table(t);

@@ -7,6 +7,7 @@
 using System;
 using System.IO;
 using System.ServiceModel;
+using System.ServiceModel.Description;
 using DaldaLia.M5.RcardService;
 
 namespace RcardServer
@@ -22,6 +23,9 @@ namespace RcardServer
             Service = new RcardService(Store, seed);
             Address = $"net.tcp://localhost:{port}/RcardServices/RcardService";
             _host = new ServiceHost(Service);
+            // Every web request opens a connection that its client closes only later (a finalizer): Mono's
+            // default of 10 open sessions would hold up the 11th connection until one closes.
+            _host.Description.Behaviors.Add(new ServiceThrottlingBehavior { MaxConcurrentSessions = 1000, MaxConcurrentCalls = 100, MaxConcurrentInstances = 1000 });
             _host.AddServiceEndpoint(typeof(IRcardService), CreateBinding(), Address);
         }
 

@@ -2,8 +2,9 @@
 // project's client code (006) so the client can be run and tested without the real server.
 //
 // The system tree, unit, alarm, camera, event and drawing calls, each answered plainly from the in-memory
-// rows (units, connections, systems, cameras) or an in-memory drawing list. No door controller is connected
-// to this stand-in: commands to units are refused, and it has no alarm, attendance or offline-unit data.
+// rows (units, connections, systems, cameras, zones, alarm refs, attendance areas, offline units) or an
+// in-memory drawing list. No door controller is connected to this stand-in: commands to units change the
+// states it keeps and are told to the subscribers (RcardService.Control.cs).
 // RControl needs its licence, which this stand-in does not hold.
 using System;
 using System.Collections.Generic;
@@ -33,15 +34,16 @@ namespace RcardServer
 
         public ItemResponse<VideoSystemTransferObject> GetVideoSystems(VideoSystemRequest request)
         {
-            // No video system is set up in this stand-in.
+            // The video systems are the Cameras rows without parent (see RcardService.Control.cs).
             return Call<ItemResponse<VideoSystemTransferObject>>(request, Need.Logon, (s, r) =>
             {
                 if (request.IsSingleVideoSystemRequest)
                 {
-                    throw new ArgumentException("No such video system: " + request.VideoSystemId);
+                    r.Item = VideoSystems().FirstOrDefault(v => v.Id == request.VideoSystemId) ?? throw new ArgumentException("No such video system: " + request.VideoSystemId);
+                    return;
                 }
 
-                r.Items = new VideoSystemTransferObject[0];
+                r.Items = VideoSystems().ToArray();
             });
         }
 
@@ -49,7 +51,7 @@ namespace RcardServer
         {
             return Call<ItemResponse<CameraTransferObject>>(request, Need.Logon, (s, r) =>
             {
-                var cameras = _store.All<Camera>().Select(c => Map<CameraTransferObject>(c)).ToList();
+                var cameras = Cameras().ToList();
                 if (request.IsSingleCameraRequest)
                 {
                     r.Item = cameras.FirstOrDefault(c => c.Id == request.CameraId) ?? throw new ArgumentException("No such camera: " + request.CameraId);
@@ -85,6 +87,10 @@ namespace RcardServer
 
                         r.Units = found.Select(UnitTo<UnitLiteTransferObject>).ToArray();
                         break;
+                    case UnitRequestType.UNITS_SUPPORTING_DRAWINGS:
+                        // Doors go on drawings; central units do not.
+                        r.Units = units.Where(u => u.Type != CentralUnitType).Select(UnitTo<UnitLiteTransferObject>).ToArray();
+                        break;
                     default:
                         r.Units = units.Select(UnitTo<UnitLiteTransferObject>).ToArray();
                         break;
@@ -99,8 +105,8 @@ namespace RcardServer
 
         public UnitInputResponse GetUnitsInputsByAlarmArea(UnitInputRequest request)
         {
-            // No alarm system data in this stand-in.
-            return Call<UnitInputResponse>(request, Need.Logon, (s, r) => r.AlarmSections = new AlarmSectionTransferObject[0]);
+            // The alarm inputs (IAlarmRefs rows) of the unit and the units under it, in the area (0 = all areas).
+            return Call<UnitInputResponse>(request, Need.Logon, (s, r) => r.AlarmSections = AlarmSections(request.QueryId, request.QueryIdTwo).ToArray());
         }
 
         public CentralUnitConnectionResponse GetCentralUnitConnections(CentralUnitConnectionRequest request)
@@ -124,26 +130,51 @@ namespace RcardServer
 
         public TerminalBusUnitResponse GetTerminalBusUnits(TerminalBusUnitRequest request)
         {
-            // No terminal bus units in this stand-in.
-            return Call<TerminalBusUnitResponse>(request, Need.Logon, (s, r) => r.TerminalBusUnits = new TerminalBusUnitTransferObject[0]);
+            // The units on a unit's terminal bus are the units under it.
+            return Call<TerminalBusUnitResponse>(request, Need.Logon, (s, r) =>
+            {
+                TerminalBusUnitTransferObject To(Unit u) => new TerminalBusUnitTransferObject
+                {
+                    Id = u.Id, Name = u.Name, FirmwareVersion = u.Version ?? 0,
+                    UnitType = int.TryParse(u.Type, out var t) && Enum.IsDefined(typeof(UnitType), t) ? (UnitType)t : 0
+                };
+                if (request.RequestType == TerminalBusUnitRequest.TerminalBusUnitRequestTypes.TERMINAL_BUS_UNIT)
+                {
+                    r.TerminalBusUnit = To(_store.Find<Unit>(request.QueryId) ?? throw new ArgumentException("No such unit: " + request.QueryId));
+                    return;
+                }
+
+                r.TerminalBusUnits = _store.All<Unit>().Where(u => u.Parent == request.QueryId).Select(To).ToArray();
+            });
         }
 
         public OfflineUnitResponse GetOfflineUnits(OfflineUnitRequest request)
         {
             return Call<OfflineUnitResponse>(request, Need.Logon, (s, r) =>
-                r.OfflineUnits = _store.All<OfflineUnit>().Select(o => Map<OfflineUnitTransferObject>(o)).ToArray());
+                r.OfflineUnits = _store.All<OfflineUnit>().Where(o => (o.RaSystem ?? request.QueryId) == request.QueryId).Select(o =>
+                {
+                    var t = Map<OfflineUnitTransferObject>(o);
+                    t.Address = o.Address?.ToString();
+                    t.DomainId = o.RaSystem?.ToString();
+                    t.Position = o.Pos;
+                    t.SyncStatus = o.UnitSyncStatus ?? 0;
+                    t.SyncTime = o.UnitSyncTime;
+                    return t;
+                }).ToArray());
         }
 
         public OfflineUnitBinaryDataResponse GetOfflineUnitBinaryData(OfflineUnitBinaryDataRequest request)
         {
             return Call<OfflineUnitBinaryDataResponse>(request, Need.Logon, (s, r) =>
             {
-                if (_store.Find<OfflineUnit>(request.OfflineUnitId) == null)
+                var unit = _store.Find<OfflineUnit>(request.OfflineUnitId);
+                if (unit == null || (unit.RaSystem ?? request.DomainId) != request.DomainId)
                 {
                     throw new ArgumentException("No such offline unit: " + request.OfflineUnitId);
                 }
 
-                // Nothing to deploy: this stand-in holds no configuration for offline units.
+                // Nothing to deploy: this stand-in holds no configuration for offline units. The stamp is the last synchronisation's.
+                r.SyncStamp = unit.UnitSyncTime;
                 r.IsDeviceConfigValid = false;
                 r.ErrorCode = 0;
             });
@@ -153,40 +184,87 @@ namespace RcardServer
         {
             return Call<OfflineUnitBinaryLogDataResponse>(request, Need.Logon, (s, r) =>
             {
-                if (_store.Find<OfflineUnit>(request.OfflineUnitId) == null)
+                var unit = _store.Find<OfflineUnit>(request.OfflineUnitId) ?? throw new ArgumentException("No such offline unit: " + request.OfflineUnitId);
+                if (unit.Address.HasValue && unit.Address != request.OfflineUnitAddress)
                 {
-                    throw new ArgumentException("No such offline unit: " + request.OfflineUnitId);
+                    throw new ArgumentException("Offline unit " + unit.Id + " has address " + unit.Address + ", not " + request.OfflineUnitAddress);
                 }
+
+                // The unit's log was read: its synchronisation stamp and time are kept.
+                unit.UnitSyncTime = request.SyncStamp;
+                unit.LastEventTime = DateTime.Now.ToString("yyyyMMddHHmmss");
             });
         }
 
         public DefaultResponse ControlUnit(ControlUnitRequest request)
         {
-            return Call<DefaultResponse>(request, Need.Logon, (s, r) =>
-                throw new InvalidOperationException("No door controller is connected to this server: the command was not sent."));
+            // The command changes the state kept by this stand-in and is told to the subscribers (RcardService.Control.cs).
+            return Call<DefaultResponse>(request, Need.Logon, (s, r) => RunCommand(s, request.RcontrolObject?.RaCliCommand));
         }
 
         public AlarmRefResponse GetAllAlarmRefs(DefaultRequest request) =>
-            Call<AlarmRefResponse>(request, Need.Logon, (s, r) => r.AlarmRefs = new AlarmRefTransferObject[0]);
+            Call<AlarmRefResponse>(request, Need.Logon, (s, r) => r.AlarmRefs = _store.All<IAlarmRef>().Select(a => new AlarmRefTransferObject
+            {
+                Id = a.Id, Type = (InputOutputType)(a.Type ?? 0), UnitId = a.FkUnit ?? 0, AlarmAreaId = a.FkZone ?? 0,
+                UnitInputOutputNumber = a.UnitIONumber ?? 0, UnitInputOutputNumberTypeId = a.FkInOutType ?? 0, AlarmAddress = a.AlarmAddress ?? 0
+            }).ToArray());
 
         public AlarmTextResponse GetAllAlarmTextRefs(DefaultRequest request) =>
-            Call<AlarmTextResponse>(request, Need.Logon, (s, r) => r.AlarmTextRefs = new AlarmTextTransferObject[0]);
+            Call<AlarmTextResponse>(request, Need.Logon, (s, r) => r.AlarmTextRefs = _store.All<AlarmActionTextRef>().Select(a =>
+            {
+                var t = Map<AlarmTextTransferObject>(a);
+                var text = _store.Find<AlarmActionText>(a.FkAlarmActionText);
+                t.PkAlarmActionTextRef = a.Id;
+                t.FkSource = a.FkSource ?? 0;
+                t.Type = a.Type ?? 0;
+                t.FkConnection = a.FkConnection ?? 0;
+                t.FkZone = a.FkZone ?? 0;
+                t.FkUnit = a.FkUnit ?? 0;
+                t.UnitIONumber = a.UnitIONumber ?? 0;
+                t.Name = text?.Name;
+                t.ActionMessage = text?.ActionMessage;
+                return t;
+            }).ToArray());
 
         public IAlarmRefsResponse GetAllIAlarmRefs(DefaultRequest request) =>
-            Call<IAlarmRefsResponse>(request, Need.Logon, (s, r) => r.IAlarmRefs = new IAlarmRefsTransferObject[0]);
+            Call<IAlarmRefsResponse>(request, Need.Logon, (s, r) => r.IAlarmRefs = _store.All<IAlarmRef>().Select(a => new IAlarmRefsTransferObject
+            {
+                PkNumber = a.Id, Type = a.Type ?? 0, FkZone = a.FkZone ?? 0, FkUnit = a.FkUnit ?? 0, UnitIONumber = a.UnitIONumber ?? 0,
+                FkInOutType = a.FkInOutType ?? 0, AlarmAddress = a.AlarmAddress ?? 0, Options = a.Options
+            }).ToArray());
 
         public IAlarmTypesResponse GetAllIAlarmTypes(DefaultRequest request) =>
-            Call<IAlarmTypesResponse>(request, Need.Logon, (s, r) => r.IAlarmTypes = new IAlarmTypesTransferObject[0]);
+            Call<IAlarmTypesResponse>(request, Need.Logon, (s, r) => r.IAlarmTypes = _store.All<IAlarmType>().Select(a => new IAlarmTypesTransferObject
+            {
+                Number = a.Id, Name = a.Name, FkConnection = a.FkConnection ?? 0, Type = a.Type ?? 0, RaSystem = a.RaSystem ?? 0, WavData = a.WavData
+            }).ToArray());
 
         public IAlarmInputTypesResponse GetAllIAlarmInputTypes(DefaultRequest request) =>
-            Call<IAlarmInputTypesResponse>(request, Need.Logon, (s, r) => r.IAlarmInputTypes = new IAlarmInputTypesTransferObject[0]);
+            Call<IAlarmInputTypesResponse>(request, Need.Logon, (s, r) => r.IAlarmInputTypes = _store.All<IAlarmInputType>().Select(a => new IAlarmInputTypesTransferObject
+            {
+                Number = a.Id, Name = a.Name, FkConnection = a.FkConnection ?? 0, Type = a.Type ?? 0, Options = a.Options, IAlarmTypeON = a.IAlarmTypeON ?? 0,
+                IAlarmTypeOFF = a.IAlarmTypeOFF ?? 0, RaSystem = a.RaSystem ?? 0, FkResistorLevel = a.FkResistorLevel ?? 0
+            }).ToArray());
 
         public ZoneResponse GetZones(DefaultRequest request) =>
-            Call<ZoneResponse>(request, Need.Logon, (s, r) => r.Zones = _store.All<Zone>().Select(z => Map<ZoneTransferObject>(z)).ToArray());
+            Call<ZoneResponse>(request, Need.Logon, (s, r) => r.Zones = _store.All<Zone>().Select(z =>
+            {
+                var t = Map<ZoneTransferObject>(z);
+                t.Type = z.Type ?? 0;
+                t.ConnectionId = z.FkConNr ?? 0;
+                t.RaSystem = z.RaSystem ?? 0;
+                return t;
+            }).ToArray());
 
         public SystemTreeConnectionResponse GetSystemTreeConnections(DefaultRequest request) =>
             Call<SystemTreeConnectionResponse>(request, Need.Logon, (s, r) =>
-                r.SystemTreeConnections = _store.All<Connection>().Select(c => Map<SystemTreeConnectionTransferObject>(c)).ToArray());
+                r.SystemTreeConnections = _store.All<Connection>().Select(c =>
+                {
+                    var t = Map<SystemTreeConnectionTransferObject>(c);
+                    t.Type = c.Type ?? 0;
+                    t.SystemId = c.RaSystem ?? 0;
+                    return t;
+                }).ToArray());
 
         public DomainResponse GetDomains(DomainRequest request) =>
             Call<DomainResponse>(request, Need.Logon, (s, r) =>
@@ -194,40 +272,28 @@ namespace RcardServer
 
         public EventWindowResponse GetEventWindows(DefaultRequest request) =>
             Call<EventWindowResponse>(request, Need.Logon, (s, r) =>
-                r.EventWindows = _store.All<EventWindow>().Select(e => Map<EventWindowTransferObject>(e)).ToArray());
+                r.EventWindows = _store.All<EventWindow>().Select(e =>
+                {
+                    var t = Map<EventWindowTransferObject>(e);
+                    t.PkEventWindow = e.Id;
+                    t.EventWindowType = e.EventWindowType ?? 0;
+                    t.Behavior = e.Behavior ?? 0;
+                    t.AndOr = e.AndOr ?? 0;
+                    return t;
+                }).ToArray());
 
         public AttendanceAreaResponse GetAttendanceAreas(AttendanceAreaRequest request) =>
             Call<AttendanceAreaResponse>(request, Need.Logon, (s, r) =>
-                r.AttendanceAreas = _store.All<AttendanceArea>().Select(a => Map<AttendanceAreaTransferObject>(a)).ToArray());
+                r.AttendanceAreas = _store.All<AttendanceArea>().Select(AttendanceAreaTo).ToArray());
 
         public ChildRelationResponse GetChildRelation(ChildRelationRequest request) =>
-            Call<ChildRelationResponse>(request, Need.Logon, (s, r) => r.ChildRelation = new ChildRelationTransferObject());
+            Call<ChildRelationResponse>(request, Need.Logon, (s, r) =>
+                r.ChildRelation = new ChildRelationTransferObject { HasChildren = ChildrenOf(request.TransferObject, request.QueryTypes).Count > 0 });
 
         public ChildrenResponse GetChildren(ChildrenRequest request)
         {
-            // Children of a domain are its connections; of a connection, its top units; of a unit, its units.
-            return Call<ChildrenResponse>(request, Need.Logon, (s, r) =>
-            {
-                var units = _store.All<Unit>();
-                switch (request.ParentObject)
-                {
-                    case DomainTransferObject d:
-                        r.Children = _store.All<Connection>().Where(c => (c.RaSystem ?? d.Id) == d.Id).Select(c => (TransferObject)Map<CentralUnitConnectionTransferObject>(c)).ToArray();
-                        break;
-                    case CentralUnitConnectionTransferObject c:
-                        r.Children = units.Where(u => u.ConNumber == c.Id && (u.Parent ?? 0) == 0).Select(u => (TransferObject)UnitTo<UnitLiteTransferObject>(u)).ToArray();
-                        break;
-                    case CentralUnitTransferObject cu:
-                        r.Children = units.Where(u => u.Parent == cu.Id).Select(u => (TransferObject)UnitTo<UnitLiteTransferObject>(u)).ToArray();
-                        break;
-                    case UnitLiteTransferObject ul:
-                        r.Children = units.Where(u => u.Parent == ul.Id).Select(u => (TransferObject)UnitTo<UnitLiteTransferObject>(u)).ToArray();
-                        break;
-                    default:
-                        r.Children = new TransferObject[0];
-                        break;
-                }
-            });
+            // The children of the kinds asked for (see ChildrenOf in RcardService.Control.cs).
+            return Call<ChildrenResponse>(request, Need.Logon, (s, r) => r.Children = ChildrenOf(request.ParentObject, request.QueryTypes).ToArray());
         }
 
         public ReferencingObjectsResponse GetReferencingObjects(ReferencingObjectsRequest request)
@@ -257,7 +323,7 @@ namespace RcardServer
             {
                 foreach (var u in _store.All<Unit>())
                 {
-                    var text = $"Unit={u.Id}¤State={u.State}";
+                    var text = UnitStatusText(u, false);
                     Notify(x => x.EventsSubscribed, cb => cb.ExtraEventRaised(0, text));
                 }
             });
@@ -288,6 +354,19 @@ namespace RcardServer
                     if (request.IsSingleDrawingRequest)
                     {
                         r.Item = _drawings.TryGetValue(request.DrawingId, out var d) ? d : throw new ArgumentException("No such drawing: " + request.DrawingId);
+                        if (request.ReturnCopyOfDrawing)
+                        {
+                            // A new, unsaved drawing with the same contents (no ids: saving it makes new rows).
+                            r.Item = CopyOf(d);
+                            r.Item.Id = 0;
+                            r.Item.ChangedTimeStamp = null;
+                            foreach (var item in r.Item.Items ?? new DrawingItemTransferObject[0])
+                            {
+                                item.Id = 0;
+                                item.DrawingId = 0;
+                            }
+                        }
+
                         return;
                     }
 
@@ -302,7 +381,7 @@ namespace RcardServer
                         all = all.Take(request.PageSize);
                     }
 
-                    r.Items = all.ToArray();
+                    r.Items = request.DontLoadImages ? all.Select(d => { var c = CopyOf(d); c.BackgroundImage = null; return c; }).ToArray() : all.ToArray();
                 }
             });
         }
@@ -319,6 +398,7 @@ namespace RcardServer
                         case RequestAction.Add:
                             d = d ?? throw new ArgumentException("No drawing given.");
                             d.Id = _drawings.Count == 0 ? 1 : _drawings.Keys.Max() + 1;
+                            Stamp(d);
                             _drawings[d.Id] = d;
                             r.RowsAffected = 1;
                             r.Item = d;
@@ -330,6 +410,7 @@ namespace RcardServer
                                 throw new ArgumentException("No such drawing: " + d.Id);
                             }
 
+                            Stamp(d);
                             _drawings[d.Id] = d;
                             r.RowsAffected = 1;
                             r.Item = d;
@@ -379,8 +460,12 @@ namespace RcardServer
             Call<DefaultResponse>(request, Need.Logon, (s, r) => { });
 
         public DefaultResponse GetAlarmSystemAccessLevelNames(DefaultRequest request) =>
-            // No alarm system: no access level names.
-            Call<DefaultResponse>(request, Need.Logon, (s, r) => r.Data = "");
+            // The names of the alarm systems on that connection number, one a line ("" when none).
+            Call<DefaultResponse>(request, Need.Logon, (s, r) =>
+            {
+                var con = int.TryParse(Param<string>(request, "conNumber"), out var n) ? n : -1;
+                r.Data = string.Join(Environment.NewLine, _store.All<IAlarmSystem>().Where(a => a.FkCon == con).OrderBy(a => a.Id).Select(a => a.Name));
+            });
 
         public DrawingItemResponse CreateDrawingItem(DrawingItemRequest request)
         {
@@ -517,9 +602,12 @@ namespace RcardServer
             {
                 var window = _store.Find<StateWindow>(request.UpgradeStateWindowId) ?? throw new ArgumentException("No such state window: " + request.UpgradeStateWindowId);
                 var d = Map<DrawingTransferObject>(window);
+                d.BackgroundImage = window.Field1;
+                d.Items = new DrawingItemTransferObject[0];
                 lock (_drawings)
                 {
                     d.Id = _drawings.Count == 0 ? 1 : _drawings.Keys.Max() + 1;
+                    Stamp(d);
                     _drawings[d.Id] = d;
                 }
 
@@ -532,6 +620,31 @@ namespace RcardServer
             // Nothing to render: the work is done at once and reported to sessions following async work.
             return Call<DefaultResponse>(request, Need.Logon, (s, r) =>
                 Notify(x => x.AsyncWorkSubscribed, cb => cb.ServerWorkInfoEventRaised(request.WorkId, 0, 0, 100, 0, 0, 0, "Drawings published")));
+        }
+
+        // A new change stamp for a saved drawing; its new items get ids and the drawing's id.
+        private void Stamp(DrawingTransferObject d)
+        {
+            d.ChangedTimeStamp = DateTime.Now.ToString("yyyyMMddHHmmssfff");
+            var next = _drawings.Values.Where(x => x.Items != null).SelectMany(x => x.Items).Select(i => i.Id).DefaultIfEmpty(0).Max() + 1;
+            foreach (var item in d.Items ?? new DrawingItemTransferObject[0])
+            {
+                item.Id = item.Id == 0 ? next++ : item.Id;
+                item.DrawingId = d.Id;
+                item.ChangedTimeStamp = d.ChangedTimeStamp;
+            }
+        }
+
+        // A deep copy of a drawing (through the data contract), so a changed copy leaves the kept one alone.
+        private static DrawingTransferObject CopyOf(DrawingTransferObject d)
+        {
+            var serializer = new System.Runtime.Serialization.DataContractSerializer(typeof(DrawingTransferObject));
+            using (var stream = new System.IO.MemoryStream())
+            {
+                serializer.WriteObject(stream, d);
+                stream.Position = 0;
+                return (DrawingTransferObject)serializer.ReadObject(stream);
+            }
         }
 
         private TResponse RControlNotLicensed<TResponse>(DaldaLia.M5.RcardService.MessageBase.RequestBase request) where TResponse : DaldaLia.M5.RcardService.MessageBase.ResponseBase, new() =>

@@ -5,8 +5,9 @@
 // plain thing its name says on the in-memory rows.
 //
 // NOTE: the ElsWebAdmin search calls take a raw SQL fragment (sqlinject). This stand-in has no SQL
-// database and cannot run SQL: it ignores the fragment and returns the ids of all rows of that kind
-// (users for SearchCard, messages for SearchMessageUnit), paged ("page" is a page number of "pagesize").
+// database: SearchCard ignores the fragment and returns the ids of all users; SearchMessageUnit applies
+// it to its rows through SqlWhere (a small evaluator of such fragments). Both are paged ("page" is a
+// page number of "pagesize").
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -321,8 +322,40 @@ namespace RcardServer
 
         public DefaultResponse ElsWebAdmin_SearchMessageUnit(DefaultRequest request)
         {
-            // SQL fragment ignored (see the top of the file): all messages' ids, paged.
-            return Call<DefaultResponse>(request, Need.Logon, (s, r) => r.Data = Page(_store.Ids(typeof(InfoMessage)), request));
+            // The SQL fragment is applied (SqlWhere) to each message joined with its target units (a message
+            // without units gives one row with empty unit columns); the matching messages' ids, paged.
+            return Call<DefaultResponse>(request, Need.Logon, (s, r) =>
+            {
+                var sql = Param<string>(request, "sqlinject");
+                var units = _store.All<Unit>();
+                var relations = _store.All<MessageRelation>().Where(m => m.RelationType == 0).ToList();
+                var ids = _store.All<InfoMessage>().Where(m =>
+                {
+                    var targets = relations.Where(x => x.FkMessage == m.Id).Select(x => units.FirstOrDefault(u => u.Id == x.FkRelation)).Where(u => u != null).DefaultIfEmpty();
+                    return targets.Any(u => SqlWhere.Matches(sql, c => MessageUnitColumn(m, u, c)));
+                }).Select(m => m.Id).OrderBy(i => i).ToList();
+                r.Data = Page(ids, request);
+            });
+        }
+
+        // A column of the message search (IWMessageSearchUnit's names); IsPanel: the unit is an entrance panel.
+        private static object MessageUnitColumn(InfoMessage m, Unit u, string column)
+        {
+            switch (column.ToLowerInvariant())
+            {
+                case "pkmessage": return m.Id;
+                case "messagetype": return m.MessageType;
+                case "timecreated": return m.TimeCreated;
+                case "timepublishstart": return m.TimePublishStart;
+                case "timepublishend": return m.TimePublishEnd;
+                case "messagetitel": return m.MessageTitel;
+                case "showweb": return m.ShowWeb;
+                case "pkunitnumber": return u?.Id;
+                case "name": return u?.Name;
+                case "type": return u?.Type;
+                case "ispanel": return u == null ? (object)null : new[] { "117", "118", "134", "136" }.Contains(u.Type) ? 1 : 0;
+                default: throw new FormatException("Invalid column name '" + column + "'.");
+            }
         }
 
         private static QueryObject Page(List<int> ids, DefaultRequest request)

@@ -254,7 +254,7 @@ namespace RcardServer
 
         public LogonResponse Logon(LogonRequest request)
         {
-            return Call<LogonResponse>(request, Need.Known, (s, r) =>
+            var response = Call<LogonResponse>(request, Need.Known, (s, r) =>
             {
                 if (request.IsReusingExistingLogon)
                 {
@@ -277,6 +277,14 @@ namespace RcardServer
                 r.SystemName = _seed.SystemName;
                 SessionsChanged();
             });
+
+            // A refused logon is the last call of its connection (the web app then only disconnects).
+            if (response.MessageResponse == MessageResponseType.Failure)
+            {
+                ConnectionCloser.CloseAfterReply();
+            }
+
+            return response;
         }
 
         public LogonResponse LogonUser(LogonRequest request)

@@ -3,6 +3,7 @@
 //
 // The columns of the views that are not plain copies of their base table's columns: each is filled from
 // the related rows the way its name says (a plain reading of the names, not the real server's views).
+using System.Collections.Generic;
 using System.Linq;
 using RaEntityFrameworkContext.Fenvatia.Models;
 using RaEntityFrameworkContext.Fenvatia.Models.Els;
@@ -11,6 +12,63 @@ namespace RcardServer
 {
     internal static class ViewRules
     {
+        /// <summary>
+        /// Rows of the views made from several tables (null for any other type): VMessageUser and VMessageUnit
+        /// are a message's user (RelationType 1) and unit (0) relations with the user's or unit's columns and
+        /// its id; VMessageInfo counts per message (read: relation state past 1, new; signed: a Signed date).
+        /// </summary>
+        public static List<DbBase> Joined(DataStore store, System.Type t)
+        {
+            if (t != typeof(VMessageUser) && t != typeof(VMessageUnit) && t != typeof(VMessageInfo))
+            {
+                return null;
+            }
+
+            var relations = store.RowsOf(typeof(MessageRelation)).Cast<MessageRelation>().ToList();
+            if (t == typeof(VMessageUser))
+            {
+                return relations.Where(r => r.RelationType == 1)
+                    .Select(r => new { r, u = store.RowsOf(typeof(User)).Cast<User>().FirstOrDefault(x => x.Id == r.FkRelation) })
+                    .Where(x => x.u != null)
+                    .Select(x => (DbBase)new VMessageUser
+                    {
+                        Id = x.u.Id, FkMessage = x.r.FkMessage, FirstName = x.u.FirstName, LastName = x.u.LastName,
+                        Status = x.u.Status, Type = x.u.Type,
+                        IsRead = (x.r.State ?? 0) > 1 ? 1 : 0, IsSigned = string.IsNullOrEmpty(x.r.Signed) ? 0 : 1
+                    }).ToList();
+            }
+
+            if (t == typeof(VMessageUnit))
+            {
+                return relations.Where(r => r.RelationType == 0)
+                    .Select(r => new { r, u = store.RowsOf(typeof(Unit)).Cast<Unit>().FirstOrDefault(x => x.Id == r.FkRelation) })
+                    .Where(x => x.u != null)
+                    .Select(x => (DbBase)new VMessageUnit { Id = x.u.Id, FkMessage = x.r.FkMessage, Name = x.u.Name, Type = x.u.Type })
+                    .ToList();
+            }
+
+            var documents = store.RowsOf(typeof(Document)).Cast<Document>().ToList();
+            var today = System.DateTime.Now.ToString("yyyyMMdd");
+            return store.RowsOf(typeof(InfoMessage)).Cast<InfoMessage>().Select(m =>
+            {
+                var users = relations.Where(r => r.FkMessage == m.Id && r.RelationType == 1).ToList();
+                var docs = documents.Where(d => d.Id == m.FkDocument || d.Id == m.FkHeaderDocument).ToList();
+                return (DbBase)new VMessageInfo
+                {
+                    Id = m.Id,
+                    UserTotal = users.Count,
+                    UserRead = users.Count(r => (r.State ?? 0) > 1),
+                    UserSigned = users.Count(r => !string.IsNullOrEmpty(r.Signed)),
+                    PanelTotal = relations.Count(r => r.FkMessage == m.Id && r.RelationType == 0),
+                    Active = string.Compare(m.TimePublishStart ?? "", today, System.StringComparison.Ordinal) <= 0
+                             && string.Compare(today, string.IsNullOrEmpty(m.TimePublishEnd) ? "99991231" : m.TimePublishEnd, System.StringComparison.Ordinal) <= 0 ? 1 : 0,
+                    HasImage = docs.Any(d => d.DocumentType != 4 && d.DocumentImage?.Length > 0) ? 1 : 0,
+                    HasPdf = docs.Any(d => d.DocumentType == 4 && d.DocumentImage?.Length > 0) ? 1 : 0,
+                    DataSize = docs.Sum(d => (d.DocumentImage?.Length ?? 0) + (d.DocumentText?.Length ?? 0))
+                };
+            }).ToList();
+        }
+
         public static void Fill(DataStore store, DbBase source, DbBase view)
         {
             switch (view)
@@ -25,7 +83,7 @@ namespace RcardServer
                     var period = store.RowsOf(typeof(DEBPeriod)).Cast<DEBPeriod>().Where(p => p.FkUser == user.Id && p.State < 3).OrderBy(p => p.Id).LastOrDefault();
                     u.PeriodId = period?.Id;
                     u.PeriodEndDate = period?.EndDate;
-                    u.MessageCount = store.RowsOf(typeof(MessageRelation)).Cast<MessageRelation>().Count(m => m.FkRelation == user.Id);
+                    u.MessageCount = store.RowsOf(typeof(MessageRelation)).Cast<MessageRelation>().Count(m => m.RelationType == 1 && m.FkRelation == user.Id);
                     break;
                 case VElsCard c:
                     // Held cards show in the entrance panel's register; cards in a card group can book.

@@ -11,6 +11,7 @@ namespace WebAppELS.Controllers
 {
     public class RcardLanguageController : ApiController
     {
+        [Route("api/rcardlanguage")]
         public HttpResponseMessage Get()
         {
             string repLang = "EN";

@@ -1,0 +1,12 @@
+// Placeholder: the Web helper overwrites this file with its calls.
+using DaldaLia.M5.RcardService.Proxy;
+
+namespace Proxy.Example
+{
+    static partial class Program
+    {
+        static void WebCalls(Provider provider)
+        {
+        }
+    }
+}
