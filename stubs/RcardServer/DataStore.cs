@@ -67,6 +67,14 @@ namespace RcardServer
                     row.Id = NextId(table);
                 }
 
+                // A stored row has its stamp (rowversion) from the start, as in the database.
+                var stamp = row.GetType().GetProperty("RaStamp");
+                if (stamp != null && stamp.PropertyType == typeof(string) && stamp.CanWrite && stamp.GetValue(row) == null)
+                {
+                    stamp.SetValue(row, "/" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + "-" + (++_stamp).ToString("D6"));
+                }
+
+                ViewRules.FillColumns(row);
                 table.Add(row);
             }
         }
@@ -189,12 +197,14 @@ namespace RcardServer
                 nav.SetValue(row, null);
             }
 
+            // (a stamp as the client's ValidateRaStamp takes it: "/" first, 20 to 99 characters)
             var stamp = row.GetType().GetProperty("RaStamp");
             if (stamp != null && stamp.PropertyType == typeof(string) && stamp.CanWrite)
             {
-                stamp.SetValue(row, DateTime.Now.ToString("yyyyMMddHHmmss") + "-" + (++_stamp));
+                stamp.SetValue(row, "/" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + "-" + (++_stamp).ToString("D6"));
             }
 
+            ViewRules.FillColumns(row);
             var table = Table(type);
             if (row.Id == 0)
             {
@@ -464,7 +474,7 @@ namespace RcardServer
             var own = Table(t);
             var ownIds = new HashSet<int>(own.Select(r => r.Id));
             var rows = new List<DbBase>(own);
-            foreach (var source in Table(b).Where(r => !ownIds.Contains(r.Id)))
+            foreach (var source in Table(b).Where(r => !ownIds.Contains(r.Id) && ViewRules.Shows(this, r, t)))
             {
                 var view = (DbBase)Activator.CreateInstance(t);
                 CopyMembers(source, view);

@@ -155,6 +155,7 @@ namespace RcardServer
                 {
                     var t = Map<OfflineUnitTransferObject>(o);
                     t.Address = o.Address?.ToString();
+                    t.Type = int.TryParse(o.Type, out var type) && Enum.IsDefined(typeof(UnitType), type) ? (UnitType)type : UnitType.AcUni;
                     t.DomainId = o.RaSystem?.ToString();
                     t.Position = o.Pos;
                     t.SyncStatus = o.UnitSyncStatus ?? 0;
@@ -473,7 +474,8 @@ namespace RcardServer
             {
                 lock (_drawings)
                 {
-                    if (!_drawings.ContainsKey(request.CurrentDrawingId))
+                    // 0: a new drawing not saved yet.
+                    if (request.CurrentDrawingId != 0 && !_drawings.ContainsKey(request.CurrentDrawingId))
                     {
                         throw new ArgumentException("No such drawing: " + request.CurrentDrawingId);
                     }
@@ -482,31 +484,40 @@ namespace RcardServer
                 DrawingItemTransferObject item;
                 if (request.DrawingTemplateObject != null)
                 {
-                    item = new DrawingLinkToDrawingTransferObject();
+                    item = new DrawingLinkToDrawingTransferObject { ReferencedDrawing = request.DrawingTemplateObject, Name = request.DrawingTemplateObject.Name };
                 }
                 else if (request.UnitLiteTemplateObject != null)
                 {
-                    item = new DrawingDoorTransferObject();
+                    item = new DrawingDoorTransferObject { Unit = request.UnitLiteTemplateObject, Name = request.UnitLiteTemplateObject.Name };
                 }
                 else if (request.CameraTemplateObject != null)
                 {
-                    item = new DrawingCameraTransferObject();
+                    item = new DrawingCameraTransferObject { Camera = request.CameraTemplateObject, Name = request.CameraTemplateObject.Name };
                 }
                 else if (request.AlarmAreaTemplateObject != null)
                 {
-                    item = new DrawingAlarmAreaTransferObject();
+                    item = new DrawingAlarmAreaTransferObject { AlarmArea = request.AlarmAreaTemplateObject, Name = request.AlarmAreaTemplateObject.Name };
                 }
                 else if (request.AlarmSectionTemplateObject != null)
                 {
-                    item = new DrawingAlarmSectionTransferObject();
+                    item = new DrawingAlarmSectionTransferObject { AlarmSection = request.AlarmSectionTemplateObject, Name = request.AlarmSectionTemplateObject.Name };
                 }
                 else if (request.AttendanceAreaTemplateObject != null)
                 {
-                    item = new DrawingAttendanceAreaTransferObject();
+                    item = new DrawingAttendanceAreaTransferObject { AttendanceArea = request.AttendanceAreaTemplateObject, Name = request.AttendanceAreaTemplateObject.Name };
                 }
                 else
                 {
                     throw new ArgumentException("No template object given.");
+                }
+
+                // A new unsaved item on that drawing, showing its template object under the object's name.
+                item.DrawingId = request.CurrentDrawingId;
+                // Every setting of the new item starts at its default (off, full icon size).
+                foreach (var prop in item.GetType().GetProperties().Where(x => x.CanWrite && x.PropertyType.Name.EndsWith("PropertyTransferObject") && x.GetValue(item) == null))
+                {
+                    prop.SetValue(item, prop.PropertyType == typeof(DrawingItemIconSizePropertyTransferObject)
+                        ? new DrawingItemIconSizePropertyTransferObject { IconSizeInPercent = 100 } : Activator.CreateInstance(prop.PropertyType));
                 }
 
                 r.NewDrawingItem = item;
@@ -528,6 +539,7 @@ namespace RcardServer
                                 icon.Id = _icons.Count == 0 ? 1 : _icons.Keys.Max() + 1;
                             }
 
+                            icon.ChangedTimeStamp = DateTime.Now.ToString("yyyyMMddHHmmssfff");
                             _icons[icon.Id] = icon;
                             r.Icon = icon;
                             break;

@@ -5,9 +5,8 @@
 // plain thing its name says on the in-memory rows.
 //
 // NOTE: the ElsWebAdmin search calls take a raw SQL fragment (sqlinject). This stand-in has no SQL
-// database: SearchCard ignores the fragment and returns the ids of all users; SearchMessageUnit applies
-// it to its rows through SqlWhere (a small evaluator of such fragments). Both are paged ("page" is a
-// page number of "pagesize").
+// database: SearchCard and SearchMessageUnit apply it to their rows through SqlWhere (a small evaluator
+// of such fragments). Both are paged ("page" is a page number of "pagesize").
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -169,11 +168,11 @@ namespace RcardServer
 
         public DefaultResponse SendPreBookings(DefaultRequest request)
         {
-            // Hands the units' pending bookings to them: new ones (state 0) become sent (1), cancelled sent
-            // ones (2) are removed. 0 = done.
+            // Hands the units' pending bookings to them (units listed with ',', ';' or '¤'): new ones (state 0)
+            // become sent (1), cancelled sent ones (2) are removed. 0 = done.
             return Call<DefaultResponse>(request, Need.Logon, (s, r) =>
             {
-                var units = (Param<string>(request, "units") ?? "").Split(new[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries)
+                var units = (Param<string>(request, "units") ?? "").Split(new[] { ',', ';', '¤' }, StringSplitOptions.RemoveEmptyEntries)
                     .Select(u => int.TryParse(u.Trim(), out var id) ? id : -1).ToList();
                 var areas = _store.All<ZBookArea>().Where(a => a.FkUnit.HasValue && units.Contains(a.FkUnit.Value)).ToList();
                 foreach (var a in areas.Where(a => (a.State ?? 0) == 0))
@@ -316,8 +315,37 @@ namespace RcardServer
 
         public DefaultResponse ElsWebAdmin_SearchCard(DefaultRequest request)
         {
-            // SQL fragment ignored (see the top of the file): all users' ids, paged.
-            return Call<DefaultResponse>(request, Need.Logon, (s, r) => r.Data = Page(_store.Ids(typeof(VElsUser)), request));
+            // The SQL fragment is applied (SqlWhere) to each user joined with its cards (a user without cards
+            // gives one row with empty card columns); the matching users' ids, paged.
+            return Call<DefaultResponse>(request, Need.Logon, (s, r) =>
+            {
+                var sql = Param<string>(request, "sqlinject");
+                var cards = _store.All<Card>();
+                var ids = _store.All<User>().Where(u => cards.Where(c => c.FkUserNumber == u.Id).DefaultIfEmpty()
+                    .Any(c => SqlWhere.Matches(sql, col => CardUserColumn(u, c, col)))).Select(u => u.Id).OrderBy(i => i).ToList();
+                r.Data = Page(ids, request);
+            });
+        }
+
+        // A column of the card search (IWCardUser's names): the user's, else its card's.
+        private static object CardUserColumn(User u, Card c, string column)
+        {
+            switch (column.ToLowerInvariant())
+            {
+                case "pkusernumber": return u.Id;
+                case "lastname": return u.LastName;
+                case "fkdepartment": return u.FkDepartment;
+                case "fkusergroup": return u.FkUserGroup;
+                case "status": return u.Status;
+                case "type": return c?.Type;
+                case "cardidentity": return c?.CardIdentity;
+                case "blocked": return c?.Blocked;
+                case "dateperiods": return c?.DatePeriods;
+                case "phonetele": return c?.PhoneTele;
+                case "fieldex1": return c?.FieldEx1;
+                case "fieldex2": return c?.FieldEx2;
+                default: throw new FormatException("Invalid column name '" + column + "'.");
+            }
         }
 
         public DefaultResponse ElsWebAdmin_SearchMessageUnit(DefaultRequest request)

@@ -25,6 +25,13 @@ namespace RcardServer
         public int MaxSessions { get; set; }
     }
 
+    // Reads every public column of a row, also those an entity does not mark as DataMember (its DataContract would skip them).
+    internal sealed class AllColumns : Newtonsoft.Json.Serialization.DefaultContractResolver
+    {
+        protected override IList<Newtonsoft.Json.Serialization.JsonProperty> CreateProperties(Type type, MemberSerialization memberSerialization) =>
+            base.CreateProperties(type, MemberSerialization.OptOut);
+    }
+
     public class Seed
     {
         public string SystemName { get; set; } = "System";
@@ -62,7 +69,7 @@ namespace RcardServer
                                ?? throw new InvalidDataException("Seed: unknown entity type " + table.Name);
                     foreach (var row in (JArray)table.Value)
                     {
-                        store.Add((DbBase)row.ToObject(type, JsonSerializer.CreateDefault()));
+                        store.Add((DbBase)row.ToObject(type, JsonSerializer.CreateDefault(new JsonSerializerSettings { ContractResolver = new AllColumns() })));
                     }
                 }
             }

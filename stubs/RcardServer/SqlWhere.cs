@@ -4,7 +4,8 @@
 // The ElsWebAdmin search calls take a fragment of an SQL WHERE clause (" and a='x' and (b is null or b != 2)").
 // This evaluates such a fragment on one row given as named columns, the way SQL Server would for the
 // forms the client writes: = != <> > < >= <=, IS [NOT] NULL, [NOT] LIKE with %, [NOT] IN (...), NOT,
-// AND, OR, parentheses, [bracketed] names, isnull(col, value), quoted and plain values. Names and text
+// AND, OR, parentheses, [bracketed] names, isnull(col, value), len, substring, getdate, convert(type, date,
+// 112), quoted and plain values. Names and text
 // compare without case; a value that reads as a number on both sides compares as a number; a comparison
 // with NULL is unknown (three-valued logic), and only a true result matches.
 using System;
@@ -274,6 +275,50 @@ namespace RcardServer
                     var fallback = Operand();
                     Expect(")");
                     return value ?? fallback;
+                }
+
+                // len(a), substring(a, start, length), getdate() and convert(type, date, 112) (the date as yyyyMMdd).
+                if (tok.Equals("len", StringComparison.OrdinalIgnoreCase) && Accept("("))
+                {
+                    var value = Operand();
+                    Expect(")");
+                    return value == null ? null : (object)(decimal)Text(value).TrimEnd().Length;
+                }
+
+                if (tok.Equals("substring", StringComparison.OrdinalIgnoreCase) && Accept("("))
+                {
+                    var value = Operand();
+                    Expect(",");
+                    var start = Convert.ToInt32(Operand());
+                    Expect(",");
+                    var length = Convert.ToInt32(Operand());
+                    Expect(")");
+                    var text = value == null ? null : Text(value);
+                    var from = text == null ? 0 : Math.Min(Math.Max(start - 1, 0), text.Length);
+                    return text?.Substring(from, Math.Max(0, Math.Min(length, text.Length - from)));
+                }
+
+                if (tok.Equals("getdate", StringComparison.OrdinalIgnoreCase) && Accept("("))
+                {
+                    Expect(")");
+                    return DateTime.Now;
+                }
+
+                if (tok.Equals("convert", StringComparison.OrdinalIgnoreCase) && Accept("("))
+                {
+                    Pos++; // the type, e.g. varchar(10)
+                    if (Accept("("))
+                    {
+                        Pos++;
+                        Expect(")");
+                    }
+
+                    Expect(",");
+                    var value = Operand();
+                    Expect(",");
+                    Operand(); // the style (112: yyyyMMdd)
+                    Expect(")");
+                    return value is DateTime d ? d.ToString("yyyyMMdd", CultureInfo.InvariantCulture) : value;
                 }
 
                 return _column(tok);

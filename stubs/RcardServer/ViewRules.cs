@@ -12,6 +12,23 @@ namespace RcardServer
 {
     internal static class ViewRules
     {
+        // Users show in VElsBookUser only with a booking right (the view joins users with their rights).
+        public static bool Shows(DataStore store, DbBase source, System.Type view)
+        {
+            return view != typeof(VElsBookUser) || store.RowsOf(typeof(VElsBookingRight)).Cast<VElsBookingRight>().Any(r => r.PkUserNumber == source.Id);
+        }
+
+        // Columns the server fills itself when a row is stored: a card's raw identity bytes (16, from its CardIdentity text).
+        public static void FillColumns(DbBase row)
+        {
+            if (row is Card card && card.CardIdentityRaw == null)
+            {
+                card.CardIdentityRaw = new byte[16];
+                var text = System.Text.Encoding.ASCII.GetBytes(card.CardIdentity ?? "");
+                System.Array.Copy(text, card.CardIdentityRaw, System.Math.Min(16, text.Length));
+            }
+        }
+
         /// <summary>
         /// Rows of the views made from several tables (null for any other type): VMessageUser and VMessageUnit
         /// are a message's user (RelationType 1) and unit (0) relations with the user's or unit's columns and
@@ -84,6 +101,16 @@ namespace RcardServer
                     u.PeriodId = period?.Id;
                     u.PeriodEndDate = period?.EndDate;
                     u.MessageCount = store.RowsOf(typeof(MessageRelation)).Cast<MessageRelation>().Count(m => m.RelationType == 1 && m.FkRelation == user.Id);
+                    // Register: one of the user's held cards has BlockRegInfo 0; card booking: one is in a card group;
+                    // booking right: a booking right row of the user, or an access group (ELSAssigned) named in the
+                    // card group's options ("¤FkAccessgroups=1,2").
+                    var cards = store.RowsOf(typeof(Card)).Cast<Card>().Where(c => c.FkUserNumber == user.Id).ToList();
+                    u.ShowRegister = cards.Any(c => c.Type != 4 && c.BlockRegInfo == 0) ? 1 : 0;
+                    u.HasCardBooking = cards.Any(c => c.FkBookCardGroup > 0) ? 1 : 0;
+                    var accessIds = (group?.Options ?? "").Split('¤').Where(o => o.StartsWith("FkAccessgroups=", System.StringComparison.OrdinalIgnoreCase))
+                        .SelectMany(o => o.Substring(15).Split(',')).Select(x => int.TryParse(x.Trim(), out var i) ? i : -1).ToList();
+                    u.HasBookingRight = store.RowsOf(typeof(VElsBookingRight)).Cast<VElsBookingRight>().Any(r => r.PkUserNumber == user.Id && r.ELSAssigned > 0)
+                        || store.RowsOf(typeof(AccessGroup)).Cast<AccessGroup>().Any(g => accessIds.Contains(g.Id) && g.ELSAssigned > 0) ? 1 : 0;
                     break;
                 case VElsCard c:
                     // Held cards show in the entrance panel's register; cards in a card group can book.
@@ -113,6 +140,20 @@ namespace RcardServer
                     var selection = store.RowsOf(typeof(VElsSelection)).Cast<VElsSelection>().FirstOrDefault(s => s.PkObject == b.PkObject);
                     b.PkSelection = selection?.SelectionId ?? 0;
                     b.SelectionName = selection?.SelectionName;
+                    var booker = store.RowsOf(typeof(User)).Cast<User>().FirstOrDefault(x => x.Id == b.PkUserNumber);
+                    b.FirstName = booker?.FirstName;
+                    b.LastName = booker?.LastName;
+                    b.Type = booker?.Type ?? 0;
+                    break;
+                case VElsBookUser bu:
+                    var right = store.RowsOf(typeof(VElsBookingRight)).Cast<VElsBookingRight>().First(r => r.PkUserNumber == bu.Id);
+                    bu.PkAccessGroup = right.PkAccessGroup;
+                    bu.AccessStartDate = right.StartDate;
+                    bu.AccessEndDate = right.EndDate;
+                    bu.BookObjectId = right.PkObject;
+                    bu.SelectionId = right.SelectionId;
+                    bu.RaSystem = right.RaSystem;
+                    bu.Unit = right.Unit;
                     break;
             }
         }

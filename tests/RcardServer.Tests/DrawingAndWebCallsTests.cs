@@ -51,7 +51,7 @@ namespace RcardServer.Tests
             var p = LoggedOn();
             var drawings = new DrawingProvider(p.Proxy, new Quiet());
             var drawing = new DrawingModel { Name = "Plan 1", BackgroundImageBytes = Png(7) };
-            var door = drawings.CreateDrawingItem(drawing, new UnitLiteModel { Id = 2, UnitId = 2, Name = "Entre" });
+            var door = drawings.CreateDrawingItem(drawing, p.GetUnitsThatSupportDrawings().Single(u => u.Name == "Entre"));
             Assert.IsType<DrawingDoorModel>(door);
             drawing.Items.Add(door);
 
@@ -59,7 +59,7 @@ namespace RcardServer.Tests
             Assert.True(drawing.Id > 0);
             Assert.NotNull(drawing.ChangedTimeStamp);
             var listed = drawings.GetDrawings().Single(d => d.Id == drawing.Id);
-            Assert.Null(listed.BackgroundImageBytes);
+            Assert.Null(listed.BackgroundImage);
             Assert.Equal(7, ImageSerializer.FromByteArray(drawings.GetDrawingBackground(drawing.Id)).Width);
 
             drawing.Name = "Plan 1b";

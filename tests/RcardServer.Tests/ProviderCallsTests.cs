@@ -1,15 +1,23 @@
+// Provider's system, unit, alarm, camera and event calls through 006's own Provider against the stand-in.
 using System;
+using System.Collections.Concurrent;
 using System.Linq;
-using System.Threading.Tasks;
+using System.ServiceModel;
+using System.Threading;
+using DaldaLia.M5.DataAccessContract.RaCliCommand;
+using DaldaLia.M5.LanguageServices;
 using DaldaLia.M5.LoggingContract;
 using DaldaLia.M5.RcardModel;
 using DaldaLia.M5.RcardService.Proxy;
+using M5ServerTypes.Types;
+using SystemResources;
 using Xunit;
 
 namespace RcardServer.Tests
 {
     public class ProviderCallsTests : IClassFixture<HostFixture>
     {
+        private static readonly RcardSystemModel Demo = new RcardSystemModel { SystemName = "Demo" };
         private readonly RcardHost _host;
 
         public ProviderCallsTests(HostFixture fixture)
@@ -17,26 +25,258 @@ namespace RcardServer.Tests
             _host = fixture.Host;
         }
 
-        private Provider LoggedOn()
+        [Fact]
+        public void LogonVariants()
+        {
+            var p = LoggedOn();
+            Assert.Equal(RcardService.ContractVersion, p.GetServiceVersion());
+
+            var other = Connected();
+            other.LogonSilently(p.Proxy.SessionAccessToken, 1);
+            Assert.Equal("admin", other.ConnectionDetails.UserName);
+            other.DoubleLogon("viewer", "viewer");
+            Assert.Equal("viewer", other.ConnectionDetails.UserName);
+            Assert.Contains("another operator", Assert.Throws<ApplicationException>(() => other.DoubleLogon("admin", "admin")).Message);
+            other.Logoff();
+            Assert.Null(other.ConnectionDetails.UserName);
+
+            var web = Connected(user: true);
+            web.LogonUser(Demo, 1, "admin", "admin", "anna", "anna");
+            Assert.Equal(1, web.Proxy.PkUserNumber);
+            web.LogoffUser();
+
+            var ex = Connected(user: true);
+            ex.LogonUserEx(Demo, 1, "admin", "admin", "anna", "", out var secStart);
+            Assert.False(string.IsNullOrEmpty(secStart));
+            Assert.NotEmpty(new DatabaseProvider(ex.Proxy).Select<RaEntityFrameworkContext.Fenvatia.Models.Unit>());
+            var wrong = Connected(user: true);
+            Assert.Contains("web user", Assert.Throws<ApplicationException>(() => wrong.LogonUser(Demo, 1, "admin", "admin", "anna", "wrong")).Message);
+            Abort(p);
+            Abort(ex);
+            Abort(wrong);
+        }
+
+        [Theory]
+        [InlineData("admin", true)]
+        [InlineData("viewer", false)]
+        public void CacheAndPermissionPerOperator(string op, bool mayControlDoors)
+        {
+            var p = LoggedOn(op);
+            p.SetCacheData("layout", op + "-1");
+            p.GetCacheData("layout", out var value);
+            Assert.Equal(op + "-1", value);
+            Assert.Equal(mayControlDoors, p.GetSecurityPermission(ApplicationFeature.DoorControl).Write);
+            Abort(p);
+        }
+
+        [Fact]
+        public void SystemTreeAndUnits()
+        {
+            var p = LoggedOn();
+            var domain = p.GetAllDomains().Single();
+            var connection = p.GetCentralUnitConnections(domain).Single();
+            var central = p.GetCentralUnits(connection.Id, 0).Single();
+            Assert.Equal("Central 1", central.Name);
+            Assert.Empty(p.GetCentralUnits(central));
+            Assert.Equal(new[] { 1, 2, 3 }, p.GetUnits(connection).Select(u => u.Id).OrderBy(i => i));
+            Assert.Equal(new[] { 2, 3 }, p.GetUnitsThatSupportDrawings().Select(u => u.Id));
+            Assert.Equal(1, p.GetUnit(2).ParentUnitId);
+            Assert.Equal(3, p.GetAllUnits().Count);
+            Assert.Equal(new[] { "Entre", "Tvattstuga" }, p.GetTerminalBusUnits(central.Id).Select(t => t.Name));
+            Assert.Equal(SystemResources.Unit.UnitType.Ac11C, p.GetTerminalBusUnit(2).UnitType);
+            Assert.Equal(1, p.GetSystemTreeConnections().Single().SystemId);
+
+            var children = p.GetChildren(central, ChildRelationObjectTypes.All);
+            Assert.Equal(new[] { "UnitLiteModel", "UnitLiteModel", "AlarmAreaModel", "AttendanceAreaModel" }, children.Select(c => c.GetType().Name));
+            Assert.Single(p.GetChildren(central, ChildRelationObjectTypes.AttendanceArea));
+            Assert.IsType<CentralUnitConnectionModel>(p.GetChildren(domain, ChildRelationObjectTypes.All).Single());
+            Assert.True(p.GetChildRelation(central, ChildRelationObjectTypes.Unit).HasChildren);
+            Assert.False(p.GetChildRelation(p.GetUnits(central.Id).First(u => u.Id == 2), ChildRelationObjectTypes.All).HasChildren);
+            Abort(p);
+        }
+
+        [Fact]
+        public void AlarmAttendanceAndEventWindowData()
+        {
+            var p = LoggedOn();
+            var section = p.GetUnitsInputsByAlarmArea(1, 1).Single();
+            Assert.Equal("Magnetkontakt", section.TypeName);
+            Assert.Equal(2, section.CompositeId.UnitId);
+            Assert.Empty(p.GetUnitsInputsByAlarmArea(3, 0));
+            Assert.Equal(101, p.GetAllAlarmRefs().Single().AlarmAddress);
+            Assert.Equal("Ring vakten", p.GetAlarmTextRefs().Single().ActionMessage);
+            Assert.Equal(1, p.GetIAlarmRefs().Single().FkZone);
+            Assert.Equal("Inbrott", p.GetIAlarmTypes().Single().Name);
+            Assert.Equal(1, p.GetIAlarmInputTypes().Single().IAlarmTypeON);
+            Assert.Equal(1, p.GetZones().Single().ConnectionId);
+            Assert.Equal(1, p.GetAttendanceAreas().Single().UnitId);
+            Assert.Equal("Alla handelser", p.GetEventWindows().Single().EventWindowName);
+            Abort(p);
+        }
+
+        [Fact]
+        public void OfflineUnitLogDataSetsItsStamp()
+        {
+            var p = LoggedOn();
+            Assert.Equal("7", p.GetOfflineUnits(1).Single().Address);
+            Assert.Empty(p.GetOfflineUnits(2));
+            p.SetOfflineUnitData(1, 7, new byte[] { 1, 2 }, 2, "stamp-9", "", 1, 2, 3);
+            Assert.Equal("stamp-9", p.GetOfflineUnitBinaryData(1, 1, true).SyncStamp);
+            Assert.Contains("address", Assert.Throws<ApplicationException>(() => p.SetOfflineUnitData(1, 8, new byte[0], 0, "x", "", 0, 0, 0)).Message);
+            Assert.Contains("No such offline unit", Assert.Throws<ApplicationException>(() => p.GetOfflineUnitBinaryData(2, 1, false)).Message);
+            Abort(p);
+        }
+
+        [Fact]
+        public void VideoSystemsAndCameras()
+        {
+            var p = LoggedOn();
+            var system = p.GetAllVideoSystems().Single();
+            Assert.Equal(554, p.GetVideoSystem(system.Id).PortNumber);
+            var camera = p.GetCameras(system).Single();
+            Assert.Equal(system.Id, camera.VideoSystemId);
+            Assert.Equal("cam-entre", p.GetCamera(camera.Id).CameraId);
+            Assert.Contains("No such camera", Assert.Throws<ApplicationException>(() => p.GetCamera(system.Id)).Message);
+
+            Assert.True(p.ControlUnit(new CameraCommand(camera.Id, system.Id, CameraCommand.CommandType.InActivate)));
+            Assert.False(p.GetCamera(camera.Id).IsEnabled);
+            Assert.True(p.ControlUnit(new CameraCommand(camera.Id, system.Id, CameraCommand.CommandType.Activate)));
+            Abort(p);
+        }
+
+        [Fact]
+        public void DoorCommandStateReachesSubscriberAndDoorStatus()
+        {
+            var p = LoggedOn();
+            var quiet = LoggedOn();
+            var extras = new BlockingCollection<ExtraEvent>();
+            var events = new BlockingCollection<RaEvent>();
+            var heard = 0;
+            p.ExtraEventAdded += (s, e) => extras.Add(e);
+            p.EventAdded += (s, e) => events.Add(e);
+            quiet.ExtraEventAdded += (s, e) => Interlocked.Increment(ref heard);
+            p.SubscribeToEvents();
+            var door = new DoorStatus(new DrawingDoorModel { Unit = p.GetUnits(1).First(u => u.Id == 3) }, new DrawingModel(), new Texts());
+
+            Assert.True(p.ControlUnit(new DoorCommand(3, DoorControl.Unlock)));
+            Assert.Equal("admin: Unlock Tvattstuga", Next(events).Message);
+            Feed(door, Next(extras));
+            Assert.True(door.IsDoorUnLocked);
+            Assert.False(door.HasComError);
+            Assert.Equal("#62138", door.AlarmStatusMessage);
+
+            Assert.True(p.ControlUnit(new DoorCommandUser(3, DoorControl.Lock) { PkUser = 1 }));
+            Next(events);
+            Feed(door, Next(extras));
+            Assert.False(door.IsDoorUnLocked);
+
+            p.ForceRefreshAllStates();
+            var states = Enumerable.Range(0, 3).Select(_ => Next(extras).EventArguments).ToList();
+            Assert.Contains("Unit=3¤State=1¤Door=Lock¤Unlocked=0", states);
+            Assert.Contains("Unit=1¤State=1", states);
+
+            p.UnsubscribeToEvents();
+            p.ControlUnit(new DoorCommand(3, DoorControl.Normal));
+            Thread.Sleep(300);
+            Assert.Empty(extras);
+            Assert.Equal(0, heard);
+            Abort(p);
+            Abort(quiet);
+        }
+
+        [Fact]
+        public void ZoneSectionAndAttendanceCommandsReachSubscriber()
+        {
+            var p = LoggedOn();
+            var zones = new BlockingCollection<RaAlarmAreaEvent>();
+            var counts = new BlockingCollection<RaAttendanceEvent>();
+            var events = new BlockingCollection<RaEvent>();
+            p.ZoneEventAdded += (s, e) => zones.Add(e);
+            p.AttendanceEventAdded += (s, e) => counts.Add(e);
+            p.EventAdded += (s, e) => events.Add(e);
+            p.SubscribeToEvents();
+
+            Assert.True(p.ControlUnit(new AlarmZoneCommand(1, 2)));
+            var zone = Next(zones);
+            Assert.Equal(1, zone.ZoneNumber);
+            Assert.Equal(2, zone.AlarmAreaState);
+
+            Assert.True(p.ControlUnit(new AttendanceCommand(1, AttendanceCommand.CommandType.AdjustCounter) { LCount = 4 }));
+            Assert.Equal(4, Next(counts).DwCount);
+            Assert.True(p.ControlUnit(new AttendanceCommand(1, AttendanceCommand.CommandType.ResetArea)));
+            Assert.Equal(0, Next(counts).BtLevelNotZero);
+
+            Assert.True(p.ControlUnit(new AlarmSectionCommand(2, 1, AlarmSectionControl.Disconnect)));
+            Assert.Equal(2, Enumerable.Range(0, 4).Select(_ => Next(events)).Last().UnitId);
+            Abort(p);
+        }
+
+        [Theory]
+        [InlineData(0, "admin", "not a door")]
+        [InlineData(1, "admin", "No such unit")]
+        [InlineData(0, "viewer", "may not use DoorControl")]
+        [InlineData(2, "admin", "Unknown alarm area command")]
+        [InlineData(3, "admin", "No alarm to sign")]
+        [InlineData(4, "admin", "No such attendance area")]
+        [InlineData(5, "admin", "No video monitor")]
+        public void RefusedCommandThrowsItsReason(int which, string op, string reason)
+        {
+            var commands = new AbstractRaCliCommand[]
+            {
+                new DoorCommand(op == "viewer" ? 2 : 1, DoorControl.Unlock),
+                new DoorCommand(99, DoorControl.Lock),
+                new AlarmZoneCommand(1, 9),
+                new AlarmSectionCommand(2, 1, AlarmSectionControl.Sign),
+                new AttendanceCommand(9, AttendanceCommand.CommandType.ResetArea),
+                new CameraCommand(2, 1, CameraCommand.CommandType.ShowImage)
+            };
+            var p = LoggedOn(op);
+            Assert.Contains(reason, Assert.Throws<ApplicationException>(() => p.ControlUnit(commands[which])).Message);
+            Abort(p);
+        }
+
+        private Provider Connected(bool user = false)
         {
             var logger = new NullLogger();
             var factory = new ProxyFactory(logger);
             var p = new Provider(new Proxy(logger, factory), logger, factory, new ProxyDtoMapper());
-            p.Connect(_host.Address, null);
-            p.Logon(new RcardSystemModel { SystemName = "Demo" }, 1, "admin", "admin");
+            if (user)
+            {
+                p.ConnectUser(_host.Address, null);
+            }
+            else
+            {
+                p.Connect(_host.Address, null);
+            }
+
             return p;
         }
 
-        [Fact]
-        public void Scratch()
+        private Provider LoggedOn(string op = "admin")
         {
-            var p = LoggedOn();
-            var errors = new System.Collections.Concurrent.ConcurrentBag<string>();
-            Parallel.Invoke(
-                () => { for (var i = 0; i < 30; i++) try { p.GetSystemTime(); } catch (Exception e) { errors.Add("time " + e.Message); } },
-                () => { for (var i = 0; i < 30; i++) try { p.GetAllDomains(); } catch (Exception e) { errors.Add("dom " + e.Message); } });
-            try { p.GetAllDomains(); } catch (Exception e) { errors.Add("after " + e.Message); }
-            Assert.Equal(new string[0], errors.Take(5).ToArray());
+            var p = Connected();
+            p.Logon(Demo, 1, op, op);
+            return p;
+        }
+
+        private static T Next<T>(BlockingCollection<T> arrived) =>
+            arrived.TryTake(out var item, TimeSpan.FromSeconds(5)) ? item : throw new TimeoutException("No callback of type " + typeof(T).Name);
+
+        // A door's status (extra event 0, "Unit=3¤State=1¤Door=Unlock¤Unlocked=1") into 005's DoorStatus.
+        private static void Feed(DoorStatus door, ExtraEvent e)
+        {
+            var values = e.EventArguments.Split('¤').Select(x => x.Split('=')).ToDictionary(x => x[0], x => x[1]);
+            Assert.Equal(door.GetInnerModel().Id.ToString(), values["Unit"]);
+            door.HasComError = values["State"] != "1";
+            door.IsDoorUnLocked = values["Unlocked"] == "1";
+        }
+
+        // Drops a connection that no closing call ended (a Mono client's Close() would wait a minute).
+        private static void Abort(Provider p) => ((IClientChannel)p.Proxy.Instance).Abort();
+
+        private sealed class Texts : ILanguageService
+        {
+            public string GetText(int textId) => "#" + textId;
         }
 
         private sealed class NullLogger : ILogger

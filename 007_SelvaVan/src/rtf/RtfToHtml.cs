@@ -71,7 +71,7 @@ namespace SelvaVan.rtf
                         {
                             currentNode = new HtmlTag("span");
                         }
-                        currentNode = currentNode.Style("font-size", rdt.Format.FontSize + "pt");
+                        currentNode = currentNode.Style("font-size", rdt.Format.FontSize.ToString(System.Globalization.CultureInfo.InvariantCulture) + "pt");
                     }
                     if (rdt.Format.FontName != doc.DefaultFontName)
                     {
@@ -105,8 +105,7 @@ namespace SelvaVan.rtf
                             currentNode.Children.Add(strongNode);
                         }
                     }
-                    // If both bold and italic apply to a bare run, em is nested inside strong, not
-                    // strong inside em.
+                    // If both bold and italic apply, em is nested inside strong, not strong inside em.
                     if (rdt.Format.Italic)
                     {
                         if (currentNode == null)
@@ -116,7 +115,7 @@ namespace SelvaVan.rtf
                         else
                         {
                             var emNode = new HtmlTag("em");
-                            currentNode.Children.Add(emNode);
+                            (currentNode.Children.Count > 0 ? currentNode.Children.Last() : currentNode).Children.Add(emNode);
                         }
                     }
 
@@ -136,7 +135,7 @@ namespace SelvaVan.rtf
                         else
                         {
                             var lastNode = currentNode.Children.Last();
-                            lastNode = lastNode.Text(rdt.Text);
+                            (lastNode.Children.Count > 0 ? lastNode.Children.Last() : lastNode).Text(rdt.Text);
                             currentNode.Children[currentNode.Children.Count - 1] = lastNode;
                         }
                         node.Children.Add(currentNode);

@@ -505,7 +505,7 @@ namespace WebAppELS.Controllers
             ErrorHelper.errorcode ec;
             string result;
             // fix user cards port registeration
-            ec = raService.FixUserCardsPortRegister((int)card.FkUserNumber, card.BlockRegInfo == 0);
+            ec = raService.FixUserCardsPortRegister((int)card.FkUserNumber, card.BlockRegInfo == 0 ? true : (bool?)null);
             switch (ec)
             {
                 // success or user object not exist

@@ -191,7 +191,7 @@ namespace WebAppELS.Controllers
 
             // This looks up the message that points at this document, either as its header
             // document or as its ordinary document. Both placeholders receive the same id.
-            var q = QueryHelper.NewQuery<IWInfoMessage>(String.Format(@"FkHeaderDocument:'{0}'¤FkDocument:'{1}'", id.ToString(), id.ToString()));
+            var q = QueryHelper.NewQuery<InfoMessage>(String.Format(@"FkHeaderDocument:'{0}'¤FkDocument:'{1}'", id.ToString(), id.ToString()));
             if (!q.valid)
             {
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.QueryStringInvalid);
@@ -204,19 +204,20 @@ namespace WebAppELS.Controllers
             }
 
             // The message is detached before the document is deleted. Each link is cleared only if
-            // it actually points at this id, so the other link is kept.
-            if (inf.FkHeaderDocument == id)
+            // it actually points at this id, so the other link is kept. A document that no message
+            // uses is deleted without it.
+            if (inf?.FkHeaderDocument == id)
             {
                 inf.FkHeaderDocument = null;
             }
 
-            if (inf.FkDocument == id)
+            if (inf?.FkDocument == id)
             {
                 inf.FkDocument = null;
             }
 
-            int result;
-            if (!session.UpdateOne<InfoMessage>(inf, out result))
+            int result = 0;
+            if (inf != null && !session.UpdateOne<InfoMessage>(inf, out result))
             {
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
             }

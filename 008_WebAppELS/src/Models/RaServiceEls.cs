@@ -239,7 +239,7 @@ namespace WebAppELS.Models
             if (check.Id > 0)
             {
                 string opt = string.Format("Id:'{0}'", check.Id);
-                string includes = "Users";
+                string includes = "User";
                 var qr2 = QueryHelper.NewQuery<Card>(opt,includes);
                 if (!qr2.valid)
                 {
@@ -874,7 +874,7 @@ namespace WebAppELS.Models
             period = null;
             try
             {
-                period = _dbProvider.Select<DEBPeriod>("Id == " + periodId).First();
+                period = _dbProvider.Select<DEBPeriod>("Id == " + periodId).FirstOrDefault();
             }
             catch (ApplicationException e)
             {
