@@ -36,7 +36,7 @@ namespace RcardServer
         public DataStore Store { get; }
 
         /// <summary>The seed file beside the program.</summary>
-        public static string DefaultSeedPath => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "seed.json");
+        public static string DefaultSeedPath => Path.Combine(Path.GetDirectoryName(typeof(RcardHost).Assembly.Location), "seed.json");
 
         public void Open()
         {

@@ -104,15 +104,18 @@ namespace RcardServer
             }
 
             SendEvent(s, u.RaSystem ?? 0, u.Id, command + " " + u.Name);
-            if (command == DoorControl.OpenMomentarily)
-            {
-                // Opened once, then back to its mode.
-                var open = UnitStatusText(u, true);
-                Notify(x => x.EventsSubscribed, cb => cb.ExtraEventRaised(0, open));
-            }
-
+            // Opened momentarily: unlocked once, then back to its mode (both in one send, so in this order).
+            var open = command == DoorControl.OpenMomentarily ? UnitStatusText(u, true) : null;
             var text = UnitStatusText(u, false);
-            Notify(x => x.EventsSubscribed, cb => cb.ExtraEventRaised(0, text));
+            Notify(x => x.EventsSubscribed, cb =>
+            {
+                if (open != null)
+                {
+                    cb.ExtraEventRaised(0, open);
+                }
+
+                cb.ExtraEventRaised(0, text);
+            });
         }
 
         /// <summary>Status text of a unit (extra event 0): Unit, State and, for a door, its mode and whether it is unlocked.</summary>

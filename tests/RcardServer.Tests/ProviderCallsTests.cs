@@ -170,6 +170,13 @@ namespace RcardServer.Tests
             Feed(door, Next(extras));
             Assert.False(door.IsDoorUnLocked);
 
+            // Opened momentarily: unlocked, then back to locked, in that order.
+            Assert.True(p.ControlUnit(new DoorCommand(3, DoorControl.OpenMomentarily)));
+            Next(events);
+            Assert.EndsWith("Unlocked=1", Next(extras).EventArguments);
+            Feed(door, Next(extras));
+            Assert.False(door.IsDoorUnLocked);
+
             p.ForceRefreshAllStates();
             var states = Enumerable.Range(0, 3).Select(_ => Next(extras).EventArguments).ToList();
             Assert.Contains("Unit=3¤State=1¤Door=Lock¤Unlocked=0", states);
@@ -207,7 +214,7 @@ namespace RcardServer.Tests
             Assert.Equal(0, Next(counts).BtLevelNotZero);
 
             Assert.True(p.ControlUnit(new AlarmSectionCommand(2, 1, AlarmSectionControl.Disconnect)));
-            Assert.Equal(2, Enumerable.Range(0, 4).Select(_ => Next(events)).Last().UnitId);
+            Assert.Contains("admin: Alarm section 2/1 Disconnect", Enumerable.Range(0, 4).Select(_ => Next(events).Message));
             Abort(p);
         }
 

@@ -30,9 +30,11 @@ namespace WebAppELS.Tests
         public CardAndBookingTests(WebAppFixture f)
         {
             _f = f;
-            var (_, login) = f.Get($"api/login?user=admin&password=admin&id=1&system={f.SystemName}&lang=sv");
-            _t = "accesstoken=" + Uri.EscapeDataString((string)login["accesstoken"]);
+            _t = Tokens.GetValue(f, x => "accesstoken=" + Uri.EscapeDataString((string)x.Get($"api/login?user=admin&password=admin&id=1&system={x.SystemName}&lang=sv").Item2["accesstoken"]));
         }
+
+        // One login per fixture (its stand-in).
+        private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<WebAppFixture, string> Tokens = new System.Runtime.CompilerServices.ConditionalWeakTable<WebAppFixture, string>();
 
         private (HttpStatusCode, JToken) Call(string method, string url, object body = null) =>
             _f.Send(new HttpMethod(method), url + (url.Contains("?") ? "&" : "?") + _t, body);

@@ -12,13 +12,16 @@ namespace WebAppELS.Tests
     /// <summary>Users and apartments (list, template, copy, edit, validate, delete, tenant change) and debit billing.</summary>
     public class UserAndDebitTests : IClassFixture<WebAppFixture>
     {
+        private static Tuple<WebAppFixture, string> _login; // one login per fixture (stand-in)
         private readonly WebAppFixture _f;
         private readonly string _token;
 
         public UserAndDebitTests(WebAppFixture f)
         {
             _f = f;
-            _token = (string)f.Get($"api/login?user=admin&password=admin&id=1&system={f.SystemName}&lang=sv").Item2["accesstoken"];
+            if (_login == null || _login.Item1 != f)
+                _login = Tuple.Create(f, (string)f.Get($"api/login?user=admin&password=admin&id=1&system={f.SystemName}&lang=sv").Item2["accesstoken"]);
+            _token = _login.Item2;
         }
 
         private (HttpStatusCode, JToken) Send(string method, string url, string body = null)
