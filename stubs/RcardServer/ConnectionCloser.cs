@@ -7,8 +7,7 @@
 // quietly) and then resets the TCP connection at once (connect(fd, AF_UNSPEC) on Linux), so the client's
 // End record write fails and Close() falls through to Abort(). Mono's host channel
 // (TcpDuplexSessionChannel: fields "client" and "frame"; the frame manager writes through its field "s")
-// is reached by reflection. Only used after calls that end a connection (GetServerInfo, Logoff, LogoffUser, a refused Logon),
-// and on connections left idle (a web request's connection, which its client closes only later from a finalizer).
+// is reached by reflection. Only used after calls that end a connection (GetServerInfo, Logoff, LogoffUser, a refused Logon).
 using System;
 using System.IO;
 using System.Net.Sockets;
@@ -61,23 +60,10 @@ namespace RcardServer
                 return false;
             }
 
-            return CloseAfterNextWrite(CurrentTransportChannel());
-        }
-
-        /// <summary>
-        /// Arms a host channel (from CurrentTransportChannel): its next write (a reply or a callback) carries the
-        /// framing Fault record and the connection is reset right after it.
-        /// </summary>
-        public static bool CloseAfterNextWrite(object tcp)
-        {
-            if (!IsMono)
-            {
-                return false;
-            }
-
             try
             {
-                if (tcp == null || tcp.GetType().Name != "TcpDuplexSessionChannel")
+                var tcp = CurrentTransportChannel();
+                if (tcp == null)
                 {
                     return false;
                 }

@@ -30,12 +30,6 @@ namespace RcardServer
 
         // Open connections (Mono host channel or the callback channel itself) and their callback channel.
         private readonly Dictionary<object, IRcardServiceCallback> _connections = new Dictionary<object, IRcardServiceCallback>();
-
-        // Time of each open connection's latest call. A connection idle this long is closed by the host (its client,
-        // a web request's service object, disconnects only later from a finalizer); clients that stay connected
-        // call at least every 10 s (keep-alive).
-        private readonly Dictionary<object, DateTime> _lastCall = new Dictionary<object, DateTime>();
-        private static readonly TimeSpan IdleLimit = TimeSpan.FromSeconds(20);
         private Timer _ticker;
 
         public RcardService(DataStore store, Seed seed)
@@ -79,20 +73,8 @@ namespace RcardServer
                     continue;
                 }
 
-                bool idle;
-                lock (_connections)
-                {
-                    idle = _lastCall.TryGetValue(c.Key, out var last) && DateTime.Now - last > IdleLimit;
-                }
-
                 try
                 {
-                    // An idle connection's tick is its last write: the connection is closed right after it.
-                    if (idle && ConnectionCloser.CloseAfterNextWrite(c.Key))
-                    {
-                        Forget(c.Key);
-                    }
-
                     c.Value.SystemTimeTick(DateTime.Now);
                 }
                 catch (Exception)
@@ -107,7 +89,6 @@ namespace RcardServer
             lock (_connections)
             {
                 _connections.Remove(connection);
-                _lastCall.Remove(connection);
             }
         }
 
@@ -155,8 +136,6 @@ namespace RcardServer
                     {
                         _connections[key] = cb;
                     }
-
-                    _lastCall[key] = DateTime.Now;
                 }
 
                 return cb;
