@@ -15,6 +15,7 @@ namespace RcardServer
     public sealed class RcardHost : IDisposable
     {
         private readonly ServiceHost _host;
+        private AcceptNudger _nudger;
 
         public RcardHost(int port, string seedPath)
         {
@@ -41,12 +42,14 @@ namespace RcardServer
         public void Open()
         {
             _host.Open();
+            _nudger = AcceptNudger.Start(_host); // a Mono listener's lost wake-up (see AcceptNudger)
             Service.StartTicks(TimeSpan.FromSeconds(4));
         }
 
         public void Dispose()
         {
             Service.StopTicks();
+            _nudger?.Dispose();
             try
             {
                 _host.Close(TimeSpan.FromSeconds(2));

@@ -83,7 +83,14 @@ namespace RcardServer.Tests
             var p = Connect();
             var ex = Assert.Throws<ApplicationException>(() => p.Logon(new RcardSystemModel { SystemName = system }, 1, user, password));
             Assert.DoesNotContain("Maximalt", ex.Message);
-            Abort(p);
+            try
+            {
+                Abort(p);
+            }
+            catch (System.IO.IOException)
+            {
+                // The host ends the connection after a refused logon: the client's Abort may find it reset.
+            }
         }
 
         [Fact]

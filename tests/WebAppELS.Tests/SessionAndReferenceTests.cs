@@ -26,7 +26,6 @@ namespace WebAppELS.Tests
         public SessionAndReferenceTests(WebAppFixture f)
         {
             _f = f;
-            log4net.Config.BasicConfigurator.Configure(); // J1TEMP
             string list = ConfigHelper.GetDataFile(ConfigHelper.ServerListFile), xml = File.ReadAllText(list);
             if (xml.Contains("id=\"3\""))
                 return;

@@ -1,0 +1,66 @@
+// Stand-in for the access-control server (not the real server): a small host written from this
+// project's client code (006) so the client can be run and tested without the real server.
+//
+// Mono host-side fix for a lost wake-up in Mono's net.tcp listener (TcpChannelListener): its accept callback
+// queues a new client (field "accepted_clients") and wakes a waiting acceptor only if one has already put
+// its event in "accept_handles"; an acceptor that found the queue empty just before, and adds its event just
+// after, sleeps while the client waits in the queue (the caller hangs in its preamble until the next
+// connection comes). Every few hundred ms this wakes the waiting acceptor when clients are queued.
+using System;
+using System.Collections;
+using System.Reflection;
+using System.ServiceModel;
+using System.Threading;
+
+namespace RcardServer
+{
+    internal sealed class AcceptNudger : IDisposable
+    {
+        private const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        private readonly Timer _timer;
+        private readonly object _listener;
+
+        private AcceptNudger(object listener)
+        {
+            _listener = listener;
+            _timer = new Timer(_ => Nudge(), null, 250, 250);
+        }
+
+        /// <summary>Starts nudging the host's net.tcp listener (null when it is not Mono's).</summary>
+        public static AcceptNudger Start(ServiceHost host)
+        {
+            foreach (var dispatcher in host.ChannelDispatchers)
+            {
+                for (object l = dispatcher.Listener; l != null; l = l.GetType().GetField("inner_listener", Any)?.GetValue(l))
+                {
+                    if (l.GetType().GetField("accepted_clients", Any) != null)
+                    {
+                        return new AcceptNudger(l);
+                    }
+                }
+            }
+
+            return null;
+        }
+
+        private void Nudge()
+        {
+            try
+            {
+                var queued = (ICollection)_listener.GetType().GetField("accepted_clients", Any).GetValue(_listener);
+                var waiting = (IList)_listener.GetType().GetField("accept_handles", Any).GetValue(_listener);
+                if (queued.Count > 0 && waiting.Count > 0)
+                {
+                    ((EventWaitHandle)waiting[0]).Set();
+                }
+            }
+            catch (Exception)
+            {
+                // The lists change under us (an acceptor took its event away): next time.
+            }
+        }
+
+        public void Dispose() => _timer.Dispose();
+    }
+}
