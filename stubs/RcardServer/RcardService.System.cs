@@ -322,11 +322,9 @@ namespace RcardServer
             // Sends every unit's state again to the sessions subscribed to events (extra event 0 = status).
             return Call<DefaultResponse>(request, Need.Logon, (s, r) =>
             {
-                foreach (var u in _store.All<Unit>())
-                {
-                    var text = UnitStatusText(u, false);
-                    Notify(x => x.EventsSubscribed, cb => cb.ExtraEventRaised(0, text));
-                }
+                // One send per session, the states one after another (concurrent sends on one channel get lost).
+                var texts = _store.All<Unit>().Select(u => UnitStatusText(u, false)).ToList();
+                Notify(x => x.EventsSubscribed, cb => texts.ForEach(text => cb.ExtraEventRaised(0, text)));
             });
         }
 

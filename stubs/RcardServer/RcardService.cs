@@ -75,7 +75,10 @@ namespace RcardServer
 
                 try
                 {
-                    c.Value.SystemTimeTick(DateTime.Now);
+                    lock (c.Value)
+                    {
+                        c.Value.SystemTimeTick(DateTime.Now);
+                    }
                 }
                 catch (Exception)
                 {
@@ -107,7 +110,11 @@ namespace RcardServer
                 {
                     try
                     {
-                        send(cb);
+                        // One send at a time per channel: concurrent one-way sends on one Mono channel get lost.
+                        lock (cb)
+                        {
+                            send(cb);
+                        }
                     }
                     catch (Exception)
                     {
