@@ -2,10 +2,10 @@
 // project's client code (006) so the client can be run and tested without the real server.
 //
 // Mono host-side fix for a lost wake-up in Mono's net.tcp listener (TcpChannelListener): its accept callback
-// queues a new client (field "accepted_clients") and wakes a waiting acceptor only if one has already put
-// its event in "accept_handles"; an acceptor that found the queue empty just before, and adds its event just
-// after, sleeps while the client waits in the queue (the caller hangs in its preamble until the next
-// connection comes). Every few hundred ms this wakes the waiting acceptor when clients are queued.
+// queues a new client (field "accepted_clients") and sets only the first event in "accept_handles" (none if
+// the acceptor adds its event a moment later); the client then waits in the queue and the caller hangs in
+// its preamble until the next connection comes. Every few hundred ms this wakes the acceptors when clients
+// are queued.
 using System;
 using System.Collections;
 using System.Reflection;
@@ -50,9 +50,13 @@ namespace RcardServer
             {
                 var queued = (ICollection)_listener.GetType().GetField("accepted_clients", Any).GetValue(_listener);
                 var waiting = (IList)_listener.GetType().GetField("accept_handles", Any).GetValue(_listener);
-                if (queued.Count > 0 && waiting.Count > 0)
+                if (queued.Count > 0)
                 {
-                    ((EventWaitHandle)waiting[0]).Set();
+                    // All of them: the callback sets only the first, which may be one whose acceptor has given up.
+                    foreach (var e in new ArrayList(waiting))
+                    {
+                        ((EventWaitHandle)e).Set();
+                    }
                 }
             }
             catch (Exception)
