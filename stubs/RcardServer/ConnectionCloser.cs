@@ -76,6 +76,7 @@ namespace RcardServer
                     return false;
                 }
 
+                LetClientReadAhead();
                 lock (Wrapped)
                 {
                     if (!Wrapped.TryGetValue(tcp, out var wrapper))
@@ -96,6 +97,31 @@ namespace RcardServer
             {
                 Console.Error.WriteLine("RcardServer: close-after-reply not set up: " + ex);
                 return false;
+            }
+        }
+
+        // Mono's client sleeps 50 ms before each read: a one-way tick read first makes the client sleep while the
+        // reply, the fault record and the reset arrive, so its End record write fails and Close() returns at once.
+        private static void LetClientReadAhead()
+        {
+            try
+            {
+                var cb = OperationContext.Current?.GetCallbackChannel<DaldaLia.M5.RcardService.IRcardServiceCallback>();
+                if (cb == null || ((ICommunicationObject)cb).State != CommunicationState.Opened)
+                {
+                    return;
+                }
+
+                lock (cb)
+                {
+                    cb.SystemTimeTick(DateTime.Now);
+                }
+
+                System.Threading.Thread.Sleep(20);
+            }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine("RcardServer: tick before close not sent: " + ex.Message);
             }
         }
 
