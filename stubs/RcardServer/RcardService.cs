@@ -210,32 +210,31 @@ namespace RcardServer
         {
             return Call<TokenResponse>(request, Need.None, (_, r) =>
             {
-                var s = _sessions.GetOrCreate(request.AccessToken, out var resumed);
-                if (!resumed)
-                {
-                    s.ApplicationId = request.ApplicationId;
-                }
-
-                r.AccessToken = s.Token;
-                r.ApplicationId = s.ApplicationId;
-                r.Language = s.Language;
+                var s = TokenSession(request, r);
                 s.Callback = OperationContext.Current?.GetCallbackChannel<IRcardServiceCallback>() ?? s.Callback;
             });
+        }
+
+        // A known token resumes its session, another starts a new one; the answer carries the session's token.
+        private Session TokenSession(TokenRequest request, TokenResponse r)
+        {
+            var s = _sessions.GetOrCreate(request.AccessToken, out var resumed);
+            if (!resumed)
+            {
+                s.ApplicationId = request.ApplicationId;
+            }
+
+            r.AccessToken = s.Token;
+            r.ApplicationId = s.ApplicationId;
+            r.Language = s.Language;
+            return s;
         }
 
         public TokenResponse GetUserToken(TokenRequest request)
         {
             return Call<TokenResponse>(request, Need.None, (_, r) =>
             {
-                var s = _sessions.GetOrCreate(request.AccessToken, out var resumed);
-                if (!resumed)
-                {
-                    s.ApplicationId = request.ApplicationId;
-                }
-
-                r.AccessToken = s.Token;
-                r.ApplicationId = s.ApplicationId;
-                r.Language = s.Language;
+                var s = TokenSession(request, r);
                 r.PkUser = s.PkUser;
                 r.WebPolicy = "";
                 r.ClientSecret = request.ClientSecret;
