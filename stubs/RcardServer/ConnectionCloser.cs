@@ -7,7 +7,8 @@
 // quietly) and then resets the TCP connection at once (connect(fd, AF_UNSPEC) on Linux), so the client's
 // End record write fails and Close() falls through to Abort(). Mono's host channel
 // (TcpDuplexSessionChannel: fields "client" and "frame"; the frame manager writes through its field "s")
-// is reached by reflection. Only used after calls that end a connection (GetServerInfo, Logoff, LogoffUser, a refused Logon).
+// is reached by reflection. Only used after calls that end a connection (GetServerInfo, Logoff, LogoffUser, a refused Logon)
+// and on connections left idle (CloseIdle).
 using System;
 using System.IO;
 using System.Net.Sockets;
@@ -60,14 +61,45 @@ namespace RcardServer
                 return false;
             }
 
+            var tcp = CurrentTransportChannel();
+            if (tcp == null)
+            {
+                return false;
+            }
+
+            LetClientReadAhead();
+            return Arm(tcp);
+        }
+
+        /// <summary>
+        /// Ends an idle connection at once: the one-way tick sent on its callback channel carries the framing Fault
+        /// record and the reset follows, so the client's later Close() falls through to Abort(). Mono only.
+        /// </summary>
+        public static void CloseIdle(object transport, DaldaLia.M5.RcardService.IRcardServiceCallback callback)
+        {
+            if (!IsMono || transport == callback || ((ICommunicationObject)callback).State != CommunicationState.Opened || !Arm(transport))
+            {
+                return;
+            }
+
             try
             {
-                var tcp = CurrentTransportChannel();
-                if (tcp == null)
+                lock (callback)
                 {
-                    return false;
+                    callback.SystemTimeTick(DateTime.Now);
                 }
+            }
+            catch (Exception)
+            {
+                // The client had already gone: nothing left to close.
+            }
+        }
 
+        // Wraps the host channel's frame stream (once) and arms it: its next write ends the connection.
+        private static bool Arm(object tcp)
+        {
+            try
+            {
                 var client = tcp.GetType().GetField("client", Any)?.GetValue(tcp) as TcpClient;
                 var frame = tcp.GetType().GetField("frame", Any)?.GetValue(tcp);
                 var streamField = frame?.GetType().GetField("s", Any);
@@ -76,7 +108,6 @@ namespace RcardServer
                     return false;
                 }
 
-                LetClientReadAhead();
                 lock (Wrapped)
                 {
                     if (!Wrapped.TryGetValue(tcp, out var wrapper))

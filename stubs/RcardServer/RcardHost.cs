@@ -25,8 +25,9 @@ namespace RcardServer
             Address = $"net.tcp://localhost:{port}/RcardServices/RcardService";
             _host = new ServiceHost(Service);
             // Every web request opens a connection that its client closes only later (a finalizer): Mono's
-            // default of 10 open sessions would hold up the 11th connection until one closes.
-            _host.Description.Behaviors.Add(new ServiceThrottlingBehavior { MaxConcurrentSessions = 1000, MaxConcurrentCalls = 100, MaxConcurrentInstances = 1000 });
+            // default of 10 open sessions would hold up the 11th connection until one closes. Mono accepts a channel only
+            // while fewer than the lower of MaxConcurrentSessions and MaxConcurrentCalls are open, so both are raised.
+            _host.Description.Behaviors.Add(new ServiceThrottlingBehavior { MaxConcurrentSessions = 1000, MaxConcurrentCalls = 1000, MaxConcurrentInstances = 1000 });
             _host.AddServiceEndpoint(typeof(IRcardService), CreateBinding(), Address);
         }
 

@@ -28,9 +28,15 @@ namespace RcardServer
         private readonly Dictionary<string, string> _cache = new Dictionary<string, string>();
         private readonly DateTime _started = DateTime.Now;
 
-        // Open connections (Mono host channel or the callback channel itself) and their callback channel.
-        private readonly Dictionary<object, IRcardServiceCallback> _connections = new Dictionary<object, IRcardServiceCallback>();
+        // A web app's request makes its calls at most about a second apart and then leaves its connection for its
+        // finalizer to close; other clients ping every 10 s. A connection idle longer than this is ended.
+        private static readonly TimeSpan WebAppIdle = TimeSpan.FromSeconds(2);
+        private static readonly TimeSpan ClientIdle = TimeSpan.FromSeconds(15);
+
+        // Open connections (Mono host channel or the callback channel itself).
+        private readonly Dictionary<object, OpenConnection> _connections = new Dictionary<object, OpenConnection>();
         private Timer _ticker;
+        private Timer _idleCheck;
 
         public RcardService(DataStore store, Seed seed)
         {
@@ -49,11 +55,30 @@ namespace RcardServer
         public void StartTicks(TimeSpan every)
         {
             _ticker = new Timer(_ => Tick(), null, every, every);
+            _idleCheck = new Timer(_ => CloseIdle(), null, 500, 500);
         }
 
         public void StopTicks()
         {
             _ticker?.Dispose();
+            _idleCheck?.Dispose();
+        }
+
+        // Ends the connections on which no call has come for their client's idle time.
+        private void CloseIdle()
+        {
+            KeyValuePair<object, OpenConnection>[] idle;
+            lock (_connections)
+            {
+                idle = _connections.Where(c => c.Value.Calls == 0 &&
+                    DateTime.UtcNow - c.Value.LastCall > (c.Value.WebApp ? WebAppIdle : ClientIdle)).ToArray();
+            }
+
+            foreach (var c in idle)
+            {
+                ConnectionCloser.CloseIdle(c.Key, c.Value.Callback);
+                Forget(c.Key);
+            }
         }
 
         private void Tick()
@@ -61,7 +86,7 @@ namespace RcardServer
             KeyValuePair<object, IRcardServiceCallback>[] open;
             lock (_connections)
             {
-                open = _connections.ToArray();
+                open = _connections.Select(c => new KeyValuePair<object, IRcardServiceCallback>(c.Key, c.Value.Callback)).ToArray();
             }
 
             foreach (var c in open)
@@ -124,8 +149,8 @@ namespace RcardServer
             }
         }
 
-        // Notes the connection of the current call (for ticks) and returns its callback channel.
-        private IRcardServiceCallback TrackConnection()
+        // Notes the connection of the current call (for ticks and idle time) as in a call; null off a connection.
+        private OpenConnection TrackConnection(RequestBase request)
         {
             try
             {
@@ -139,17 +164,29 @@ namespace RcardServer
                 var key = ConnectionCloser.CurrentTransportChannel() ?? (object)cb;
                 lock (_connections)
                 {
-                    if (!_connections.ContainsKey(key))
+                    if (!_connections.TryGetValue(key, out var c))
                     {
-                        _connections[key] = cb;
+                        _connections[key] = c = new OpenConnection { Callback = cb };
                     }
-                }
 
-                return cb;
+                    c.WebApp = IsWebApp(request?.ApplicationId ?? M5Application.Unknown);
+                    c.Calls++;
+                    return c;
+                }
             }
             catch (Exception)
             {
                 return null;
+            }
+        }
+
+        // Ends the current call on its connection: its idle time starts now.
+        private void CallDone(OpenConnection c)
+        {
+            lock (_connections)
+            {
+                c.Calls--;
+                c.LastCall = DateTime.UtcNow;
             }
         }
 
@@ -161,9 +198,10 @@ namespace RcardServer
             where TResponse : ResponseBase, new()
         {
             var response = new TResponse { CorrelationId = request?.RequestId };
+            var connection = TrackConnection(request);
+            var cb = connection?.Callback;
             try
             {
-                var cb = TrackConnection();
                 Session session = null;
                 if (need == Need.Logon)
                 {
@@ -193,6 +231,13 @@ namespace RcardServer
                 response.Message = e.Message;
                 response.ExceptionType = e.GetType().FullName;
             }
+            finally
+            {
+                if (connection != null)
+                {
+                    CallDone(connection);
+                }
+            }
 
             return response;
         }
@@ -202,6 +247,14 @@ namespace RcardServer
             None,
             Known,
             Logon
+        }
+
+        private sealed class OpenConnection
+        {
+            public IRcardServiceCallback Callback;
+            public bool WebApp;
+            public int Calls;
+            public DateTime LastCall = DateTime.UtcNow;
         }
 
         #region Session
