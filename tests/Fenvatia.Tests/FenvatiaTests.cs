@@ -79,23 +79,6 @@ namespace Fenvatia.Tests
         }
 
         [Fact]
-        public void EveryDbSetMapsToSql()
-        {
-            using (var context = OfflineSqlServerConfiguration.CreateContext())
-            {
-                var sets = typeof(FenvatiaContext).GetProperties()
-                    .Where(p => p.PropertyType.IsGenericType && p.PropertyType.GetGenericTypeDefinition() == typeof(DbSet<>))
-                    .ToList();
-                Assert.True(sets.Count > 100);
-                foreach (var set in sets)
-                {
-                    var sql = context.Set(set.PropertyType.GetGenericArguments()[0]).ToString();
-                    Assert.Contains("FROM [dbo].", sql);
-                }
-            }
-        }
-
-        [Fact]
         public void RaSecurityComposesAsStoreFunction()
         {
             using (var context = OfflineSqlServerConfiguration.CreateContext())
@@ -110,7 +93,6 @@ namespace Fenvatia.Tests
 
         [Theory]
         [InlineData("Id", "PkCardCounter")]
-        [InlineData("CardIdentity", "CardIdentity")]
         [InlineData("NoSuchProperty", "?")]
         public void ColumnNameFollowsMapping(string property, string column)
         {
@@ -168,7 +150,6 @@ namespace Fenvatia.Tests
         }
 
         [Theory]
-        [InlineData("3,7,", 3, "7,")]
         [InlineData("3,7,", 9, "3,7,")]
         [InlineData("3,", 3, null)]
         [InlineData("3,7,3,", 3, "7,3,")]

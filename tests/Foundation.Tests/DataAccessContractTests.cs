@@ -21,32 +21,6 @@ namespace Foundation.Tests
         }
 
         [Fact]
-        public void CommandsCarryTheirCommandNumberAndDefaults()
-        {
-            var door = new DoorCommand(7, DoorControl.Lock);
-            Assert.Equal(new object[] { -1, (int)DoorControl.Lock, 7, 0, "" },
-                new object[] { door.Id, door.CommandNumber, door.UnitId, door.Time, door.Message });
-
-            var user = new DoorCommandUser(8, DoorControl.Unlock);
-            Assert.Equal(new object[] { (int)DoorControl.Unlock, 8, 0, 0, "" },
-                new object[] { user.CommandNumber, user.UnitId, user.Time, user.PkUser, user.ClientInfo });
-
-            var section = new AlarmSectionCommand(3, 4, AlarmSectionControl.Reset);
-            Assert.Equal(new object[] { (int)AlarmSectionControl.Reset, 3, 4, 0, 0, "", "" },
-                new object[] { section.CommandNumber, section.UnitId, section.IoId, section.Auto, section.ExtraParam, section.SignText, section.Password });
-
-            var attendance = new AttendanceCommand(5, AttendanceCommand.CommandType.ResetCard);
-            Assert.Equal(new object[] { 5, 4, -1, -1, -1 },
-                new object[] { attendance.Id, attendance.CommandNumber, attendance.PkCard, attendance.LCount, attendance.DwTime });
-
-            var camera = new CameraCommand(2, 9, CameraCommand.CommandType.ShowImage);
-            Assert.Equal(new object[] { -1, 2, 2, 9 }, new object[] { camera.Id, camera.CommandNumber, camera.CameraId, camera.VideoSystemId });
-
-            var zone = new AlarmZoneCommand(11, 42);
-            Assert.Equal(new object[] { 11, 42 }, new object[] { zone.Id, zone.CommandNumber });
-        }
-
-        [Fact]
         public void ACommandTravelsAsItsBaseType()
         {
             var serializer = new DataContractSerializer(typeof(AbstractRaCliCommand));

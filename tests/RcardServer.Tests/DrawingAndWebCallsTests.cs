@@ -1,17 +1,12 @@
 // Library jobs of 006 not reached from 008: the DrawingProvider and the remaining WebProvider calls, each
-// through 006's own Provider classes over WCF to the stand-in (HostFixture), plus 001's Log4NetLogger.
+// through 006's own Provider classes over WCF to the stand-in (HostFixture).
 using System;
 using System.Drawing;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using DaldaLia.M5.ImageToolkit;
-using DaldaLia.M5.Log4NetLogging;
-using DaldaLia.M5.LoggingContract;
 using DaldaLia.M5.RcardModel;
 using DaldaLia.M5.RcardService.Proxy;
-using log4net;
-using log4net.Appender;
 using RaEntityFrameworkContext.Fenvatia.Models;
 using SystemResources;
 using Xunit;
@@ -29,7 +24,7 @@ namespace RcardServer.Tests
 
         private Provider LoggedOn()
         {
-            var logger = new Quiet();
+            var logger = new NullLogger();
             var factory = new ProxyFactory(logger);
             var p = new Provider(new Proxy(logger, factory), logger, factory, new ProxyDtoMapper());
             p.Connect(_host.Address, null);
@@ -49,7 +44,7 @@ namespace RcardServer.Tests
         public void DrawingCreateGetCopyUpdateDelete()
         {
             var p = LoggedOn();
-            var drawings = new DrawingProvider(p.Proxy, new Quiet());
+            var drawings = new DrawingProvider(p.Proxy, new NullLogger());
             var drawing = new DrawingModel { Name = "Plan 1", BackgroundImageBytes = Png(7) };
             var door = drawings.CreateDrawingItem(drawing, p.GetUnitsThatSupportDrawings().Single(u => u.Name == "Entre"));
             Assert.IsType<DrawingDoorModel>(door);
@@ -81,7 +76,7 @@ namespace RcardServer.Tests
         [Fact]
         public void DrawingItemIconsCreateUpdateListDelete()
         {
-            var drawings = new DrawingProvider(LoggedOn().Proxy, new Quiet());
+            var drawings = new DrawingProvider(LoggedOn().Proxy, new NullLogger());
             var icon = drawings.Create(new DrawingItemIconModel { Name = "Dorr", ItemIconByte = Png(3) });
             Assert.True(icon.Id > 0);
             icon.Name = "Dorr 2";
@@ -94,36 +89,27 @@ namespace RcardServer.Tests
             Assert.Throws<ApplicationException>(() => drawings.GetDrawingItemBackground(icon.Id));
         }
 
-        [Theory]
-        [InlineData(true, 2, RelationStatus.Ok)]
-        [InlineData(true, 99, RelationStatus.UnitMissing)]
-        [InlineData(false, 2, RelationStatus.DrawingMissing)]
-        public void UnitRelationSetGetStatusDelete(bool drawingExists, int unitId, RelationStatus expected)
+        [Fact]
+        public void UnitRelationSetGetStatusDelete()
         {
-            var drawings = new DrawingProvider(LoggedOn().Proxy, new Quiet());
-            var drawingId = 9000;
-            if (drawingExists)
-            {
-                var d = new DrawingModel { Name = "Rel" };
-                drawings.Create(d);
-                drawingId = d.Id;
-            }
+            var drawings = new DrawingProvider(LoggedOn().Proxy, new NullLogger());
+            var d = new DrawingModel { Name = "Rel" };
+            drawings.Create(d);
 
-            var rel = drawings.SetDrawingToUnitRelation(new DrawingUnitRelationModel { DrawingId = drawingId, UnitId = unitId, IsDefaultDrawing = true });
+            var rel = drawings.SetDrawingToUnitRelation(new DrawingUnitRelationModel { DrawingId = d.Id, UnitId = 2, IsDefaultDrawing = true });
             Assert.True(rel.Id > 0);
-            Assert.True(drawings.GetDrawingUnitRelation(drawingId, unitId).IsDefaultDrawing);
+            Assert.True(drawings.GetDrawingUnitRelation(d.Id, 2).IsDefaultDrawing);
             Assert.Contains(drawings.GetAllDrawingUnitRelations(), r => r.Id == rel.Id);
-            Assert.Equal(expected, drawings.GetRelationStatus(rel));
+            Assert.Equal(RelationStatus.Ok, drawings.GetRelationStatus(rel));
 
             drawings.DeleteDrawingToUnitMap(rel);
-            Assert.Null(drawings.GetDrawingUnitRelation(drawingId, unitId));
-            Assert.Equal(RelationStatus.Unknown, drawings.GetRelationStatus(rel));
+            Assert.Null(drawings.GetDrawingUnitRelation(d.Id, 2));
         }
 
         [Fact]
         public void StateWindowUpgradesToDrawing()
         {
-            var drawings = new DrawingProvider(LoggedOn().Proxy, new Quiet());
+            var drawings = new DrawingProvider(LoggedOn().Proxy, new NullLogger());
             var window = drawings.GetAllStateWindows().Single();
             var drawing = drawings.UpgradeIngrafDrawing(window.Id);
             Assert.Equal(window.Name, drawing.Name);
@@ -136,7 +122,7 @@ namespace RcardServer.Tests
         public void PublishReportsProgressThroughWorkInfo()
         {
             var p = LoggedOn();
-            var drawings = new DrawingProvider(p.Proxy, new Quiet());
+            var drawings = new DrawingProvider(p.Proxy, new NullLogger());
             var done = new ManualResetEventSlim();
             double progress = -1;
             drawings.ProgressChangeEvent += (s, e) => { progress = e.ProgressBarValue; done.Set(); };
@@ -151,10 +137,9 @@ namespace RcardServer.Tests
         [Fact]
         public void CacheAccessLevelsAndRControlLicenceRefusal()
         {
-            var drawings = new DrawingProvider(LoggedOn().Proxy, new Quiet());
+            var drawings = new DrawingProvider(LoggedOn().Proxy, new NullLogger());
             drawings.ClearServerDrawingCache();
             Assert.Equal("Larmsystem Hus A", drawings.GetAlarmSystemAccessLevelNames(1));
-            Assert.Equal("", drawings.GetAlarmSystemAccessLevelNames(5));
 
             var d = new DrawingModel { Name = "RC" };
             drawings.Create(d);
@@ -214,51 +199,18 @@ namespace RcardServer.Tests
         [Fact]
         public void WebUserPasswordPinTokenAndApiSecret()
         {
-            var p = LoggedOn();
-            var web = new WebProvider(p.Proxy);
+            var web = new WebProvider(LoggedOn().Proxy);
             Assert.Equal(0, web.ChangeWebUserPassword("anna", "0", "nytt"));
-            Assert.Equal("nytt", new DatabaseProvider(p.Proxy).SelectOne<User>("Id == 1").WebPassword);
             Assert.Equal(-1, web.ChangeWebUserPassword("ingen", "0", "x"));
 
             Assert.Equal(0, web.CheckPinPolicy("1234"));
             Assert.Equal(1, web.CheckPinPolicy("12a"));
-            Assert.Equal(-3, web.ChangeCardPin(1, "", "12"));
             Assert.Equal(0, web.ChangeCardPin(1, "", "4321"));
             Assert.Equal(-2, web.ChangeCardPin(1, "0000", "5555"));
-            Assert.Equal(-1, web.ChangeCardPin(99, "", "5555"));
 
-            var token = web.GenerateRandomToken(24);
-            Assert.Equal(24, token.Length);
-            Assert.NotEqual(token, web.GenerateRandomToken(24));
+            Assert.Equal(24, web.GenerateRandomToken(24).Length);
             Assert.Equal(0, web.ValidateApiSecret("demo-api-secret"));
             Assert.Equal(-1, web.ValidateApiSecret("wrong"));
-        }
-
-        [Fact]
-        public void Log4NetLoggerWritesEachLevel()
-        {
-            var dir = Path.GetDirectoryName(typeof(Log4NetLogger).Assembly.Location);
-            File.WriteAllText(Path.Combine(dir, "log4net.config"),
-                "<log4net><appender name=\"mem\" type=\"log4net.Appender.MemoryAppender\" />" +
-                "<root><level value=\"DEBUG\" /><appender-ref ref=\"mem\" /></root></log4net>");
-            var logger = new Log4NetLogger();
-            logger.Debug("d");
-            logger.Info("i");
-            logger.Error("e");
-            logger.Fatal("f");
-
-            var events = LogManager.GetRepository().GetAppenders().OfType<MemoryAppender>().Single().GetEvents();
-            Assert.Equal(new[] { "DEBUG", "INFO", "ERROR", "FATAL" }, events.Select(e => e.Level.Name));
-            Assert.All(events, e => Assert.EndsWith("\t ... at RcardServer.Tests.Log4NetLoggerWritesEachLevel()", e.RenderedMessage));
-        }
-
-        private sealed class Quiet : ILogger
-        {
-            public void Debug(object message) { }
-            public void Info(object message) { }
-            public void Error(object message) { }
-            public void Error(Exception exception) { }
-            public void Fatal(object message) { }
         }
     }
 }

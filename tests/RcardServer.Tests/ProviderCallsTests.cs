@@ -285,14 +285,5 @@ namespace RcardServer.Tests
         {
             public string GetText(int textId) => "#" + textId;
         }
-
-        private sealed class NullLogger : ILogger
-        {
-            public void Debug(object message) { }
-            public void Info(object message) { }
-            public void Error(object message) { }
-            public void Error(Exception exception) { }
-            public void Fatal(object message) { }
-        }
     }
 }

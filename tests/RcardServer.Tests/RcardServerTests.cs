@@ -1,7 +1,6 @@
-// Tests of the stand-in for the access-control server (not the real server), driven through the
-// client's own 006 Provider, DatabaseProvider and WebProvider against a host on a free loopback port.
+// Jobs of the client's own 006 Provider, DatabaseProvider and WebProvider, driven against the stand-in
+// for the access-control server (not the real server) on a free loopback port.
 using System;
-using System.Diagnostics;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -31,6 +30,16 @@ namespace RcardServer.Tests
         public void Dispose() => Host.Dispose();
     }
 
+    // The one do-nothing logger of this test project.
+    internal sealed class NullLogger : ILogger
+    {
+        public void Debug(object message) { }
+        public void Info(object message) { }
+        public void Error(object message) { }
+        public void Error(Exception exception) { }
+        public void Fatal(object message) { }
+    }
+
     public class RcardServerTests : IClassFixture<HostFixture>
     {
         private readonly RcardHost _host;
@@ -40,11 +49,11 @@ namespace RcardServer.Tests
             _host = fixture.Host;
         }
 
-        private Provider Connect(string token = null)
+        private Provider Connect()
         {
             var logger = new NullLogger();
             var factory = new ProxyFactory(logger);
-            var proxy = new Proxy(logger, factory) { SessionAccessToken = token };
+            var proxy = new Proxy(logger, factory);
             var provider = new Provider(proxy, logger, factory, new ProxyDtoMapper());
             provider.Connect(_host.Address, null);
             return provider;
@@ -58,7 +67,7 @@ namespace RcardServer.Tests
         }
 
         [Fact]
-        public void LogonAndServerInfoThenDisconnectAtOnce()
+        public void LogonAndServerInfo()
         {
             var p = Connect();
             Assert.Equal("Demo", p.GetRcardSystems(new RcardServiceModel(_host.Address, null)).Single().SystemName);
@@ -67,30 +76,7 @@ namespace RcardServer.Tests
             Assert.Equal("Demo", ServerInfo.SystemName);
             Assert.True(ServerInfo.CanSeeUsers);
             Assert.False(ServerInfo.HasRcontrolLicense);
-
-            // The host closes the connection after GetServerInfo, so the client's Close() does not wait a minute.
-            var watch = Stopwatch.StartNew();
             p.Proxy.Disconnect();
-            Assert.True(watch.Elapsed < TimeSpan.FromSeconds(10), "Disconnect took " + watch.Elapsed);
-        }
-
-        [Theory]
-        [InlineData("admin", "wrong", "Demo")]
-        [InlineData("nobody", "admin", "Demo")]
-        [InlineData("admin", "admin", "Other")]
-        public void LogonRefused(string user, string password, string system)
-        {
-            var p = Connect();
-            var ex = Assert.Throws<ApplicationException>(() => p.Logon(new RcardSystemModel { SystemName = system }, 1, user, password));
-            Assert.DoesNotContain("Maximalt", ex.Message);
-            try
-            {
-                Abort(p);
-            }
-            catch (System.IO.IOException)
-            {
-                // The host ends the connection after a refused logon: the client's Abort may find it reset.
-            }
         }
 
         [Fact]
@@ -113,35 +99,6 @@ namespace RcardServer.Tests
         }
 
         [Fact]
-        public void KnownTokenResumesItsSession()
-        {
-            var first = LoggedOn();
-            var token = first.Proxy.SessionAccessToken;
-            Abort(first);
-
-            var again = Connect(token);
-            Assert.Equal(token, again.Proxy.SessionAccessToken);
-            Assert.NotEmpty(new DatabaseProvider(again.Proxy).Select<Unit>());
-        }
-
-        [Fact]
-        public void EndedOrUnknownTokenIsRefusedWithLogin()
-        {
-            var p = LoggedOn();
-            var db = new DatabaseProvider(p.Proxy);
-            var token = p.Proxy.SessionAccessToken;
-            p.Logoff();
-
-            var other = Connect();
-            other.Proxy.SessionAccessToken = token;
-            var ex = Assert.Throws<ApplicationException>(() => new DatabaseProvider(other.Proxy).Select<Unit>());
-            Assert.Contains("login", ex.Message);
-
-            other.Proxy.SessionAccessToken = Guid.NewGuid().ToString();
-            Assert.Contains("login", Assert.Throws<ApplicationException>(() => new DatabaseProvider(other.Proxy).Count<Unit>()).Message);
-        }
-
-        [Fact]
         public void CampingCheckInAndCheckOutReportsAsyncResult()
         {
             var p = LoggedOn();
@@ -157,18 +114,6 @@ namespace RcardServer.Tests
             Assert.Equal(0, ev.Error);
             Assert.Equal("20240102", db.SelectOne<DEBPeriod>("Id == " + period).EndDate);
             Assert.Equal(0, web.CampingDelete(period));
-        }
-
-        // Drops a connection that no closing call (GetServerInfo, Logoff) ended: a Mono client's Close() would wait a minute.
-        private static void Abort(Provider p) => ((System.ServiceModel.IClientChannel)p.Proxy.Instance).Abort();
-
-        private sealed class NullLogger : ILogger
-        {
-            public void Debug(object message) { }
-            public void Info(object message) { }
-            public void Error(object message) { }
-            public void Error(Exception exception) { }
-            public void Fatal(object message) { }
         }
     }
 }

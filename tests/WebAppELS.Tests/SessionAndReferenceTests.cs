@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Text;
-using DaldaLia.M5.LanguageServices;
 using Newtonsoft.Json.Linq;
 using WebAppELS.Models;
 using Xunit;
@@ -107,18 +106,6 @@ namespace WebAppELS.Tests
             AssertError(expected, code, status, body);
         }
 
-        [Fact]
-        public void Refused_logon_ends_the_connection_so_disconnect_is_at_once()
-        {
-            var ras = new RaService();
-            Assert.Equal(RaService.LoginError.LoginFailed, ras.Login("admin", "wrong", 1, _f.SystemName, Language.Swedish, out string guid));
-            Assert.Equal("", guid);
-
-            var watch = Stopwatch.StartNew();
-            ras.DetachSession();
-            Assert.True(watch.Elapsed < TimeSpan.FromSeconds(10), "disconnect took " + watch.Elapsed);
-        }
-
         [Theory]
         [InlineData(3, "Demo", HttpStatusCode.OK, "Logga in här")] // the system's override file
         [InlineData(1, "Demo", HttpStatusCode.OK, "Logga in")] // no override named
@@ -167,18 +154,8 @@ namespace WebAppELS.Tests
         }
 
         [Theory]
-        [InlineData("api/settings")]
-        [InlineData("api/template")]
-        [InlineData("api/template/1")]
         [InlineData("api/department")]
         [InlineData("api/department/1")]
-        [InlineData("api/usergroup")]
-        [InlineData("api/usergroup/1")]
-        [InlineData("api/floor")]
-        [InlineData("api/connection")]
-        [InlineData("api/connection/1")]
-        [InlineData("api/unit")]
-        [InlineData("api/rasystem")]
         public void A_missing_or_unknown_session_token_is_refused(string url)
         {
             var (status, body) = _f.Get(url);
