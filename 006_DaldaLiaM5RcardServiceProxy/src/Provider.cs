@@ -394,8 +394,9 @@ namespace DaldaLia.M5.RcardService.Proxy
 			
 			DefaultResponse response = _serviceProxy.Instance.ControlUnit(request);
 			_serviceProxy.VerifyResponse(response, request);
-			// VerifyResponse lets only Success through; a refused command throws there.
-			return (DaldaLia.M5.RcardService.MessageBase.MessageResponseType.Success == response.MessageResponse);
+			// Returns false, rather than throwing, when the service answers with any non-OK
+			// response type that VerifyResponse lets through.
+			return (DaldaLia.M5.RcardService.MessageBase.MessageResponseType.OK == response.MessageResponse);
 		}
 
 		public List<AlarmRefTransferObject> GetAllAlarmRefs()

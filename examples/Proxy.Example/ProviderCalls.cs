@@ -5,7 +5,6 @@ using System.Collections;
 using System.Linq;
 using System.Threading;
 using DaldaLia.M5.DataAccessContract.RaCliCommand;
-using DaldaLia.M5.LanguageServices;
 using DaldaLia.M5.Log4NetLogging;
 using DaldaLia.M5.RcardModel;
 using DaldaLia.M5.RcardService.Proxy;
@@ -68,10 +67,9 @@ namespace Proxy.Example
             Show("GetCameras(video system 1)", () => provider.GetCameras(provider.GetVideoSystem(1)).Select(c => c.Id + " " + c.Name + " enabled " + c.IsEnabled));
             Show("GetCamera(2)", () => provider.GetCamera(2).URL);
 
-            // Events: subscribe, then command a door and follow its state in 005's DoorStatus.
-            var door = new DoorStatus(new DrawingDoorModel { Unit = provider.GetUnits(central.Id).First(u => u.Id == 2) }, new DrawingModel(), new NumberTexts());
+            // Events: subscribe, then a command to a unit (RControl: refused where the server holds no RControl licence).
             provider.EventAdded += (s, e) => Console.WriteLine("  NewEvent: " + e.Message);
-            provider.ExtraEventAdded += (s, e) => { Console.WriteLine("  ExtraEvent " + e.EventType + ": " + e.EventArguments); FeedDoor(door, e); };
+            provider.ExtraEventAdded += (s, e) => Console.WriteLine("  ExtraEvent " + e.EventType + ": " + e.EventArguments);
             provider.ZoneEventAdded += (s, e) => Console.WriteLine("  AlarmAreaRaised: zone " + e.ZoneNumber + " state " + e.AlarmAreaState);
             provider.AttendanceEventAdded += (s, e) => Console.WriteLine("  AttendanceEventRaised: area " + e.MoveZoneNumber + " count " + e.DwCount);
             provider.AlarmAdded += (s, e) => Console.WriteLine("  AlarmRaised: " + e.AlarmText);
@@ -79,18 +77,8 @@ namespace Proxy.Example
             Show("SubscribeToEvents", () => { provider.SubscribeToEvents(); return "done"; });
             Show("SubscribeToAsynWorkEvents", () => { provider.SubscribeToAsynWorkEvents(); return "done"; });
             Show("ControlUnit(door 2 Unlock)", () => provider.ControlUnit(new DoorCommand(2, DoorControl.Unlock)));
-            Thread.Sleep(500);
-            Console.WriteLine("  DoorStatus: unlocked " + door.IsDoorUnLocked + ", com error " + door.HasComError + ": " + door.AlarmStatusMessage);
-            Show("ControlUnit(door 2 Lock, as user)", () => provider.ControlUnit(new DoorCommandUser(2, DoorControl.Lock) { PkUser = 1 }));
-            Show("ControlUnit(zone 1 ON)", () => provider.ControlUnit(new AlarmZoneCommand(1, 2)));
-            Show("ControlUnit(section unit 2 io 1 Disconnect)", () => provider.ControlUnit(new AlarmSectionCommand(2, 1, AlarmSectionControl.Disconnect)));
-            Show("ControlUnit(section unit 2 io 1 Sign)", () => provider.ControlUnit(new AlarmSectionCommand(2, 1, AlarmSectionControl.Sign)));
-            Show("ControlUnit(attendance 1 AdjustCounter 3)", () => provider.ControlUnit(new AttendanceCommand(1, AttendanceCommand.CommandType.AdjustCounter) { LCount = 3 }));
-            Show("ControlUnit(camera 2 InActivate)", () => provider.ControlUnit(new CameraCommand(2, 1, CameraCommand.CommandType.InActivate)));
-            Show("ControlUnit(camera 2 ShowImage)", () => provider.ControlUnit(new CameraCommand(2, 1, CameraCommand.CommandType.ShowImage)));
             Show("ForceRefreshAllStates", () => { provider.ForceRefreshAllStates(); return "done"; });
             Thread.Sleep(500);
-            Console.WriteLine("  DoorStatus: unlocked " + door.IsDoorUnLocked + ": " + door.AlarmStatusMessage);
             Show("UnsubscribeToAsynWorkEvents", () => { provider.UnsubscribeToAsynWorkEvents(); return "done"; });
             Show("UnsubscribeToEvents", () => { provider.UnsubscribeToEvents(); return "done"; });
 
@@ -131,19 +119,6 @@ namespace Proxy.Example
             return new Provider(new DaldaLia.M5.RcardService.Proxy.Proxy(logger, factory), logger, factory, new ProxyDtoMapper());
         }
 
-        // A door's status (extra event 0, "Unit=2¤State=1¤Door=Unlock¤Unlocked=1") into 005's DoorStatus.
-        static void FeedDoor(DoorStatus door, ExtraEvent e)
-        {
-            var values = e.EventArguments.Split('¤').Select(p => p.Split('=')).Where(p => p.Length == 2).ToDictionary(p => p[0], p => p[1]);
-            if (e.EventType != 0 || !values.TryGetValue("Unit", out var unit) || unit != door.GetInnerModel().Id.ToString() || !values.ContainsKey("Unlocked"))
-            {
-                return;
-            }
-
-            door.HasComError = values["State"] != "1";
-            door.IsDoorUnLocked = values["Unlocked"] == "1";
-        }
-
         static void Show(string call, Func<object> run)
         {
             try
@@ -161,11 +136,5 @@ namespace Proxy.Example
         static string Describe(object o) =>
             o == null ? "null" : o.GetType().Name + " {" + string.Join(", ", o.GetType().GetProperties().Where(p => p.GetIndexParameters().Length == 0 && (p.PropertyType.IsPrimitive || p.PropertyType == typeof(string) || p.PropertyType.IsEnum))
                 .Select(p => p.Name + "=" + p.GetValue(o))) + "}";
-
-        // Texts for 005's status classes: the text number itself.
-        sealed class NumberTexts : ILanguageService
-        {
-            public string GetText(int id) => "#" + id;
-        }
     }
 }

@@ -383,6 +383,7 @@ namespace RcardServer
             names.Add("Fk" + nav.Name + "Number");
             names.Add("Fk" + nav.PropertyType.Name);
             names.Add(nav.Name == "Child" ? "FkChild" : nav.Name == "Parent" ? "FkParent" : "Fk" + nav.Name);
+            names.Add(nav.PropertyType.Name); // Unit.System -> Unit.RaSystem (HasForeignKey(unit => unit.RaSystem))
             if (KeyColumn(nav.PropertyType) is string key && key.StartsWith("Pk"))
             {
                 names.Add("Fk" + key.Substring(2)); // PkMessage -> FkMessage

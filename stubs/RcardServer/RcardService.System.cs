@@ -3,9 +3,8 @@
 //
 // The system tree, unit, alarm, camera, event and drawing calls, each answered plainly from the in-memory
 // rows (units, connections, systems, cameras, zones, alarm refs, attendance areas, offline units) or an
-// in-memory drawing list. No door controller is connected to this stand-in: commands to units change the
-// states it keeps and are told to the subscribers (RcardService.Control.cs).
-// RControl needs its licence, which this stand-in does not hold.
+// in-memory drawing list. RControl (commands to units, RControl drawings) needs its licence, which this
+// stand-in does not hold.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -197,11 +196,7 @@ namespace RcardServer
             });
         }
 
-        public DefaultResponse ControlUnit(ControlUnitRequest request)
-        {
-            // The command changes the state kept by this stand-in and is told to the subscribers (RcardService.Control.cs).
-            return Call<DefaultResponse>(request, Need.Logon, (s, r) => RunCommand(s, request.RcontrolObject?.RaCliCommand));
-        }
+        public DefaultResponse ControlUnit(ControlUnitRequest request) => RControlNotLicensed<DefaultResponse>(request);
 
         public AlarmRefResponse GetAllAlarmRefs(DefaultRequest request) =>
             Call<AlarmRefResponse>(request, Need.Logon, (s, r) => r.AlarmRefs = _store.All<IAlarmRef>().Select(a => new AlarmRefTransferObject
@@ -323,7 +318,7 @@ namespace RcardServer
             return Call<DefaultResponse>(request, Need.Logon, (s, r) =>
             {
                 // One send per session, the states one after another (concurrent sends on one channel get lost).
-                var texts = _store.All<Unit>().Select(u => UnitStatusText(u, false)).ToList();
+                var texts = _store.All<Unit>().Select(u => $"Unit={u.Id}¤State={u.State}").ToList();
                 Notify(x => x.EventsSubscribed, cb => texts.ForEach(text => cb.ExtraEventRaised(0, text)));
             });
         }

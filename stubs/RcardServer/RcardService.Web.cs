@@ -30,8 +30,6 @@ namespace RcardServer
         // Async work result id of a camping check-out (what the client waits for).
         private const int AsyncCampingCheckOut = 30;
 
-        private ulong _attendanceRevision;
-
         #region IGeneralService
 
         public DefaultResponse AddExtraBooking(DefaultRequest request)
@@ -419,8 +417,8 @@ namespace RcardServer
 
         public DefaultResponse GetAttendanceRevision(DefaultRequest request)
         {
-            // Revision of the attendance data; nothing changes it here, so it stays where it started.
-            return Call<DefaultResponse>(request, Need.Logon, (s, r) => r.Data = _attendanceRevision);
+            // Revision of the attendance data: nothing changes it here, so it is 0.
+            return Call<DefaultResponse>(request, Need.Logon, (s, r) => r.Data = 0UL);
         }
 
         #endregion

@@ -29,13 +29,37 @@ namespace RcardServer
             }
         }
 
+        // The access groups named in a card group's options ("¤FkAccessgroups=1,2").
+        private static List<int> AccessGroupIds(ZBookCardGroup group) =>
+            (group?.Options ?? "").Split('¤').Where(o => o.StartsWith("FkAccessgroups=", System.StringComparison.OrdinalIgnoreCase))
+                .SelectMany(o => o.Substring(15).Split(',')).Select(x => int.TryParse(x.Trim(), out var i) ? i : -1).ToList();
+
         /// <summary>
         /// Rows of the views made from several tables (null for any other type): VMessageUser and VMessageUnit
         /// are a message's user (RelationType 1) and unit (0) relations with the user's or unit's columns and
-        /// its id; VMessageInfo counts per message (read: relation state past 1, new; signed: a Signed date).
+        /// its id; VMessageInfo counts per message (read: relation state past 1, new; signed: a Signed date);
+        /// VElsBookingRight is each user's card group with each access group (ELSAssigned) named in its
+        /// options, with each bookable object (VElsSelection) of that access group's system.
         /// </summary>
         public static List<DbBase> Joined(DataStore store, System.Type t)
         {
+            if (t == typeof(VElsBookingRight))
+            {
+                var groups = store.RowsOf(typeof(AccessGroup)).Cast<AccessGroup>().Where(g => g.ELSAssigned > 0).ToList();
+                var selections = store.RowsOf(typeof(VElsSelection)).Cast<VElsSelection>().ToList();
+                var id = 0;
+                return store.RowsOf(typeof(User)).Cast<User>()
+                    .Select(u => store.RowsOf(typeof(ZBookCardGroup)).Cast<ZBookCardGroup>().FirstOrDefault(g => g.FkUser == u.Id))
+                    .Where(c => c != null)
+                    .SelectMany(c => groups.Where(g => AccessGroupIds(c).Contains(g.Id)).SelectMany(g => selections.Where(s => s.RaSystem == g.RaSystem)
+                        .Select(s => (DbBase)new VElsBookingRight
+                        {
+                            Id = ++id, PkUserNumber = c.FkUser ?? 0, PkCardGroup = c.Id, CardType = c.CardType ?? 0, PkAccessGroup = g.Id,
+                            NumberType = g.NumberType ?? 0, StartDate = g.StartDate, EndDate = g.EndDate, ELSAssigned = g.ELSAssigned ?? 0,
+                            PkObject = s.PkObject, SelectionId = s.SelectionId, RaSystem = s.RaSystem, Unit = s.Unit
+                        }))).ToList();
+            }
+
             if (t != typeof(VMessageUser) && t != typeof(VMessageUnit) && t != typeof(VMessageInfo))
             {
                 return null;
@@ -102,15 +126,12 @@ namespace RcardServer
                     u.PeriodEndDate = period?.EndDate;
                     u.MessageCount = store.RowsOf(typeof(MessageRelation)).Cast<MessageRelation>().Count(m => m.RelationType == 1 && m.FkRelation == user.Id);
                     // Register: one of the user's held cards has BlockRegInfo 0; card booking: one is in a card group;
-                    // booking right: a booking right row of the user, or an access group (ELSAssigned) named in the
-                    // card group's options ("¤FkAccessgroups=1,2").
+                    // booking right: an access group (ELSAssigned) named in the card group's options ("¤FkAccessgroups=1,2").
                     var cards = store.RowsOf(typeof(Card)).Cast<Card>().Where(c => c.FkUserNumber == user.Id).ToList();
                     u.ShowRegister = cards.Any(c => c.Type != 4 && c.BlockRegInfo == 0) ? 1 : 0;
                     u.HasCardBooking = cards.Any(c => c.FkBookCardGroup > 0) ? 1 : 0;
-                    var accessIds = (group?.Options ?? "").Split('¤').Where(o => o.StartsWith("FkAccessgroups=", System.StringComparison.OrdinalIgnoreCase))
-                        .SelectMany(o => o.Substring(15).Split(',')).Select(x => int.TryParse(x.Trim(), out var i) ? i : -1).ToList();
-                    u.HasBookingRight = store.RowsOf(typeof(VElsBookingRight)).Cast<VElsBookingRight>().Any(r => r.PkUserNumber == user.Id && r.ELSAssigned > 0)
-                        || store.RowsOf(typeof(AccessGroup)).Cast<AccessGroup>().Any(g => accessIds.Contains(g.Id) && g.ELSAssigned > 0) ? 1 : 0;
+                    var accessIds = AccessGroupIds(group);
+                    u.HasBookingRight = store.RowsOf(typeof(AccessGroup)).Cast<AccessGroup>().Any(g => accessIds.Contains(g.Id) && g.ELSAssigned > 0) ? 1 : 0;
                     break;
                 case VElsCard c:
                     // Held cards show in the entrance panel's register; cards in a card group can book.

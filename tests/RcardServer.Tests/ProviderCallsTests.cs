@@ -1,11 +1,8 @@
-// Provider's system, unit, alarm, camera and event calls through 006's own Provider against the stand-in.
+// Provider's system, unit, alarm, camera and command calls through 006's own Provider against the stand-in.
 using System;
-using System.Collections.Concurrent;
 using System.Linq;
 using System.ServiceModel;
-using System.Threading;
 using DaldaLia.M5.DataAccessContract.RaCliCommand;
-using DaldaLia.M5.LanguageServices;
 using DaldaLia.M5.LoggingContract;
 using DaldaLia.M5.RcardModel;
 using DaldaLia.M5.RcardService.Proxy;
@@ -137,108 +134,15 @@ namespace RcardServer.Tests
             Assert.Equal(system.Id, camera.VideoSystemId);
             Assert.Equal("cam-entre", p.GetCamera(camera.Id).CameraId);
             Assert.Contains("No such camera", Assert.Throws<ApplicationException>(() => p.GetCamera(system.Id)).Message);
-
-            Assert.True(p.ControlUnit(new CameraCommand(camera.Id, system.Id, CameraCommand.CommandType.InActivate)));
-            Assert.False(p.GetCamera(camera.Id).IsEnabled);
-            Assert.True(p.ControlUnit(new CameraCommand(camera.Id, system.Id, CameraCommand.CommandType.Activate)));
             Abort(p);
         }
 
+        // A command to a unit is RControl, which the server refuses without its licence.
         [Fact]
-        public void DoorCommandStateReachesSubscriberAndDoorStatus()
+        public void CommandRefusedAsNotLicensed()
         {
             var p = LoggedOn();
-            var quiet = LoggedOn();
-            var extras = new BlockingCollection<ExtraEvent>();
-            var events = new BlockingCollection<RaEvent>();
-            var heard = 0;
-            p.ExtraEventAdded += (s, e) => extras.Add(e);
-            p.EventAdded += (s, e) => events.Add(e);
-            quiet.ExtraEventAdded += (s, e) => Interlocked.Increment(ref heard);
-            p.SubscribeToEvents();
-            var door = new DoorStatus(new DrawingDoorModel { Unit = p.GetUnits(1).First(u => u.Id == 3) }, new DrawingModel(), new Texts());
-
-            Assert.True(p.ControlUnit(new DoorCommand(3, DoorControl.Unlock)));
-            Assert.Equal("admin: Unlock Tvattstuga", Next(events).Message);
-            Feed(door, Next(extras));
-            Assert.True(door.IsDoorUnLocked);
-            Assert.False(door.HasComError);
-            Assert.Equal("#62138", door.AlarmStatusMessage);
-
-            Assert.True(p.ControlUnit(new DoorCommandUser(3, DoorControl.Lock) { PkUser = 1 }));
-            Next(events);
-            Feed(door, Next(extras));
-            Assert.False(door.IsDoorUnLocked);
-
-            // Opened momentarily: unlocked, then back to locked, in that order.
-            Assert.True(p.ControlUnit(new DoorCommand(3, DoorControl.OpenMomentarily)));
-            Next(events);
-            Assert.EndsWith("Unlocked=1", Next(extras).EventArguments);
-            Feed(door, Next(extras));
-            Assert.False(door.IsDoorUnLocked);
-
-            p.ForceRefreshAllStates();
-            var states = Enumerable.Range(0, 3).Select(_ => Next(extras).EventArguments).ToList();
-            Assert.Contains("Unit=3¤State=1¤Door=Lock¤Unlocked=0", states);
-            Assert.Contains("Unit=1¤State=1", states);
-
-            p.UnsubscribeToEvents();
-            p.ControlUnit(new DoorCommand(3, DoorControl.Normal));
-            Thread.Sleep(300);
-            Assert.Empty(extras);
-            Assert.Equal(0, heard);
-            Abort(p);
-            Abort(quiet);
-        }
-
-        [Fact]
-        public void ZoneSectionAndAttendanceCommandsReachSubscriber()
-        {
-            var p = LoggedOn();
-            var zones = new BlockingCollection<RaAlarmAreaEvent>();
-            var counts = new BlockingCollection<RaAttendanceEvent>();
-            var events = new BlockingCollection<RaEvent>();
-            p.ZoneEventAdded += (s, e) => zones.Add(e);
-            p.AttendanceEventAdded += (s, e) => counts.Add(e);
-            p.EventAdded += (s, e) => events.Add(e);
-            p.SubscribeToEvents();
-
-            Assert.True(p.ControlUnit(new AlarmZoneCommand(1, 2)));
-            var zone = Next(zones);
-            Assert.Equal(1, zone.ZoneNumber);
-            Assert.Equal(2, zone.AlarmAreaState);
-
-            Assert.True(p.ControlUnit(new AttendanceCommand(1, AttendanceCommand.CommandType.AdjustCounter) { LCount = 4 }));
-            Assert.Equal(4, Next(counts).DwCount);
-            Assert.True(p.ControlUnit(new AttendanceCommand(1, AttendanceCommand.CommandType.ResetArea)));
-            Assert.Equal(0, Next(counts).BtLevelNotZero);
-
-            Assert.True(p.ControlUnit(new AlarmSectionCommand(2, 1, AlarmSectionControl.Disconnect)));
-            Assert.Contains("admin: Alarm section 2/1 Disconnect", Enumerable.Range(0, 4).Select(_ => Next(events).Message));
-            Abort(p);
-        }
-
-        [Theory]
-        [InlineData(0, "admin", "not a door")]
-        [InlineData(1, "admin", "No such unit")]
-        [InlineData(0, "viewer", "may not use DoorControl")]
-        [InlineData(2, "admin", "Unknown alarm area command")]
-        [InlineData(3, "admin", "No alarm to sign")]
-        [InlineData(4, "admin", "No such attendance area")]
-        [InlineData(5, "admin", "No video monitor")]
-        public void RefusedCommandThrowsItsReason(int which, string op, string reason)
-        {
-            var commands = new AbstractRaCliCommand[]
-            {
-                new DoorCommand(op == "viewer" ? 2 : 1, DoorControl.Unlock),
-                new DoorCommand(99, DoorControl.Lock),
-                new AlarmZoneCommand(1, 9),
-                new AlarmSectionCommand(2, 1, AlarmSectionControl.Sign),
-                new AttendanceCommand(9, AttendanceCommand.CommandType.ResetArea),
-                new CameraCommand(2, 1, CameraCommand.CommandType.ShowImage)
-            };
-            var p = LoggedOn(op);
-            Assert.Contains(reason, Assert.Throws<ApplicationException>(() => p.ControlUnit(commands[which])).Message);
+            Assert.Contains("RControl is not licensed", Assert.Throws<ApplicationException>(() => p.ControlUnit(new DoorCommand(2, DoorControl.Unlock))).Message);
             Abort(p);
         }
 
@@ -266,25 +170,8 @@ namespace RcardServer.Tests
             return p;
         }
 
-        private static T Next<T>(BlockingCollection<T> arrived) =>
-            arrived.TryTake(out var item, TimeSpan.FromSeconds(5)) ? item : throw new TimeoutException("No callback of type " + typeof(T).Name);
-
-        // A door's status (extra event 0, "Unit=3¤State=1¤Door=Unlock¤Unlocked=1") into 005's DoorStatus.
-        private static void Feed(DoorStatus door, ExtraEvent e)
-        {
-            var values = e.EventArguments.Split('¤').Select(x => x.Split('=')).ToDictionary(x => x[0], x => x[1]);
-            Assert.Equal(door.GetInnerModel().Id.ToString(), values["Unit"]);
-            door.HasComError = values["State"] != "1";
-            door.IsDoorUnLocked = values["Unlocked"] == "1";
-        }
-
         // Drops a connection that no closing call ended (a Mono client's Close() would wait a minute).
         private static void Abort(Provider p) => ((IClientChannel)p.Proxy.Instance).Abort();
-
-        private sealed class Texts : ILanguageService
-        {
-            public string GetText(int textId) => "#" + textId;
-        }
 
         private sealed class NullLogger : ILogger
         {
