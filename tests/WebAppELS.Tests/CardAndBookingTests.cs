@@ -76,6 +76,7 @@ namespace WebAppELS.Tests
             var (_, copied) = Call("GET", $"api/card/{(int)copy["id"]}");
             Assert.Equal(2, (int)copied["fkusernumber"]);
             Assert.Equal("", (string)copied["cardidentity"]);
+            Assert.Equal(0, (int)copied["fkbookcardgroup"]); // the copy leaves the source card's group
 
             Assert.Equal((int)copy["id"], (int)Call("DELETE", $"api/card/{(int)copy["id"]}").Item2["id"]);
             AssertError(ErrorHelper.errorcode.ObjectNotExists, Call("GET", $"api/card/{(int)copy["id"]}"));

@@ -398,6 +398,7 @@ namespace WebAppELS.Controllers
             card.FieldEx2 = "";
             // The group link is dropped, so the copy never shares the source card's group.
             card.BookCardGroup = null;
+            card.FkBookCardGroup = 0;
 
             // reset property
             card.BlockRegInfo = 1;
