@@ -31,7 +31,7 @@ namespace SelvaVan.Tests
             // ToRtf keeps a font only when it is installed, so the text uses an installed one.
             var font = new InstalledFontCollection().Families[0].Name;
             var rtf = @"{\rtf1\ansi\deff0{\fonttbl{\f0 " + font + @";}}{\colortbl ;\red0\green128\blue255;}" +
-                      @"\pard\qc\f0\fs28 Title\par\pard\b Bold\b0  \i it\i0  \ul un\ulnone  \cf1 blue\cf0  10.5\fs21 pt caf\'e9\par}";
+                      @"\pard\qc\f0\fs28 Title\par\pard\b Bold\b0  \i it\i0  \ul un\ulnone  \cf1 blue\cf0  10.5\fs21 pt caf\'e9 \u8364?\par}";
             var html = RtfToHtml.ToHtml(rtf);
             Assert.Contains("<p style=\"text-align:center\">", html);
             Assert.Contains("<strong>Bold</strong>", html);

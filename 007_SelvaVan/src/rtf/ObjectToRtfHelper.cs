@@ -63,9 +63,14 @@ namespace SelvaVan.rtf
             StringBuilder sbRtf = new StringBuilder();
             foreach (char c in data)
             {
-                // Characters above 127 become a two-digit hex escape in lowercase, for example 'é'
-                // (233) becomes \'e9. Values above 255 give more than two hex digits.
-                if (c > 127)
+                // Characters 128-255 become a two-digit hex escape in lowercase, for example 'é'
+                // (233) becomes \'e9. Characters above 255 take the Unicode form \uN?, for example
+                // '€' (8364) becomes \u8364?.
+                if (c > 255)
+                {
+                    sbRtf.Append("\\u" + (short)c + "?");
+                }
+                else if (c > 127)
                 {
                     sbRtf.Append("\\'" + ((int)c).ToString("X2").ToLower());
                 }
