@@ -89,7 +89,7 @@ namespace WebAppELS.Tests
             Assert.True((int)user["periodid"] > 0);
             Assert.Equal("Bokning", (string)Ok("GET", $"api/cardgroup/{id}")["cardgroupname"]);
 
-            var (status, dup) = Send("POST", "api/template/1/user", "{'Id':1,'LastName':'5001'}");
+            var (status, dup) = Send("POST", "api/template/1/user", "{'Id':1,'LastName':'1001'}"); // user 1's name, as the template's id
             Assert.Equal(HttpStatusCode.BadRequest, status);
             Assert.Equal("lastname", (string)dup["reject"][0]["name"]);
         }

@@ -503,6 +503,7 @@ namespace WebAppELS.Controllers
             }
             //
             WebConverter.CopyToUser(ref _user, _wuser);
+            _user.Id = 0;
             //
             DbModels.User _apartmentUser;
             if (!_raService.CheckUserApartmentLastName(_user, out _apartmentUser))
@@ -710,7 +711,6 @@ namespace WebAppELS.Controllers
                 }
             }
             //
-            _user.Id = 0;
             _user.RaStamp = "";
             if (!_raService.CreateOne<DbModels.User>(_user, out int _userId, true))
             {
