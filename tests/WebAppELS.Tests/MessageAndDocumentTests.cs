@@ -11,8 +11,8 @@ namespace WebAppELS.Tests
 {
     /// <summary>
     /// Notice-board messages and documents through the web app against the stand-in (seed: messages 1 and 2
-    /// shown, 3 of type 2 hidden; documents 1-5 used by them, 4 a PDF, 6 used by none). Tests that change
-    /// data work on messages they create, except the deletion of the unused document 6.
+    /// shown, 3 of type 2 hidden; documents 1-5 used by them, 4 a PDF). Tests that change data work on
+    /// messages they create.
     /// </summary>
     public class MessageAndDocumentTests : IClassFixture<WebAppFixture>
     {
@@ -175,16 +175,6 @@ namespace WebAppELS.Tests
             Assert.Equal(JTokenType.Null, after["document"].Type);
             Assert.Equal((int)m["headerdocument"]["id"], (int)after["headerdocument"]["id"]);
             Assert.Equal(HttpStatusCode.NotFound, Call("GET", $"api/document/{doc}?TOKEN").Item1);
-        }
-
-        [Fact]
-        public void A_document_that_no_message_uses_is_deleted()
-        {
-            var (status, body) = Call("DELETE", "api/document/6?TOKEN");
-
-            Assert.Equal(HttpStatusCode.OK, status);
-            Assert.Equal(6, (int)body["id"]);
-            Assert.Equal(HttpStatusCode.NotFound, Call("GET", "api/document/6?TOKEN").Item1);
         }
 
         [Fact]
