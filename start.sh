@@ -115,6 +115,7 @@ http {
   uwsgi_temp_path $RUN/tmp/uwsgi;
   scgi_temp_path $RUN/tmp/scgi;
   client_max_body_size 50m;
+  map \$content_length \$content_length_or_0 { "" 0; default \$content_length; }
   server {
     listen 127.0.0.1:$PORT;
     root $SITE;
@@ -122,6 +123,7 @@ http {
     location / {
       include /etc/nginx/fastcgi_params;
       fastcgi_param PATH_INFO "";
+      fastcgi_param CONTENT_LENGTH \$content_length_or_0;
       fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
       fastcgi_pass unix:$RUN/fcgi.sock;
     }
