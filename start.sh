@@ -6,7 +6,8 @@
 #
 # Settings (environment): PORT (web port, default 8080), SERVER_PORT (port the stand-in listens on,
 # default 8090, as in 008_WebAppELS/App_Data/rcoservers.xml; given to the stand-in as its first
-# argument), SERVER_EXE (the stand-in program, default stubs/RcardServer/bin/RcardServer.exe),
+# argument; the web app reaches it only when rcoservers.xml names the same port), SERVER_EXE (the
+# stand-in program, default stubs/RcardServer/bin/RcardServer.exe),
 # START_TIMEOUT (seconds to wait for each part, default 60).
 set -euo pipefail
 

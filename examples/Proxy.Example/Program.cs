@@ -1,6 +1,6 @@
 // Short example of library 006: connects to the server at the given endpoint, logs on and calls
 // the per-area methods (ProviderCalls.cs, DrawingCalls.cs, WebCalls.cs).
-// Run: mono examples/Proxy.Example/bin/Proxy.Example.exe net.tcp://localhost:8095/RcardServices/RcardService admin admin Demo
+// Run: mono examples/Proxy.Example/bin/Proxy.Example.exe net.tcp://localhost:8090/RcardServices/RcardService admin admin Demo
 using System;
 using DaldaLia.M5.Log4NetLogging;
 using DaldaLia.M5.RcardModel;
