@@ -6,7 +6,8 @@
 #
 # Settings (environment): PORT (web port, default 8080), SERVER_PORT (port the stand-in listens on,
 # default 8090, as in 008_WebAppELS/App_Data/rcoservers.xml; given to the stand-in as its first
-# argument), SERVER_EXE (the stand-in program, default stubs/RcardServer/bin/RcardServer.exe),
+# argument; the web app reaches it only when rcoservers.xml names the same port), SERVER_EXE (the
+# stand-in program, default stubs/RcardServer/bin/RcardServer.exe),
 # START_TIMEOUT (seconds to wait for each part, default 60).
 set -euo pipefail
 
@@ -115,6 +116,7 @@ http {
   uwsgi_temp_path $RUN/tmp/uwsgi;
   scgi_temp_path $RUN/tmp/scgi;
   client_max_body_size 50m;
+  map \$content_length \$content_length_or_0 { "" 0; default \$content_length; }
   server {
     listen 127.0.0.1:$PORT;
     root $SITE;
@@ -122,6 +124,7 @@ http {
     location / {
       include /etc/nginx/fastcgi_params;
       fastcgi_param PATH_INFO "";
+      fastcgi_param CONTENT_LENGTH \$content_length_or_0;
       fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
       fastcgi_pass unix:$RUN/fcgi.sock;
     }
