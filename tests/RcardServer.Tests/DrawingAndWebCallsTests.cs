@@ -24,9 +24,7 @@ namespace RcardServer.Tests
 
         private Provider LoggedOn()
         {
-            var logger = new NullLogger();
-            var factory = new ProxyFactory(logger);
-            var p = new Provider(new Proxy(logger, factory), logger, factory, new ProxyDtoMapper());
+            var p = HostFixture.NewProvider();
             p.Connect(_host.Address, null);
             p.Logon(new RcardSystemModel { SystemName = "Demo" }, 1, "admin", "admin");
             return p;

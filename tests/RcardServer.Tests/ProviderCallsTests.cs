@@ -148,9 +148,7 @@ namespace RcardServer.Tests
 
         private Provider Connected(bool user = false)
         {
-            var logger = new NullLogger();
-            var factory = new ProxyFactory(logger);
-            var p = new Provider(new Proxy(logger, factory), logger, factory, new ProxyDtoMapper());
+            var p = HostFixture.NewProvider();
             if (user)
             {
                 p.ConnectUser(_host.Address, null);

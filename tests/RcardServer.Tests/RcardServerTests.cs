@@ -27,6 +27,14 @@ namespace RcardServer.Tests
 
         public RcardHost Host { get; }
 
+        /// <summary>A 006 Provider as a client builds it, not yet connected.</summary>
+        public static Provider NewProvider()
+        {
+            var logger = new NullLogger();
+            var factory = new ProxyFactory(logger);
+            return new Provider(new Proxy(logger, factory), logger, factory, new ProxyDtoMapper());
+        }
+
         public void Dispose() => Host.Dispose();
     }
 
@@ -51,10 +59,7 @@ namespace RcardServer.Tests
 
         private Provider Connect()
         {
-            var logger = new NullLogger();
-            var factory = new ProxyFactory(logger);
-            var proxy = new Proxy(logger, factory);
-            var provider = new Provider(proxy, logger, factory, new ProxyDtoMapper());
+            var provider = HostFixture.NewProvider();
             provider.Connect(_host.Address, null);
             return provider;
         }
