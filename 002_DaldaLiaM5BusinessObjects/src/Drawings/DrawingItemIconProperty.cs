@@ -38,9 +38,9 @@ namespace DaldaLia.M5.BusinessObjects.Drawings
                 Icon = new DrawingItemIcon();
 
             Icon = image;
-            // IsUserAllowedToChangeIcon takes isReadonly unchanged, so true means changes are
-            // allowed.
-            IsUserAllowedToChangeIcon = isReadonly;
+            // IsUserAllowedToChangeIcon is the inverse of isReadonly, so a read-only icon may not be
+            // changed.
+            IsUserAllowedToChangeIcon = !isReadonly;
         }
 
         public DrawingItemIconProperty(int iconId)
