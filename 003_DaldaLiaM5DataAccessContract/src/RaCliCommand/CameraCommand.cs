@@ -5,7 +5,9 @@ namespace DaldaLia.M5.DataAccessContract.RaCliCommand
     [DataContract]
     public class CameraCommand : AbstractRaCliCommand {
 
+        [DataMember]
         public int CameraId { get; private set; }
+        [DataMember]
         public int VideoSystemId { get; private set; }
 
         public CameraCommand(int cameraId, int videoSystemId, CommandType command) : base((int)command){
