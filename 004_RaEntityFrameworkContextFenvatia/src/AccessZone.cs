@@ -24,7 +24,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
         [Key]
         [DataMember]
         [Column("Number")]
-        public int Id
+        public override int Id
         {
             get;
             set;
