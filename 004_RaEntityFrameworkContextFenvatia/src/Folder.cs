@@ -34,7 +34,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
 
         [MaxLength(32)]
         [DataMember]
-        public byte[] RaSecurityGroups { get; set; }
+        public override byte[] RaSecurityGroups { get; set; }
 
         /// <summary>
         /// Refers to the parent folder. There is no foreign key attribute, so EF does not enforce
