@@ -88,7 +88,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
         /// </summary>
         [MaxLength(32)]
         [DataMember]
-        public byte[] RaSecurityGroups { get; set; }
+        public override byte[] RaSecurityGroups { get; set; }
 
         [StringLength(20)]
         [DataMember]
