@@ -35,12 +35,12 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
         public string RaSecurityField { get; set; }
 
         /// <summary>
-        /// Here RaSecurityGroups is declared as a new property, not an override like the other
-        /// entities, so code holding a DbBase reference may not reach this value.
+        /// Here RaSecurityGroups is declared as an override like the other
+        /// entities, so code holding a DbBase reference reaches this value.
         /// </summary>
         [MaxLength(32)]
         [DataMember]
-        public byte[] RaSecurityGroups { get; set; }
+        public override byte[] RaSecurityGroups { get; set; }
 
         [DataMember]
         public int? RaSystem { get; set; }
