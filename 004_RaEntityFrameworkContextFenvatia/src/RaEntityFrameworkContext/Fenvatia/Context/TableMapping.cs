@@ -44,7 +44,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Context
             }
             else
             {
-                TableColumnMap.Add(entType, new Dictionary<string, string>());
+                Dictionary<string, string> columnMap = new Dictionary<string, string>();
                 MetadataWorkspace workspace
                     = ((IObjectContextAdapter) dbContext)
                     .ObjectContext.MetadataWorkspace;
@@ -82,15 +82,17 @@ namespace RaEntityFrameworkContext.Fenvatia.Context
                     {
                         foreach (PropertyMapping propertyMapping in fragment
                            .PropertyMappings
-                           .Where(propertyMapping => !TableColumnMap[entType]
+                           .Where(propertyMapping => propertyMapping is ScalarPropertyMapping && !columnMap
                            .ContainsKey(propertyMapping.Property.Name)))
                         {
-                            TableColumnMap[entType]
+                            columnMap
                                .Add(propertyMapping.Property.Name
                                , ((ScalarPropertyMapping)propertyMapping).Column.Name);
                         }
                     }
                 }
+
+                TableColumnMap.Add(entType, columnMap);
             }
 
             return TableColumnMap[entType]
