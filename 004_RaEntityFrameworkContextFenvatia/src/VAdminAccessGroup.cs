@@ -164,12 +164,12 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
 		public int? FlagEx { get; set; }
 
 		/// <summary>
-		/// This property is not marked override, so it hides any RaSecurityGroups of the base type
-		/// instead of replacing it; code that holds a DbBase reference reads the base member.
+		/// This property overrides RaSecurityGroups of the base type, so code that holds a DbBase
+		/// reference reads the stored value.
 		/// </summary>
 		[MaxLength(32)]
 		[DataMember]
-		public byte[] RaSecurityGroups { get; set; }
+		public override byte[] RaSecurityGroups { get; set; }
 
 		[DataMember]
 		public  int? RegisterInfo { get; set; }
