@@ -54,7 +54,7 @@ namespace DaldaLia.M5.RcardModel
             get { return _responseMsg; }
             set
             {
-                if (_responseMsg.Equals(value))
+                if (String.Equals(_responseMsg, value))
                 {
                     return;
                 }
@@ -98,6 +98,7 @@ namespace DaldaLia.M5.RcardModel
                 _hasComError = value;
                 RaisePropertyChanged(() => HasComError);
                 RaisePropertyChanged(() => IsAlarmStateUndefinied);
+                RaisePropertyChanged(() => AlarmStatusMessage);
             }
         }
 
