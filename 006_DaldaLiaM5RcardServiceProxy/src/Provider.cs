@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.Linq;
 using System.Net.Security;
+using System.ServiceModel;
 using System.ServiceModel.Discovery;
 using System.Security.Cryptography.X509Certificates;
 using DaldaLia.M5.DataAccessContract;
@@ -492,10 +493,32 @@ namespace DaldaLia.M5.RcardService.Proxy
             // without disturbing the current connection held in _serviceProxy.
             var proxy = _proxyFactory.CreateServiceProxy(service.EndPointAddress, this, service.Identity);
             
-            // The request is still prepared by _serviceProxy, so any session data it stamps on
-            // requests comes from the current connection, not from the temporary one.
-            var serviceVersionRequest = _serviceProxy.PrepareRequest<ServiceVersionRequest>(new ServiceVersionRequest());
-            return ProxyDtoMapper.FromDataTransferObject(proxy.GetServiceVersion(serviceVersionRequest).ServiceVersion);
+            try
+            {
+                // The request is still prepared by _serviceProxy, so any session data it stamps on
+                // requests comes from the current connection, not from the temporary one.
+                var serviceVersionRequest = _serviceProxy.PrepareRequest<ServiceVersionRequest>(new ServiceVersionRequest());
+                return ProxyDtoMapper.FromDataTransferObject(proxy.GetServiceVersion(serviceVersionRequest).ServiceVersion);
+            }
+            finally
+            {
+                CloseTemporaryChannel(proxy);
+            }
+        }
+
+        private static void CloseTemporaryChannel(object proxy)
+        {
+            var channel = proxy as ICommunicationObject;
+            if (channel == null)
+                return;
+            try
+            {
+                channel.Close();
+            }
+            catch (Exception)
+            {
+                channel.Abort();
+            }
         }
 
         public IEnumerable<RcardSystemModel> GetRcardSystems(RcardServiceModel service)
@@ -504,12 +527,19 @@ namespace DaldaLia.M5.RcardService.Proxy
             // systems can be listed before any logon.
             var proxy = _proxyFactory.CreateServiceProxy(service.EndPointAddress, this, service.Identity);
 
-            var request = _serviceProxy.PrepareRequest<DefaultRequest>(new DefaultRequest());
-            // The response is not passed to VerifyResponse here, so a failed response maps
-            // whatever RCardSystems holds.
-            var response = proxy.GetRcardSystems(request);
+            try
+            {
+                var request = _serviceProxy.PrepareRequest<DefaultRequest>(new DefaultRequest());
+                // The response is not passed to VerifyResponse here, so a failed response maps
+                // whatever RCardSystems holds.
+                var response = proxy.GetRcardSystems(request);
 
-            return ProxyDtoMapper.FromDataTransferObject<IEnumerable<RcardSystemModel>>(response.RCardSystems);
+                return ProxyDtoMapper.FromDataTransferObject<IEnumerable<RcardSystemModel>>(response.RCardSystems);
+            }
+            finally
+            {
+                CloseTemporaryChannel(proxy);
+            }
         }
 
 		#endregion
