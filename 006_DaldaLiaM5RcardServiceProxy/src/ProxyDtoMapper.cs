@@ -295,13 +295,12 @@ namespace DaldaLia.M5.RcardService.Proxy
             return Mapper.Map<TDestination>(obj);
         }
         /// <summary>
-        /// A new Version is built from all four components. The constructor rejects negative parts,
-        /// so a version whose Build or Revision is undefined (-1) throws
-        /// ArgumentOutOfRangeException, and a null version throws NullReferenceException.
+        /// A new Version is cloned from the given one, so undefined Build or Revision parts stay
+        /// undefined, and a null version throws NullReferenceException.
         /// </summary>
         internal static Version FromDataTransferObject(Version version)
         {
-            return new Version(version.Major, version.Minor, version.Build, version.Revision);
+            return (Version)version.Clone();
         }
 
     }
