@@ -131,7 +131,7 @@ namespace DaldaLia.M5.RcardService.Proxy
 
         private static string GetHash(string system, string userName, string password)
         {
-            var str = $"RCARD-M5{system.Trim().ToLower()}{userName.Trim().ToLower()}{password.Trim().ToLower()}";
+            var str = $"RCARD-M5{system.Trim().ToLower()}{userName.Trim().ToLower()}{password}";
             var hash = Encoding.UTF8.GetBytes(str);
             var hashstring = new SHA256Managed();
             var result = hashstring.ComputeHash(hash);
