@@ -169,7 +169,7 @@ namespace SelvaVan.html
                     }
 
                     var color = GetStyle(curr.GetAttributeValue("style", ""), "color");
-                    textElement.Format.TextColor = color.Length > 0 ? ColorTranslator.FromHtml(color) : format.TextColor;
+                    textElement.Format.TextColor = color.Length > 0 ? ParseColor(color) : format.TextColor;
 
                     var textDecoration = GetStyle(curr.GetAttributeValue("style", ""), "text-decoration");
                     // Any text-decoration value, not only underline, turns underline on.
@@ -231,13 +231,24 @@ namespace SelvaVan.html
             if (string.IsNullOrEmpty(source))
                 return "";
 
-            // The attribute name is matched anywhere, so "color" also matches inside
-            // "background-color"; the value stops at a comma, semicolon or pipe.
-            var re = new Regex(attrib + @":\s?(?<g1>(?:[^,||;])*)");
+            // The attribute name must start a declaration, so "color" does not match inside
+            // "background-color"; the value stops at a comma, semicolon or pipe outside parentheses.
+            var re = new Regex(@"(?<![\w-])" + attrib + @":\s?(?<g1>(?:\([^)]*\)|[^,||;])*)");
             var m = re.Match(source);
             if (m.Groups["g1"].Success == false)
                 return "";
             return m.Groups["g1"].Value;
+        }
+
+        private static Color ParseColor(string value)
+        {
+            var m = Regex.Match(value, @"^\s*rgba?\(\s*(\d+)\s*,\s*(\d+)\s*,\s*(\d+)", RegexOptions.IgnoreCase);
+            if (m.Success == false)
+                return ColorTranslator.FromHtml(value);
+            return Color.FromArgb(
+                Math.Min(255, int.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture)),
+                Math.Min(255, int.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture)),
+                Math.Min(255, int.Parse(m.Groups[3].Value, CultureInfo.InvariantCulture)));
         }
 
         private static string ConvertRtfDomToRtf(RTFDomDocument document)
