@@ -966,10 +966,9 @@ namespace WebAppELS.Controllers
                         }
                     }
 
-                    // The batch only flags CardIdentity when more than 14 other cards in the same
-                    // batch carry the same trimmed value. One match, or even 14, leaves the card
-                    // valid; 15 or more sets the flag.
-                    if(dupCount > 14)
+                    // The batch flags CardIdentity when any other card in the same batch carries
+                    // the same trimmed value.
+                    if(dupCount > 0)
                         isDupPhoneShort = true;
 
                 }
