@@ -205,18 +205,18 @@ namespace WebAppELS.Controllers
 
             // The message is detached before the document is deleted. Each link is cleared only if
             // it actually points at this id, so the other link is kept.
-            if (inf.FkHeaderDocument == id)
+            if (inf != null && inf.FkHeaderDocument == id)
             {
                 inf.FkHeaderDocument = null;
             }
 
-            if (inf.FkDocument == id)
+            if (inf != null && inf.FkDocument == id)
             {
                 inf.FkDocument = null;
             }
 
-            int result;
-            if (!session.UpdateOne<InfoMessage>(inf, out result))
+            int result = 0;
+            if (inf != null && !session.UpdateOne<InfoMessage>(inf, out result))
             {
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
             }
