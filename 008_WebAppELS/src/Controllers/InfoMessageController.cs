@@ -725,7 +725,7 @@ namespace WebAppELS.Controllers
 
             // Optimistic concurrency check. The client must send back the RaStamp it last read,
             // and any mismatch with the stored stamp is refused. An empty stamp is always refused.
-            if (String.IsNullOrEmpty(translation.RaStamp) || !iwelcome.RaStamp.Equals(translation.RaStamp))
+            if (String.IsNullOrEmpty(iwelcomeDto.RaStamp) || !iwelcome.RaStamp.Equals(iwelcomeDto.RaStamp))
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.TimeStampInvalid);
 
             // The patch could carry a different Id, so the route id is forced back before
@@ -850,7 +850,7 @@ namespace WebAppELS.Controllers
                     doc.RaSecurityField = "0";
 
                     if (!string.IsNullOrEmpty(iwelcomeDto.Document.DocumentRef))
-                        doc.DocumentImage = LoadFromCache(iwelcomeDto.Document.DocumentRef);
+                        doc.DocumentImage = LoadFromCache(iwelcomeDto.Document.DocumentRef) ?? iwelcome.Document.DocumentImage;
 
                     if (!raService.UpdateOne<Document>(doc, out number_affected))
                         return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
