@@ -216,6 +216,10 @@ namespace WebAppELS.Controllers
                             {
                                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.OtherError);
                             }
+                            if (!PatchHelper.PatchObject(_template.Field5, ref _card))
+                            {
+                                return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.OtherError);
+                            }
                             _card.Name = _template.Name;
                             _card.Id = _template.Id;
                             ValidationHelperEls.CorrectCard(ref _card);
