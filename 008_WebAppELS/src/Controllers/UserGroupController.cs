@@ -180,7 +180,7 @@ namespace WebAppELS.Controllers
 
 
             //check TimeStamp
-            if (string.IsNullOrEmpty(wg.RaStamp) || singleQuery.RaStamp.CompareTo(wg.RaStamp) != 0)
+            if (job.GetValue("RaStamp", StringComparison.OrdinalIgnoreCase) == null || string.IsNullOrEmpty(wg.RaStamp) || singleQuery.RaStamp.CompareTo(wg.RaStamp) != 0)
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.TimeStampInvalid, null, "", "Patch");
 
             // The id from the route always wins over any Id the patch body sets.
