@@ -10,8 +10,11 @@ namespace WebAppELS.Models
     [DataContract]
     public class WUserGroup: IWUserGroup
     {
+        [DataMember]
         public string GroupName { get; set; }
+        [DataMember]
         public int Id { get; set; }
+        [DataMember]
         public string RaStamp { get; set; }
     }
 }
