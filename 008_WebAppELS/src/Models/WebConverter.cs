@@ -1409,6 +1409,7 @@ namespace WebAppELS.Models
                 RaStamp = from.RaStamp,
                 Type = from.Type,
                 UserGroup = ToWUserGroup(from.UserGroup),
+                WebAccess = (int?)from.WebAccess,
                 WebPassword = from.WebPassword,
                 StartDate = PatchHelper.GetDate(from.StartDate),
                 EndDate = PatchHelper.GetDate(from.EndDate),
