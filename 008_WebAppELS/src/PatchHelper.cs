@@ -310,9 +310,9 @@ namespace WebAppELS
                 return options + "¤" + key + "=" + value.ToString();
             }
 
-            // Replace swaps every occurrence of the matched "key=..." text in the whole string,
-            // not only the matched entry; a value containing that same text is rewritten too.
-            return options.Replace(foundOption, key + "=" + value.ToString());
+            // Only the matched entry is rewritten; all other entries are kept as they were.
+            optionArray[optionArray.IndexOf(foundOption)] = key + "=" + value.ToString();
+            return String.Join("¤", optionArray);
         }
 
         public static string GetOptionDateValue(string options, string key)
@@ -344,10 +344,9 @@ namespace WebAppELS
             string patchString = "";
             foreach (object option in options)
             {
-                // The entry is dropped when the key appears anywhere in it, including inside
-                // another key or a value; for example, removing "Id" also drops "UserId=5". The
-                // result always starts with '¤' unless it is empty.
-                if (!String.IsNullOrEmpty(option.ToString()) && !option.ToString().Contains(removeKey))
+                // The entry is dropped when its key, the text before the first '=', equals
+                // removeKey. The result always starts with '¤' unless it is empty.
+                if (!String.IsNullOrEmpty(option.ToString()) && !option.ToString().Split('=')[0].Equals(removeKey))
                 {
                     patchString += "¤" + option.ToString();
                 }
