@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Reflection;
 using System.Runtime.Serialization;
+using System.Globalization;
 
 namespace WebAppELS
 {
@@ -534,6 +535,7 @@ namespace WebAppELS
                         if (val.Length < 2) return false;
                         else val = string.Format(" LIKE '{0}%'", val.Replace("*",""));
                     }
+                    else return false;
                 }
                 else
                 {
@@ -548,6 +550,7 @@ namespace WebAppELS
         private bool GetQuoteValue(PropertyInfo info, string arg, bool wildcard, out string val)
         {
             val = string.Empty;
+            decimal num;
             if (info == null) return false;
             arg = arg.Trim();
             if (arg.ToLower().Equals("'true'"))
@@ -604,8 +607,9 @@ namespace WebAppELS
                         if (val.Length < 2) return false;
                         else val = string.Format(".StartsWith(\"{0}\")", val.Replace("*", ""));
                     }
+                    else return false;
                 }
-                else if (info.PropertyType == typeof(string))
+                else if (info.PropertyType == typeof(string) || !decimal.TryParse(val, NumberStyles.Float, CultureInfo.InvariantCulture, out num))
                 {
                     val = string.Format("\"{0}\"", val);
                 }
@@ -641,7 +645,7 @@ namespace WebAppELS
             foreach (string s in orders)
             {
                 string col=s.Replace("+","").Replace("-","").Trim();
-                if(s.StartsWith("-"))
+                if(s.Trim().StartsWith("-"))
                     order=order+spoc+col+" DESC";
                 else//ASC
                     order=order+spoc+col+" ASC";
