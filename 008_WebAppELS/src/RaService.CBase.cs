@@ -211,6 +211,7 @@ namespace WebAppELS
                 {
                     _provider = new Provider(proxy, _tLogger, proxyFactory, new ProxyDtoMapper());
                 }
+                _provider.Proxy.ApplicationId = M5ApplicationId.M5Application.ELS;
             }
             catch (Exception e)
             {
@@ -252,7 +253,7 @@ namespace WebAppELS
 
                 // The database provider is created only after logon and server info succeed, so it
                 // never wraps a proxy whose logon failed.
-                _dbProvider = new DatabaseProvider(proxy);
+                _dbProvider = new DatabaseProvider(_provider.Proxy);
             }
             catch (Exception e)
             {
@@ -297,12 +298,13 @@ namespace WebAppELS
 
                 if (_webProvider == null)
                 {
-                    _webProvider = new WebProvider(proxy);
+                    _webProvider = new WebProvider(_provider.Proxy);
                 }
 
                 // The token must be set before Connect so that the connection resumes the existing
                 // session instead of opening a new one.
                 _provider.Proxy.SessionAccessToken = guid;
+                _provider.Proxy.ApplicationId = M5ApplicationId.M5Application.ELS;
             }
             catch (Exception e)
             {
@@ -322,7 +324,7 @@ namespace WebAppELS
                 _provider.Connect(ip, port);
                 // Created only after Connect succeeds. On a failed connect the previous
                 // _dbProvider is kept.
-                _dbProvider = new DatabaseProvider(proxy);
+                _dbProvider = new DatabaseProvider(_provider.Proxy);
             }
             catch (Exception e)
             {
