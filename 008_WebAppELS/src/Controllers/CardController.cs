@@ -245,7 +245,7 @@ namespace WebAppELS.Controllers
             }
 
             // check timestamp
-            if (string.IsNullOrEmpty(wCard.RaStamp) || !card.RaStamp.Equals(wCard.RaStamp))
+            if (job.GetValue("RaStamp", StringComparison.OrdinalIgnoreCase) == null || string.IsNullOrEmpty(wCard.RaStamp) || !card.RaStamp.Equals(wCard.RaStamp))
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.TimeStampInvalid);
 
             // check key

@@ -210,7 +210,7 @@ namespace WebAppELS.Controllers
             // Optimistic concurrency check. The patched object must carry a RaStamp that matches
             // the stored one exactly. A missing stamp, or one that is stale because another update
             // happened in between, gives TimeStampInvalid and nothing is written.
-            if (String.IsNullOrEmpty(w.RaStamp) || entity.RaStamp.CompareTo(w.RaStamp) != 0)
+            if (job.GetValue("RaStamp", StringComparison.OrdinalIgnoreCase) == null || String.IsNullOrEmpty(w.RaStamp) || entity.RaStamp.CompareTo(w.RaStamp) != 0)
             {
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.TimeStampInvalid);
             }

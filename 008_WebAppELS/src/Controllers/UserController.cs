@@ -484,7 +484,7 @@ namespace WebAppELS.Controllers
 
 			// Optimistic concurrency check. The patched object must carry the RaStamp the client
 			// last read, and it must equal the stored stamp. A missing stamp counts as a mismatch.
-			if (string.IsNullOrEmpty(wuser.RaStamp) || !user.RaStamp.Equals(wuser.RaStamp))
+			if (job.GetValue("RaStamp", StringComparison.OrdinalIgnoreCase) == null || string.IsNullOrEmpty(wuser.RaStamp) || !user.RaStamp.Equals(wuser.RaStamp))
 			{
 				return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.TimeStampInvalid);
 			}
