@@ -7,8 +7,9 @@
 // quietly) and then resets the TCP connection at once (connect(fd, AF_UNSPEC) on Linux), so the client's
 // End record write fails and Close() falls through to Abort(). Mono's host channel
 // (TcpDuplexSessionChannel: fields "client" and "frame"; the frame manager writes through its field "s")
-// is reached by reflection. Only used after calls that end a connection (GetServerInfo, Logoff, LogoffUser, a refused Logon)
-// and on connections left idle (CloseIdle).
+// is reached by reflection. Only used after calls that end a connection (GetServerInfo, Logoff, LogoffUser, a refused Logon,
+// GetRcardSystems and a first GetServiceVersion, which come on the client's temporary channel) and on connections left idle
+// (CloseIdle).
 using System;
 using System.IO;
 using System.Net.Sockets;

@@ -171,12 +171,23 @@ namespace RcardServer
 
                     c.WebApp = IsWebApp(request?.ApplicationId ?? M5Application.Unknown);
                     c.Calls++;
+                    c.Total++;
                     return c;
                 }
             }
             catch (Exception)
             {
                 return null;
+            }
+        }
+
+        // The number of calls made so far on the current call's connection (0 off a connection).
+        private int CallsOnThisConnection()
+        {
+            var key = ConnectionCloser.CurrentTransportChannel();
+            lock (_connections)
+            {
+                return key != null && _connections.TryGetValue(key, out var c) ? c.Total : 0;
             }
         }
 
@@ -254,6 +265,7 @@ namespace RcardServer
             public IRcardServiceCallback Callback;
             public bool WebApp;
             public int Calls;
+            public int Total;
             public DateTime LastCall = DateTime.UtcNow;
         }
 
@@ -302,13 +314,25 @@ namespace RcardServer
 
         public ServiceVersionResponse GetServiceVersion(ServiceVersionRequest request)
         {
-            return Call<ServiceVersionResponse>(request, Need.None, (s, r) => r.ServiceVersion = ContractVersion);
+            var response = Call<ServiceVersionResponse>(request, Need.None, (s, r) => r.ServiceVersion = ContractVersion);
+
+            // As the first call of a connection it comes on the client's temporary channel, which it then closes.
+            if (CallsOnThisConnection() == 1)
+            {
+                ConnectionCloser.CloseAfterReply();
+            }
+
+            return response;
         }
 
         public RcardSystemResponse GetRcardSystems(DefaultRequest request)
         {
-            return Call<RcardSystemResponse>(request, Need.None, (s, r) =>
+            var response = Call<RcardSystemResponse>(request, Need.None, (s, r) =>
                 r.RCardSystems = new[] { new RcardSystemTransferObject { SystemName = _seed.SystemName, ChangedTimeStamp = _started.ToString("yyyyMMddHHmmss") } });
+
+            // The client asks for the systems only on a temporary channel of its own, which it closes right after.
+            ConnectionCloser.CloseAfterReply();
+            return response;
         }
 
         public LogonResponse Logon(LogonRequest request)
