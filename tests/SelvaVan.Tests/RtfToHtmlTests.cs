@@ -44,6 +44,14 @@ namespace SelvaVan.Tests
         }
 
         [Fact]
+        public void ToRtf_TakesTheTextColourInRgbNotationNotTheBackgroundColour()
+        {
+            var html = RtfToHtml.ToRtf("<p><span style=\"background-color:#00FF00;color:rgb(255, 0, 0)\">Red</span></p>");
+
+            Assert.Contains("color:#FF0000", RtfToHtml.ToHtml(html));
+        }
+
+        [Fact]
         public void EmptyInput_GivesEmptyString()
         {
             Assert.Equal("", RtfToHtml.ToHtml(""));

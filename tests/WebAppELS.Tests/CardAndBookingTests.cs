@@ -100,11 +100,14 @@ namespace WebAppELS.Tests
 
         [Theory]
         [InlineData("stale", null, HttpStatusCode.Conflict)]
+        [InlineData("", null, HttpStatusCode.Conflict)] // no stamp in the body
         [InlineData(null, "00001001", HttpStatusCode.BadRequest)] // card 1 belongs to another user
         public void Patch_refuses_a_stale_stamp_and_an_identity_held_by_another_user(string stamp, string identity, HttpStatusCode expected)
         {
             var (_, card) = Call("GET", "api/card/2");
-            var body = new JObject { ["RaStamp"] = stamp ?? (string)card["rastamp"] };
+            var body = new JObject();
+            if (stamp != "")
+                body["RaStamp"] = stamp ?? (string)card["rastamp"];
             if (identity != null)
                 body["CardIdentity"] = identity;
 
@@ -145,6 +148,16 @@ namespace WebAppELS.Tests
             Assert.False((bool)first["isvalid"]);
             Assert.Equal("PhoneShort", (string)first["rejectlist"][0]["name"]);
             Assert.True((bool)second["isvalid"]);
+        }
+
+        [Fact]
+        public void Validatelist_flags_a_card_identity_that_another_card_in_the_batch_carries()
+        {
+            var cards = new[] { new { Name = "A", Type = 1, PhoneShort = "", CardIdentity = "00005555", RefId = 7 }, new { Name = "B", Type = 1, PhoneShort = "", CardIdentity = "00005555", RefId = 8 } };
+
+            var (_, body) = Call("POST", "api/card/validatelist", new { Cards = cards });
+
+            Assert.All(body["results"], r => Assert.Equal("CardIdentity", (string)r["rejectlist"][0]["name"]));
         }
 
         [Fact]

@@ -208,6 +208,7 @@ namespace WebAppELS.Tests
         [InlineData("POST", "api/infomessage?TOKEN", "{'MessageTitel':'x','ShowIndex':10}", HttpStatusCode.BadRequest, 2)]
         [InlineData("POST", "api/infomessage?TOKEN", "{'ShowWeb':1,'ShowIndex':10,'VMessageUsers':[{'Id':1}],'HeaderDocument':{'DocumentType':1}}", HttpStatusCode.BadRequest, 4)]
         [InlineData("PUT", "api/infomessage/1?TOKEN", "{'RaStamp':'old'}", HttpStatusCode.Conflict, 6)]
+        [InlineData("PUT", "api/infomessage/1?TOKEN", "{'MessageTitel':'Utan stampel'}", HttpStatusCode.Conflict, 6)] // no stamp
         [InlineData("DELETE", "api/infomessage/1/other?TOKEN", null, HttpStatusCode.BadRequest, 2)]
         [InlineData("DELETE", "api/infomessage/3/document?TOKEN", null, HttpStatusCode.NotFound, 7)]
         [InlineData("DELETE", "api/infomessage/99?TOKEN", null, HttpStatusCode.NotFound, 7)]

@@ -191,6 +191,7 @@ namespace WebAppELS.Tests
         [InlineData("api/floor?count=true", "floors", "floorname", "Plan 1,Plan 2", 2)]
         [InlineData("api/connection?count=true", "connections", "name", "Centralenhet 1", 1)]
         [InlineData("api/unit?filter=Type:'1'&order=-Name", "units", "name", "Tvattstuga,Entre", null)]
+        [InlineData("api/unit?filter=Type:'1'&order=Type, -Name", "units", "name", "Tvattstuga,Entre", null)]
         [InlineData("api/rasystem?count=true", "rasystems", "name", "Demo", 1)]
         public void Reference_lists(string url, string list, string field, string expected, int? count)
         {
@@ -233,6 +234,8 @@ namespace WebAppELS.Tests
             Assert.Equal("Personal B", (string)_f.Get(url).Item2["groupname"]);
 
             (status, body, _) = Send(new HttpMethod("PATCH"), url, new { groupname = "Personal C", rastamp = stamp }); // stale stamp
+            AssertError(HttpStatusCode.Conflict, ErrorHelper.errorcode.TimeStampInvalid, status, body);
+            (status, body, _) = Send(new HttpMethod("PATCH"), url, new { groupname = "Personal C" }); // no stamp
             AssertError(HttpStatusCode.Conflict, ErrorHelper.errorcode.TimeStampInvalid, status, body);
         }
     }

@@ -54,12 +54,15 @@ namespace WebAppELS.Tests
             Assert.Equal(1, (int)Ok("GET", "api/user/count?filter=LastName:'1002'")["count"]);
             JToken found = Ok("GET", "api/user/card?filter=CardIdentity:'00001002'&count=true");
             Assert.Equal(2, (int)Assert.Single(found["users"])["id"]);
-            Assert.Equal("Anna", (string)Ok("GET", "api/user/1")["firstname"]);
+            JToken anna = Ok("GET", "api/user/1");
+            Assert.Equal("Anna", (string)anna["firstname"]);
+            Assert.Equal(0, (int?)anna["webaccess"]); // as stored: AllowBooking
         }
 
         [Theory]
         [InlineData("GET", "api/user/99", true, HttpStatusCode.NotFound, 7)]
         [InlineData("GET", "api/user?filter=Nope:'1'", true, HttpStatusCode.BadRequest, 3)]
+        [InlineData("GET", "api/user?filter=LastName:'10*1'", true, HttpStatusCode.BadRequest, 3)] // an asterisk only inside
         [InlineData("GET", "api/user/card?filter=Nope:'1'", true, HttpStatusCode.BadRequest, 3)]
         [InlineData("GET", "api/user/1", false, HttpStatusCode.Unauthorized, 1)]
         [InlineData("DELETE", "api/user/99", true, HttpStatusCode.NotFound, 7)]
