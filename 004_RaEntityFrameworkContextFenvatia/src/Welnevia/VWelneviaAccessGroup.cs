@@ -111,9 +111,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models.Welnevia
                         {
                             // The type fills the bits above bit 12 and the unit byte the low bits.
                             // Example: type 1 with byte 5 gives 4096|5 = 4101.
-                            var unit_uint32 = (form_type << 12) | UnitsByteFormat[i + j];
-                            var unit = unit_uint32;
-                            unitIds.Add(unit);
+                            unitIds.Add((form_type << 12) | UnitsByteFormat[i + j]);
                             j = j + 1;
                         }
 
