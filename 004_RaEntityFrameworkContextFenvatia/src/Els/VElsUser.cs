@@ -180,7 +180,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models.Els
         {
             // The getter never returns null: an unset value reads as the enum member with value 0.
             // Code that tests WebAccess for null never sees a null here.
-            get => (WebbAccess?)(_webAccess.HasValue ? (int)_webAccess.Value : 0);
+            get => _webAccess ?? default(WebbAccess);
             set => _webAccess = value;
         }
 
