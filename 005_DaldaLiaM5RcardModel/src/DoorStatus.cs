@@ -252,8 +252,7 @@ namespace DaldaLia.M5.RcardModel
 		{
 			get
 			{
-				UnitLiteModel innerModel = GetInnerModel();
-				return innerModel.Name;
+				return GetInnerModel().Name;
 			}
 		}
 	}
