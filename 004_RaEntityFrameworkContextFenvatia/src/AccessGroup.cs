@@ -123,7 +123,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
                     {
                         // Bytes 0x02,0x00 give 2, so every unit in this record gets 2*4096 = 8192
                         // added as its high part.
-                        int firstNibble = UnitsByteFormat[idx] + 256 * UnitsByteFormat[idx + 1];
+                        int highPart = UnitsByteFormat[idx] + 256 * UnitsByteFormat[idx + 1];
                         // Skips the two value bytes and one more byte; the next byte is the count
                         // of unit entries.
                         idx += 3;
@@ -134,7 +134,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
                         {
                             // Unit number is the entry byte OR high part, e.g. entry 5 with value
                             // 2 gives 8197.
-                            unitNrs.Add(UnitsByteFormat[step + uCount] | (firstNibble * 4096));
+                            unitNrs.Add(UnitsByteFormat[step + uCount] | (highPart * 4096));
                         }
                         // uCount is count+1 on loop exit, skipping the count byte and all entries;
                         // with count 3, idx moves 4 bytes.

@@ -113,13 +113,13 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
                     if (UnitsByteFormat[idx] != 0 || UnitsByteFormat[idx + 1] != 0)
                     {
                         // Value 1 gives a high part of 4096 for every unit in the record.
-                        int firstNibble = UnitsByteFormat[idx] + 256 * UnitsByteFormat[idx + 1];
+                        int highPart = UnitsByteFormat[idx] + 256 * UnitsByteFormat[idx + 1];
                         idx += 3;
 
                         int uCount, step;
                         for (uCount = 1, step = idx; uCount <= UnitsByteFormat[idx]; uCount++)
                         {
-                            unitNrs.Add(UnitsByteFormat[step + uCount] | (firstNibble * 4096));
+                            unitNrs.Add(UnitsByteFormat[step + uCount] | (highPart * 4096));
                         }
                         // Moves past the count byte and its entries; count 2 advances 3 bytes.
                         idx += uCount; // size field + unit addresses (one byte + size field)
