@@ -129,7 +129,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Context
                 .EntitySets
                 .Single(s => s.ElementType.Name.Equals(entityType.Name));
 
-            EntitySet tableName = workspace
+            EntitySet storeEntitySet = workspace
                 .GetItems<EntityContainerMapping>(DataSpace.CSSpace)
                 .Single()
                 .EntitySetMappings
@@ -140,8 +140,8 @@ namespace RaEntityFrameworkContext.Fenvatia.Context
                 .Single()
                 .StoreEntitySet;
 
-            TableName.Add(type, (string)tableName.MetadataProperties["Table"].Value
-                ?? tableName.Name);
+            TableName.Add(type, (string)storeEntitySet.MetadataProperties["Table"].Value
+                ?? storeEntitySet.Name);
 
             return TableName[type];
         }
