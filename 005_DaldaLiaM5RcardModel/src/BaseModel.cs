@@ -55,18 +55,18 @@ namespace DaldaLia.M5.RcardModel
         /// </returns>
         public bool Equals(BaseModel other)
         {
-            PropertyInfo thisModelId = GetType().GetProperty("Id");
-            PropertyInfo otherModelId = other.GetType().GetProperty("Id");
-            if ((thisModelId == null) || (otherModelId == null))
+            PropertyInfo thisIdProperty = GetType().GetProperty("Id");
+            PropertyInfo otherIdProperty = other.GetType().GetProperty("Id");
+            if ((thisIdProperty == null) || (otherIdProperty == null))
             {
                 return false;
             }
-            var thisModelIdValue = thisModelId.GetValue(this, null);
-            var otherIdValue = otherModelId.GetValue(other, null);
+            var thisIdValue = thisIdProperty.GetValue(this, null);
+            var otherIdValue = otherIdProperty.GetValue(other, null);
             // A missing Id property or a non-int Id always gives false.
-            if ((thisModelIdValue is Int32) && (otherIdValue is Int32))
+            if ((thisIdValue is Int32) && (otherIdValue is Int32))
             {
-                return (((int)thisModelIdValue).Equals((int)otherIdValue));
+                return (((int)thisIdValue).Equals((int)otherIdValue));
             }
             return false;
         }
