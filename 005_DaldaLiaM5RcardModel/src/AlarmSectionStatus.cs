@@ -114,9 +114,9 @@ namespace DaldaLia.M5.RcardModel
         {
             get
             {
-                AlarmSectionModel temp = GetInnerModel();
+                AlarmSectionModel section = GetInnerModel();
                 // Uses the type name when the section has no name.
-                var name = string.IsNullOrEmpty(temp.Name) ? temp.TypeName : temp.Name;
+                var name = string.IsNullOrEmpty(section.Name) ? section.TypeName : section.Name;
                 // Result looks like "name \t (label: 12)" for alarm address 12.
                 return name + " \t (" + LanguageService.GetText(62079) + ": " + GetInnerModel().AlarmAddress + ")";
             }
