@@ -91,18 +91,18 @@ namespace DaldaLia.M5.Log4NetLogging
 			{
 				// Only the innermost exception's message is kept. Intermediate messages are
 				// overwritten, and it stays empty when there is no inner exception.
-				var iException = exception.InnerException;
-				var iMessage = "";
-				while (iException != null)
+				var innerException = exception.InnerException;
+				var innermostMessage = "";
+				while (innerException != null)
 				{
-					iMessage = iException.Message;
-					iException = iException.InnerException;
+					innermostMessage = innerException.Message;
+					innerException = innerException.InnerException;
 				}
 
 				// The stack trace is that of the outer exception, and it is null if the exception
 				// was never thrown.
 				_log4NetInstance.Error(exception.Message + GetCallingInfo() + Environment.NewLine
-				                       + iMessage + Environment.NewLine + exception.StackTrace);
+				                       + innermostMessage + Environment.NewLine + exception.StackTrace);
 			}
 		}
 
