@@ -19,7 +19,7 @@ namespace DaldaLia.M5.RcardModel
         private bool _hasStoppedCounter;
         private int _nrCardsInArea;
         private int _nrPassagesFromReset;
-        private DateTime _timeFromReset;
+        private DateTime _timeOfReset;
 
         public AttendanceStatus(DrawingItemModel drawingItem, DrawingModel drawing, ILanguageService languageService) : base(drawingItem, drawing, languageService)
         {
@@ -138,14 +138,14 @@ namespace DaldaLia.M5.RcardModel
 
         public DateTime TimeOfReset
         {
-            get { return _timeFromReset; }
+            get { return _timeOfReset; }
             set
             {
-                if (value.Equals(_timeFromReset))
+                if (value.Equals(_timeOfReset))
                 {
                     return;
                 }
-                _timeFromReset = value;
+                _timeOfReset = value;
                 RaisePropertyChanged(() => TimeOfReset);
                 RaisePropertyChanged(() => AlarmStatusMessage);
                 RaisePropertyChanged(() => ExtraInformation);
