@@ -9,9 +9,9 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
     public class VMessageInfo : DbBase
     {
         /// <summary>
-        /// No specific RaTable value exists for this view, so the enum default is passed.
+        /// No specific RaTable value exists for this view, so RaTable.None is passed.
         /// </summary>
-        public VMessageInfo() : base(default(RaTable)) { }
+        public VMessageInfo() : base(RaTable.None) { }
 
         [Key]
         [DataMember]

@@ -9,7 +9,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
     [Table("VMessageUnits")]
     public class VMessageUnit : DbBase
     {
-        public VMessageUnit() : base(default(RaTable)) { }
+        public VMessageUnit() : base(RaTable.None) { }
 
         [DataMember]
         public int? FkMessage { get; set; }

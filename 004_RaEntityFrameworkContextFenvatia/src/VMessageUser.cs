@@ -9,7 +9,7 @@ namespace RaEntityFrameworkContext.Fenvatia.Models
     [Table("VMessageUsers")]
     public class VMessageUser : DbBase
     {
-        public VMessageUser() : base(default(RaTable)) { }
+        public VMessageUser() : base(RaTable.None) { }
 
         [DataMember]
         public int? FkMessage { get; set; }
