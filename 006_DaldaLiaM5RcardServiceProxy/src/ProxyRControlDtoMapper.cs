@@ -84,7 +84,7 @@ namespace DaldaLia.M5.RcardService.Proxy
 		/// </summary>
 		private static DrawingAlarmAreaModel CreateAlarmArea(DrawingAlarmAreaTransferObject di)
 		{
-			var dai = new DrawingAlarmAreaModel()
+			var alarmArea = new DrawingAlarmAreaModel()
 			{
 				AlarmArea = new AlarmAreaModel()
 				{
@@ -126,7 +126,7 @@ namespace DaldaLia.M5.RcardService.Proxy
 			// read without a check and must be non-null.
 			if (di.AlarmArea.UnitLite != null)
 			{
-				dai.AlarmArea.UnitLite = new UnitLiteModel()
+				alarmArea.AlarmArea.UnitLite = new UnitLiteModel()
 				{
 					CentralUnitConnectionId = di.AlarmArea.UnitLite.CentralUnitConnectionId,
 					ChangedTimeStamp = di.AlarmArea.UnitLite.ChangedTimeStamp,
@@ -138,7 +138,7 @@ namespace DaldaLia.M5.RcardService.Proxy
 				};
 			}
 
-			return dai;
+			return alarmArea;
 		}
 
 		/// <summary>
@@ -147,7 +147,7 @@ namespace DaldaLia.M5.RcardService.Proxy
 		/// </summary>
 		private static DrawingAlarmSectionModel CreateAlarmSection(DrawingAlarmSectionTransferObject di)
 		{
-			var das = new DrawingAlarmSectionModel
+			return new DrawingAlarmSectionModel
 			{
 				AlarmSection = new AlarmSectionModel
 				{
@@ -197,7 +197,6 @@ namespace DaldaLia.M5.RcardService.Proxy
 				Y = di.Y,
 				Id = di.Id
 			};
-			return das;
 		}
 
 		/// <summary>
@@ -207,12 +206,12 @@ namespace DaldaLia.M5.RcardService.Proxy
 		/// </summary>
 		private static DrawingDoorModel CreateDoor(DrawingDoorTransferObject di)
 		{
-			var dd = new DrawingDoorModel
+			var door = new DrawingDoorModel
 			{
 				AllowBlockDoor = CreateBoolWithTimeSpanProperty(di.AllowBlockDoor),
-				AllowDoorOpenType1 = CreateBoolAccellLevelProperty(di.AllowDoorOpenType1),
-				AllowDoorOpenType2 = CreateBoolAccellLevelProperty(di.AllowDoorOpenType2),
-				AllowLockDoorAsCode = CreateBoolAccellLevelProperty(di.AllowLockDoorAsCode),
+				AllowDoorOpenType1 = CreateBoolAccessLevelProperty(di.AllowDoorOpenType1),
+				AllowDoorOpenType2 = CreateBoolAccessLevelProperty(di.AllowDoorOpenType2),
+				AllowLockDoorAsCode = CreateBoolAccessLevelProperty(di.AllowLockDoorAsCode),
 				AllowSetCardAndPinOnDoor = CreateBoolWithTimeSpanProperty(di.AllowSetCardAndPinOnDoor),
 				AllowSetCardOnlyOnDoor = CreateBoolWithTimeSpanProperty(di.AllowSetCardOnlyOnDoor),
 				AllowSetPinOnlyOnDoor = CreateBoolWithTimeSpanProperty(di.AllowSetPinOnlyOnDoor),
@@ -234,12 +233,12 @@ namespace DaldaLia.M5.RcardService.Proxy
 			// IconSize and Unit are read after the initializer, so a null in either throws only
 			// after the rest of the door has been mapped. The partial model is discarded in that
 			// case.
-			dd.IconSize = new DrawingItemIconSizePropertyModel()
+			door.IconSize = new DrawingItemIconSizePropertyModel()
 			{
 				ChangedTimeStamp = di.IconSize.ChangedTimeStamp,
 				IconSizeInPercent = di.IconSize.IconSizeInPercent
 			};
-			dd.Unit = new UnitLiteModel()
+			door.Unit = new UnitLiteModel()
 			{
 				ChangedTimeStamp = di.Unit.ChangedTimeStamp,
 				UnitId = di.Unit.UnitId, 
@@ -249,12 +248,12 @@ namespace DaldaLia.M5.RcardService.Proxy
 				Type = di.Unit.Type,
 				CentralUnitConnectionId = di.Unit.CentralUnitConnectionId
 			};
-			return dd;
+			return door;
 		}
 
 		private static DrawingLinkToDrawingModel CreateLink(DrawingLinkToDrawingTransferObject di)
 		{
-			var dltd = new DrawingLinkToDrawingModel
+			return new DrawingLinkToDrawingModel
 			{
 				AllowAlarmToContinueInLinksToDrawing = CreateBoolProperty(di.AllowAlarmToContinueInLinksToDrawing),
 				AreaCorners = new ObservableCollection<System.Windows.Point>(di.AreaCorners),
@@ -281,7 +280,6 @@ namespace DaldaLia.M5.RcardService.Proxy
 				Y = di.Y,
 				Id = di.Id
 			};
-			return dltd;
 			
 		}
 
@@ -291,7 +289,7 @@ namespace DaldaLia.M5.RcardService.Proxy
 		/// </summary>
 		private static DrawingAttendanceAreaModel CreateAttendanceArea(DrawingAttendanceAreaTransferObject di)
 		{
-			var dAttAreaMod = new DrawingAttendanceAreaModel()
+			var attendanceArea = new DrawingAttendanceAreaModel()
 			{
 				AllowAdjustCounter = CreateBoolProperty(di.AllowAdjustCounter),
 				AllowResetArea = CreateBoolProperty(di.AllowResetArea),
@@ -301,7 +299,7 @@ namespace DaldaLia.M5.RcardService.Proxy
 				AreaCorners = new ObservableCollection<System.Windows.Point>(di.AreaCorners),
 			};
 
-			dAttAreaMod.AttendanceArea = new AttendanceAreaModel()
+			attendanceArea.AttendanceArea = new AttendanceAreaModel()
 			{
 				CentralUnitConnectionId = di.AttendanceArea.CentralUnitConnectionId,
 				ChangedTimeStamp = di.AttendanceArea.ChangedTimeStamp,
@@ -312,18 +310,18 @@ namespace DaldaLia.M5.RcardService.Proxy
 				UnitId = di.AttendanceArea.UnitId
 			};
 
-			dAttAreaMod.ChangedTimeStamp = di.ChangedTimeStamp;
-			dAttAreaMod.Description = di.Description;
-			dAttAreaMod.DrawingId = di.DrawingId;
-			dAttAreaMod.Name = di.Name;
-			dAttAreaMod.ShowNameOnDrawing = CreateBoolProperty(di.ShowNameOnDrawing);
-			dAttAreaMod.LabelX = di.LabelX;
-			dAttAreaMod.LabelY = di.LabelY;
-			dAttAreaMod.X = di.X;
-			dAttAreaMod.Y = di.Y;
-			dAttAreaMod.Id = di.Id;
+			attendanceArea.ChangedTimeStamp = di.ChangedTimeStamp;
+			attendanceArea.Description = di.Description;
+			attendanceArea.DrawingId = di.DrawingId;
+			attendanceArea.Name = di.Name;
+			attendanceArea.ShowNameOnDrawing = CreateBoolProperty(di.ShowNameOnDrawing);
+			attendanceArea.LabelX = di.LabelX;
+			attendanceArea.LabelY = di.LabelY;
+			attendanceArea.X = di.X;
+			attendanceArea.Y = di.Y;
+			attendanceArea.Id = di.Id;
 
-			return dAttAreaMod;
+			return attendanceArea;
 		}
 
 		/// <summary>
@@ -332,13 +330,13 @@ namespace DaldaLia.M5.RcardService.Proxy
 		/// </summary>
 		private static DrawingCameraModel CreateCamera(DrawingCameraTransferObject di)
 		{
-			var dCamMod = new DrawingCameraModel()
+			var camera = new DrawingCameraModel()
 			{
 				AllowShowImage = CreateBoolProperty(di.AllowShowImage),
 				AllowActivate = CreateBoolProperty(di.AllowActivate),
 			};
 
-			dCamMod.Camera = new CameraModel()
+			camera.Camera = new CameraModel()
 			{
 				CameraId = di.Camera.CameraId,
 				ChangedTimeStamp = di.Camera.ChangedTimeStamp,
@@ -350,27 +348,27 @@ namespace DaldaLia.M5.RcardService.Proxy
 				URL = di.Camera.URL
 			};
 
-			dCamMod.AllowInActivate = CreateBoolProperty(di.AllowInActivate);
-			dCamMod.AllowHideImage = CreateBoolProperty(di.AllowHideImage);
-			dCamMod.CameraDirection = CreateAnglePropertyModel(di.CameraDirection);
-			dCamMod.CameraIcon = CreateIconProperty(di.CameraIcon);
-			dCamMod.Description = di.Description;
-			dCamMod.ChangedTimeStamp = di.ChangedTimeStamp;
-			dCamMod.DrawingId = di.DrawingId;
-			dCamMod.Name = di.Name;
-			dCamMod.ShowIndexOnDrawing = CreateBoolProperty(di.ShowIndexOnDrawing);
-			dCamMod.ShowNameOnDrawing = CreateBoolProperty(di.ShowNameOnDrawing);
-			dCamMod.X = di.X;
-			dCamMod.Y = di.Y;
-			dCamMod.Id = di.Id;
+			camera.AllowInActivate = CreateBoolProperty(di.AllowInActivate);
+			camera.AllowHideImage = CreateBoolProperty(di.AllowHideImage);
+			camera.CameraDirection = CreateAnglePropertyModel(di.CameraDirection);
+			camera.CameraIcon = CreateIconProperty(di.CameraIcon);
+			camera.Description = di.Description;
+			camera.ChangedTimeStamp = di.ChangedTimeStamp;
+			camera.DrawingId = di.DrawingId;
+			camera.Name = di.Name;
+			camera.ShowIndexOnDrawing = CreateBoolProperty(di.ShowIndexOnDrawing);
+			camera.ShowNameOnDrawing = CreateBoolProperty(di.ShowNameOnDrawing);
+			camera.X = di.X;
+			camera.Y = di.Y;
+			camera.Id = di.Id;
 
-			dCamMod.IconSize = new DrawingItemIconSizePropertyModel()
+			camera.IconSize = new DrawingItemIconSizePropertyModel()
 			{
 				IconSizeInPercent = di.IconSize.IconSizeInPercent,
 				ChangedTimeStamp = di.IconSize.ChangedTimeStamp
 			};
 
-			return dCamMod;
+			return camera;
 		}
 
 
@@ -380,7 +378,7 @@ namespace DaldaLia.M5.RcardService.Proxy
 		/// </summary>
 		private static DrawingItemIconPropertyModel CreateIconProperty(DrawingItemIconPropertyTransferObject ico)
 		{
-			var icPr = new DrawingItemIconPropertyModel
+			return new DrawingItemIconPropertyModel
 			{
 				ChangedTimeStamp = ico.ChangedTimeStamp,
 				IsUserAllowedToChangeIcon = ico.IsUserAllowedToChangeIcon,
@@ -394,8 +392,6 @@ namespace DaldaLia.M5.RcardService.Proxy
 					ReadOnly = ico.Icon.ReadOnly
 				}
 			};
-
-			return icPr;
 		}
 
 		/// <summary>
@@ -432,7 +428,7 @@ namespace DaldaLia.M5.RcardService.Proxy
 		/// Same null rule as CreateBoolProperty. In addition to the activation state, this carries
 		/// the access-level fields that door open and lock permissions need.
 		/// </summary>
-		private static BoolWithAccessLevelPropertyModel CreateBoolAccellLevelProperty(BoolPropertyTransferObject bto)
+		private static BoolWithAccessLevelPropertyModel CreateBoolAccessLevelProperty(BoolPropertyTransferObject bto)
 		{
 			if (bto == null)
 			{
