@@ -132,17 +132,16 @@ namespace DaldaLia.M5.RcardService.Proxy
         private static string GetHash(string system, string userName, string password)
         {
             var str = $"RCARD-M5{system.Trim().ToLower()}{userName.Trim().ToLower()}{password}";
-            var hash = Encoding.UTF8.GetBytes(str);
-            var hashstring = new SHA256Managed();
-            var result = hashstring.ComputeHash(hash);
-            var hashedResult = result.Aggregate(string.Empty, (current, x) => current + $"{x:x2}");
-            return hashedResult;
+            var inputBytes = Encoding.UTF8.GetBytes(str);
+            var sha256 = new SHA256Managed();
+            var result = sha256.ComputeHash(inputBytes);
+            return result.Aggregate(string.Empty, (current, x) => current + $"{x:x2}");
         }
 
         public static bool CheckLogin(string system, string userName, string password)
         {
-            var storedHash = GetHash(system, userName, password);
-            return storedHash.Equals(_currentLoginHash);
+            var givenHash = GetHash(system, userName, password);
+            return givenHash.Equals(_currentLoginHash);
         }
     }
 }
