@@ -45,18 +45,17 @@ namespace DaldaLia.M5.RcardService.Proxy
             _logger = logger;
             _proxyFactory = proxyFactory;
             
-            if (Enum.TryParse(ConfigurationManager.AppSettings.Get("ApplicationId"), true, out M5Application pk))
+            if (Enum.TryParse(ConfigurationManager.AppSettings.Get("ApplicationId"), true, out M5Application applicationId))
             {
-                ApplicationId = pk;
+                ApplicationId = applicationId;
             }
-            else if (Enum.TryParse(ConfigurationManager.AppSettings.Get("ClientTag"), true, out pk))
+            else if (Enum.TryParse(ConfigurationManager.AppSettings.Get("ClientTag"), true, out applicationId))
             {
-                ApplicationId = pk;
+                ApplicationId = applicationId;
             }
             else
             {
-                const int id = (int)M5Application.Rclient2000;
-                ApplicationId = (M5Application)id;
+                ApplicationId = M5Application.Rclient2000;
             }
         }
 
