@@ -159,28 +159,28 @@ namespace DaldaLia.M5.RcardService.Proxy
             Position = "";
             Priority = RaEvent.Prio.Medium;
             TextParam = textParam;
-            var t = AlarmType;
-            // An empty paramEx still yields one element, so par[0] exists; paramEx must not be
-            // null.
-            string[] par = paramEx.Length == 0 ? new[] { "" } : paramEx.Split(',');
+            var alarmTypeCode = AlarmType;
+            // An empty paramEx still yields one element, so paramExFields[0] exists; paramEx must
+            // not be null.
+            string[] paramExFields = paramEx.Length == 0 ? new[] { "" } : paramEx.Split(',');
             // Bits 16 to 23 of AlarmType, when non-zero, replace the whole value as the type used
-            // below; for example 0x00030001 gives t = 3.
+            // below; for example 0x00030001 gives alarmTypeCode = 3.
             if (((AlarmType & 0x00ff0000) / 0x00010000) > 0)
             {
-                t = ((AlarmType & 0x00ff0000) / 0x00010000) & 0x000000ff;
+                alarmTypeCode = ((AlarmType & 0x00ff0000) / 0x00010000) & 0x000000ff;
             }
             GlobalUnitNumber = M5Converter.UnitIdToUnitNumber(GlobalUnitId);
             ExtensionNumber = M5Converter.UnitIdToExtensionNumber(GlobalUnitId);
             {
-                int tmpNbr;
+                int ioNumber;
                 // If the first paramEx field is not an integer, IoNumber is 0 and the converter is
                 // not called.
-                tmpNbr = int.TryParse(par[0], out tmpNbr) ? M5Converter.ParamExToInputIoNumber(tmpNbr) : 0;
-                IoNumber = tmpNbr;
+                ioNumber = int.TryParse(paramExFields[0], out ioNumber) ? M5Converter.ParamExToInputIoNumber(ioNumber) : 0;
+                IoNumber = ioNumber;
             }
 
             // For these types the local unit comes from param1; all others use the global unit.
-            if (t >= 2 && t <= 4) // input / output / door
+            if (alarmTypeCode >= 2 && alarmTypeCode <= 4) // input / output / door
             {
                 UnitId = M5Converter.ParamToLocalUnitId(param1, GlobalUnitId);
                 UnitNumber = M5Converter.ParamToUnitNumber(param1);
@@ -192,29 +192,29 @@ namespace DaldaLia.M5.RcardService.Proxy
             }
 
             //Chop up alarm type and options
-            string[] sTmp = TextParam.Split('¤');
-            if (sTmp.Length == 0)
+            string[] textParamSegments = TextParam.Split('¤');
+            if (textParamSegments.Length == 0)
             {
                 return;
             }
             // The first '¤' segment is always taken as the type text. For
             // "Fire¤group=A¤priority=2" this gives "Fire", group "A" and priority 2.
-            AlarmTypeText = sTmp[0];
+            AlarmTypeText = textParamSegments[0];
             try
             {
-                foreach (string s in sTmp)
+                foreach (string segment in textParamSegments)
                 {
                     // Matches "group=" anywhere in a segment and takes everything after its first
                     // '='. A later matching segment overwrites an earlier one, and a segment
                     // holding both keys counts only as a group.
-                    if (s.IndexOf("group=", StringComparison.OrdinalIgnoreCase) != -1)
+                    if (segment.IndexOf("group=", StringComparison.OrdinalIgnoreCase) != -1)
                     {
-                        AlarmGroup = s.Substring(s.IndexOf("=", StringComparison.OrdinalIgnoreCase) + 1);
+                        AlarmGroup = segment.Substring(segment.IndexOf("=", StringComparison.OrdinalIgnoreCase) + 1);
                     }
-                    else if (s.IndexOf("priority=", StringComparison.OrdinalIgnoreCase) != -1)
+                    else if (segment.IndexOf("priority=", StringComparison.OrdinalIgnoreCase) != -1)
                     {
                         int prio;
-                        prio = int.TryParse(s.Substring(s.IndexOf("=", StringComparison.OrdinalIgnoreCase) + 1), out prio) ? prio : 0;
+                        prio = int.TryParse(segment.Substring(segment.IndexOf("=", StringComparison.OrdinalIgnoreCase) + 1), out prio) ? prio : 0;
                         // A value that fails to parse becomes 0, and any value not defined in
                         // RaEvent.Prio becomes 5.
                         Priority = (RaEvent.Prio)(Enum.IsDefined(typeof(RaEvent.Prio), prio) ? prio : 5);
@@ -243,8 +243,8 @@ namespace DaldaLia.M5.RcardService.Proxy
             {
                 return 0;
             }
-            RaAlarm bra = (RaAlarm)obj;
-            return TimeStamp.CompareTo(bra.TimeStamp);
+            RaAlarm other = (RaAlarm)obj;
+            return TimeStamp.CompareTo(other.TimeStamp);
         }
     }
 }
