@@ -217,7 +217,7 @@ namespace DaldaLia.M5.RcardService.Proxy
                         prio = int.TryParse(segment.Substring(segment.IndexOf("=", StringComparison.OrdinalIgnoreCase) + 1), out prio) ? prio : 0;
                         // A value that fails to parse becomes 0, and any value not defined in
                         // RaEvent.Prio becomes 5.
-                        Priority = (RaEvent.Prio)(Enum.IsDefined(typeof(RaEvent.Prio), prio) ? prio : 5);
+                        Priority = Enum.IsDefined(typeof(RaEvent.Prio), prio) ? (RaEvent.Prio)prio : RaEvent.Prio.Low;
                     }
                 }
             }
