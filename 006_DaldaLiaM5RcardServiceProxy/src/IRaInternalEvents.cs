@@ -73,18 +73,18 @@ namespace DaldaLia.M5.RcardService.Proxy
             // on it and IoNumber stays 0.
             string[] paramExStrings = paramEx.Length == 0 ? new[] { "" } : paramEx.Split(',');
             ExtensionNumber = M5ServerTypes.Utilities.M5Converter.UnitIdToExtensionNumber(UnitId);
-            int vti;
-            IoNumber = int.TryParse(paramExStrings[0], out vti) ? M5ServerTypes.Utilities.M5Converter.ParamExToInputIoNumber(vti) : 0;
+            int ioParam;
+            IoNumber = int.TryParse(paramExStrings[0], out ioParam) ? M5ServerTypes.Utilities.M5Converter.ParamExToInputIoNumber(ioParam) : 0;
             GlobalUnitNumber = M5ServerTypes.Utilities.M5Converter.UnitIdToUnitNumber(UnitId);
             UnitNumber = M5ServerTypes.Utilities.M5Converter.ParamToUnitNumber(param1);
 
             // Entries are separated by '¤'. String.Split never returns an empty array, so the
             // length check below never returns early.
-            var tParam = textParam.Split('¤');
-            if (tParam.Length == 0) return;
+            var textParamEntries = textParam.Split('¤');
+            if (textParamEntries.Length == 0) return;
             try
             {
-                foreach (var parameter in tParam)
+                foreach (var parameter in textParamEntries)
                 {
                     // The match is a case-insensitive substring test, so "group=" anywhere in an
                     // entry counts. It is checked before priority, so an entry holding both sets
@@ -97,11 +97,11 @@ namespace DaldaLia.M5.RcardService.Proxy
                     }
                     else if (parameter.IndexOf(@"priority=", StringComparison.OrdinalIgnoreCase) != -1)
                     {
-                        int pp;
-                        int.TryParse(parameter.Substring(parameter.IndexOf("=", StringComparison.OrdinalIgnoreCase) + 1), out pp);
+                        int priority;
+                        int.TryParse(parameter.Substring(parameter.IndexOf("=", StringComparison.OrdinalIgnoreCase) + 1), out priority);
                         // An integer that is not a defined Prio value, including 0 when the text
                         // does not parse, falls to Low rather than keeping Medium.
-                        Priority = Enum.IsDefined(typeof(Prio), pp) ? (Prio)pp : Prio.Low;
+                        Priority = Enum.IsDefined(typeof(Prio), priority) ? (Prio)priority : Prio.Low;
                     }
                 }
             }
