@@ -157,8 +157,8 @@ namespace DaldaLia.M5.RcardService.Proxy
             bind.ReceiveTimeout = new TimeSpan(0, 0, 10, 0);
 
 
-            bind.MaxBufferPoolSize = 2147483647;
-            bind.MaxReceivedMessageSize = 2147483647;
+            bind.MaxBufferPoolSize = int.MaxValue;
+            bind.MaxReceivedMessageSize = int.MaxValue;
             bind.ReaderQuotas.MaxArrayLength = int.MaxValue;
             bind.ReaderQuotas.MaxBytesPerRead = int.MaxValue;
             bind.ReaderQuotas.MaxDepth = int.MaxValue;
