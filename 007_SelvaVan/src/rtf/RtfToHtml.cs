@@ -25,7 +25,7 @@ namespace SelvaVan.rtf
             // Set after loading; runs whose font equals this name get no font-family style.
             doc.DefaultFontName = "Arial";
 
-            var NodesForParagraph = new List<HtmlTag>();
+            var paragraphNodes = new List<HtmlTag>();
             RTFDomElement lastParagraph = doc.Elements.LastElement;
             foreach (RTFDomParagraph p in doc.Elements)
             {
@@ -141,16 +141,16 @@ namespace SelvaVan.rtf
                         node.Children.Add(currentNode);
                     }
                 }
-                NodesForParagraph.Add(node);
+                paragraphNodes.Add(node);
             }
 
-            var stringBuilder = "";
-            foreach (var item in NodesForParagraph)
+            var html = "";
+            foreach (var item in paragraphNodes)
             {
-                stringBuilder += item.ToPrettyString();
+                html += item.ToPrettyString();
             }
 
-            return stringBuilder;
+            return html;
         }
 
         /// <summary>
