@@ -226,18 +226,18 @@ namespace SelvaVan.html
             }
         }
 
-        private static string GetStyle(string source, string attrib)
+        private static string GetStyle(string source, string property)
         {
             if (string.IsNullOrEmpty(source))
                 return "";
 
-            // The attribute name must start a declaration, so "color" does not match inside
+            // The property name must start a declaration, so "color" does not match inside
             // "background-color"; the value stops at a comma, semicolon or pipe outside parentheses.
-            var re = new Regex(@"(?<![\w-])" + attrib + @":\s?(?<g1>(?:\([^)]*\)|[^,||;])*)");
+            var re = new Regex(@"(?<![\w-])" + property + @":\s?(?<value>(?:\([^)]*\)|[^,||;])*)");
             var m = re.Match(source);
-            if (m.Groups["g1"].Success == false)
+            if (m.Groups["value"].Success == false)
                 return "";
-            return m.Groups["g1"].Value;
+            return m.Groups["value"].Value;
         }
 
         private static Color ParseColor(string value)
