@@ -159,7 +159,7 @@ namespace WebAppELS.Controllers
                 FirstName       =  "",
             };
             // Template type 3 gives user type 0, and every other template type gives user type 1.
-            _user.Type = (_userTemplate.Type == 3) ? (byte)0 : (byte)1;   //RegUser or VisitorReg
+            _user.Type = (_userTemplate.Type == (int)CardTemplateType.ctUser) ? (byte)0 : (byte)1;   //RegUser or VisitorReg
             _user.StartDate = null;
             _user.EndDate = null;
             // A value of -1 in the template means no department and is stored as 0, like the
@@ -207,7 +207,7 @@ namespace WebAppELS.Controllers
                 {
                     // Only card templates whose parent is this user template are used. Their cards
                     // get HasBooking set to false.
-                    if (_template.Type == 2)	//TEMPLATE_TYPE_ELSCARD
+                    if (_template.Type == (int)CardTemplateType.ctField)	//TEMPLATE_TYPE_ELSCARD
                     {
                         if (_template.Field7 == tid)
                         {
@@ -240,7 +240,7 @@ namespace WebAppELS.Controllers
             {
                 foreach (WTemplate _template in _userTemplate.Templates)
                 {
-                    if (_template.Type == 8)    //TEMPLATE_TYPE_ELS_ACCESSGROUP
+                    if (_template.Type == (int)CardTemplateType.ctFields)    //TEMPLATE_TYPE_ELS_ACCESSGROUP
                     {
                         // Only an access-group template whose Field7 equals tid belongs to this
                         // user. Without this check, the cards of one user could be attached to
@@ -268,7 +268,7 @@ namespace WebAppELS.Controllers
             {
                 foreach (WTemplate _template in _selectedAccessGroupTemplate.Templates)
                 {
-                    if (_template.Type == 2)    //TEMPLATE_TYPE_ELS_CARD
+                    if (_template.Type == (int)CardTemplateType.ctField)    //TEMPLATE_TYPE_ELS_CARD
                     {
                         // Cards in the access-group template are linked to it through Field7, not
                         // to the user template. That is why the parent is checked against the
@@ -449,7 +449,7 @@ namespace WebAppELS.Controllers
                 FirstName       =  "",
             };
             // Template type 3 gives user type 0, and every other template type gives user type 1.
-            _user.Type = (_userTemplate.Type == 3) ? (byte)0 : (byte)1;   //RegUser or VisitorReg
+            _user.Type = (_userTemplate.Type == (int)CardTemplateType.ctUser) ? (byte)0 : (byte)1;   //RegUser or VisitorReg
             _user.StartDate = null;
             _user.EndDate = null;
             // A value of -1 in the template means no department and is stored as 0. If Field2 is
@@ -534,7 +534,7 @@ namespace WebAppELS.Controllers
             {
                 foreach (WTemplate _template in _userTemplate.Templates)
                 {
-                    if (_template.Type == 2)	// TEMPLATE_TYPE_ELS_CARD
+                    if (_template.Type == (int)CardTemplateType.ctField)	// TEMPLATE_TYPE_ELS_CARD
                     {
                         if (_template.Field7 == tid)
                         {
@@ -568,7 +568,7 @@ namespace WebAppELS.Controllers
             {
                 foreach (WTemplate _template in _userTemplate.Templates)
                 {
-                    if (_template.Type == 8)      // TEMPLATE_TYPE_ELS_ACCESSGROUP
+                    if (_template.Type == (int)CardTemplateType.ctFields)      // TEMPLATE_TYPE_ELS_ACCESSGROUP
                     {
                         if (_template.Field7 == tid)
                         {
@@ -621,7 +621,7 @@ namespace WebAppELS.Controllers
             {   // Если шаблон с типом 8 только что прочитали в этом же запросе, то ТВП 2 у него надо добавить
                 foreach (WTemplate _template in _accessGroupTemplate.Templates)
                 {
-                    if (_template.Type == 2)    // TEMPLATE_TYPE_ELS_CARD
+                    if (_template.Type == (int)CardTemplateType.ctField)    // TEMPLATE_TYPE_ELS_CARD
                     {
                         if (_template.Field7 == _accessGroupTemplate.Id)
                         {
