@@ -162,19 +162,19 @@ namespace WebAppELS.Controllers
             foreach (var bookSlot in rootin.BookSlots)
             {
                 // Set default status to OK
-                bookSlot.BookError = 0;
+                bookSlot.BookError = (int)BookError.Ok;
 
                 // Check booking right
                 if (!cardGroupOk)
                 {
-                    bookSlot.BookError = 1;
+                    bookSlot.BookError = (int)BookError.NoAccess;
                     continue;
                 }
 
                 // Check indata
                 if (string.IsNullOrEmpty(bookSlot.BookDate) || bookSlot.SlotIndex == null)
                 {
-                    bookSlot.BookError = 4;
+                    bookSlot.BookError = (int)BookError.InvalidInput;
                     continue;
                 }
 
@@ -184,7 +184,7 @@ namespace WebAppELS.Controllers
                     err = GetScheduleDays(servObj, rootin.BookObjectId, bookSlot.BookDate, bookSlot.BookDate, out scheduleRoot);
                     if (err != ErrorHelper.errorcode.Ok)
                     {
-                        bookSlot.BookError = 6;
+                        bookSlot.BookError = (int)BookError.DbError;
                         continue;
                     }
                     searchDate = bookSlot.BookDate;
@@ -192,7 +192,7 @@ namespace WebAppELS.Controllers
                 err = CheckBookingSchedule(scheduleRoot, (int)bookSlot.SlotIndex);
                 if (err != ErrorHelper.errorcode.Ok)
                 {
-                    bookSlot.BookError = 3;
+                    bookSlot.BookError = (int)BookError.NotBookable;
                     continue;
                 }
 
@@ -201,9 +201,9 @@ namespace WebAppELS.Controllers
                 if (err != ErrorHelper.errorcode.Ok)
                 {
                     if (err == ErrorHelper.errorcode.ObjectIdExists)
-                        bookSlot.BookError = 2;
+                        bookSlot.BookError = (int)BookError.BookingExits;
                     else
-                        bookSlot.BookError = 6;
+                        bookSlot.BookError = (int)BookError.DbError;
                     continue;
                 }
 
@@ -259,18 +259,18 @@ namespace WebAppELS.Controllers
             foreach (var bookSlot in rootin.BookSlots)
             {
                 // Set default status to OK
-                bookSlot.BookError = 0;
+                bookSlot.BookError = (int)BookError.Ok;
 
                 // Check if booking exists
                 if (bookSlot.BookId == null)
                 {
-                    bookSlot.BookError = 4;
+                    bookSlot.BookError = (int)BookError.InvalidInput;
                     continue;
                 }
                 QueryHelper query = QueryHelper.NewQuery<ZBookArea>(string.Format("Id:'{0}';FkBookObject:'{1}'", ((int)bookSlot.BookId).ToString(), rootin.BookObjectId), null, null, null, null);
                 if (!query.valid)
                 {
-                    bookSlot.BookError = 4;
+                    bookSlot.BookError = (int)BookError.InvalidInput;
                     continue;
                 }
 
@@ -278,7 +278,7 @@ namespace WebAppELS.Controllers
                     return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
                 if (book == null)
                 {
-                    bookSlot.BookError = 5;
+                    bookSlot.BookError = (int)BookError.NotExist;
                     continue;
                 }
                 u = (book.FkUnit == null) ? 0 : (int) book.FkUnit;
@@ -290,7 +290,7 @@ namespace WebAppELS.Controllers
                         return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
                     if (affected != 1)
                     {
-                        bookSlot.BookError = 6;
+                        bookSlot.BookError = (int)BookError.DbError;
                         continue;
                     }
                 }
@@ -301,7 +301,7 @@ namespace WebAppELS.Controllers
                         return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
                     if (affected != 1)
                     {
-                        bookSlot.BookError = 4;
+                        bookSlot.BookError = (int)BookError.InvalidInput;
                         continue;
                     }
                 }
