@@ -284,7 +284,7 @@ namespace WebAppELS.Controllers
                 u = (book.FkUnit == null) ? 0 : (int) book.FkUnit;
 
                 int affected = 0;
-                if (book.State != null && book.State == 0)
+                if (book.State != null && book.State == M5Bookning.RA_ZBOOKAREA_STATE_NOT_SENT)
                 {
                     if (!servObj.DeleteOne(book, out affected))
                         return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
@@ -296,7 +296,7 @@ namespace WebAppELS.Controllers
                 }
                 else
                 {
-                    book.State = 2;
+                    book.State = M5Bookning.RA_ZBOOKAREA_STATE_DELETED_NOT_SENT;
                     if (!servObj.UpdateOne(book, out affected))
                         return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
                     if (affected != 1)
@@ -397,7 +397,7 @@ namespace WebAppELS.Controllers
             book.BookDate = bookDate;
             book.Pass = slotIndex;
             book.Bits = 0;
-            book.State = 0;
+            book.State = M5Bookning.RA_ZBOOKAREA_STATE_NOT_SENT;
             
             int affected;
             if (!servObj.Save(book, out affected))

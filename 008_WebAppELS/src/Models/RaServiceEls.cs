@@ -1186,7 +1186,7 @@ namespace WebAppELS.Models
                     return ErrorHelper.errorcode.DbError;
                 }
                 int aff;
-                if (vb.State == 0)
+                if (vb.State == M5Bookning.RA_ZBOOKAREA_STATE_NOT_SENT)
                 {
                     if (!this.DeleteOne<ZBookArea>(memBook, out aff))
                     {
@@ -1197,9 +1197,9 @@ namespace WebAppELS.Models
                         return ErrorHelper.errorcode.DbError;
                     }
                 }
-                else if (vb.State == 1)
+                else if (vb.State == M5Bookning.RA_ZBOOKAREA_STATE_SENT)
                 {
-                    memBook.State = 2; // _BookingState.Deleted;
+                    memBook.State = M5Bookning.RA_ZBOOKAREA_STATE_DELETED_NOT_SENT;
                     if (!this.Save<ZBookArea>(memBook, out aff))
                     {
                         return ErrorHelper.errorcode.AccessTokenInvalid;
