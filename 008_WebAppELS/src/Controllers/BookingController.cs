@@ -153,7 +153,7 @@ namespace WebAppELS.Controllers
             if (!servObj.ReadOne(query, out objectUnit))
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.DbError);
 
-            if (cardGroupOk && (objectUnit == null || objectUnit.State == null || objectUnit.State != 1))
+            if (cardGroupOk && (objectUnit == null || objectUnit.State == null || objectUnit.State != (int)M5UnitState.UnitOk))
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.CentralOffline);
 
             WScheduleRoot scheduleRoot = null;
