@@ -135,7 +135,7 @@ namespace WebAppELS.Models
             result = new User() { Id = 0, Type = check.Type, LastName = "-" };
             try
             {
-                if (check.Type != 1)
+                if (check.Type != (int)UserType.Apartment)
                 {
                     // return ok, because of non apartment users must not be tested
                     return true;
@@ -213,7 +213,7 @@ namespace WebAppELS.Models
         {
             result = false;
 
-            if (check == null || check.Type != 4 || string.IsNullOrEmpty(check.PhoneShort) || check.PhoneShort.Trim().Length == 0)
+            if (check == null || check.Type != (int)CardType.PhoneCard || string.IsNullOrEmpty(check.PhoneShort) || check.PhoneShort.Trim().Length == 0)
             {
                 return ErrorHelper.errorcode.Ok;
             }
@@ -286,19 +286,19 @@ namespace WebAppELS.Models
             {
                 if (apCard.User != null)
                 {
-                    if (apCard.User.Status == 0 || apCard.User.Status == 1)
+                    if (apCard.User.Status == (int)ElsUserStatus.Active || apCard.User.Status == (int)ElsUserStatus.MovedOutSoon)
                     {
                         // if we found a PhoneShort* Card = yes
                         result = true;
                         break;
                     }
-                    else if (apCard.User.Status == 3)
+                    else if (apCard.User.Status == (int)ElsUserStatus.MovedInSoon)
                     {
                         // if we found a other-side Card = yes;
                         if (memCard != null
                             && memCard.User != null
                             && apCard.User.FkParent.HasValue
-                            && memCard.User.Status == 1
+                            && memCard.User.Status == (int)ElsUserStatus.MovedOutSoon
                             && memCard.User.Id == apCard.User.FkParent.GetValueOrDefault())
                         {
                             continue;
@@ -315,7 +315,7 @@ namespace WebAppELS.Models
         {
             result = false;
 
-            if (check == null || check.Type == 4 || string.IsNullOrEmpty(check.CardIdentity))
+            if (check == null || check.Type == (int)CardType.PhoneCard || string.IsNullOrEmpty(check.CardIdentity))
             {
                 return ErrorHelper.errorcode.Ok;
             }
@@ -373,7 +373,7 @@ namespace WebAppELS.Models
             {
                 if (card.User != null)
                 {
-                    if (card.User.Status == 0 || card.User.Status == 1 || card.User.Status == 3)
+                    if (card.User.Status == (int)ElsUserStatus.Active || card.User.Status == (int)ElsUserStatus.MovedOutSoon || card.User.Status == (int)ElsUserStatus.MovedInSoon)
                     {
                         if (dwMemberNumInEditedCard == 0)
                         {
