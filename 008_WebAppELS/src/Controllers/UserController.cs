@@ -649,7 +649,7 @@ namespace WebAppELS.Controllers
 			eUser.RaStamp = "";
 			eUser.StartDate = null;
 			eUser.EndDate = null;
-			eUser.Status = 0;
+			eUser.Status = (int)ElsUserStatus.Active;
 
 			eUser.FirstName = "";
 
@@ -778,7 +778,7 @@ namespace WebAppELS.Controllers
 			eUser.Id = 0;
 			eUser.RaStamp = "";
 			eUser.EndDate = null;
-			eUser.Status = 0;
+			eUser.Status = (int)ElsUserStatus.Active;
 			// A missing StartDate defaults to today's date with no time part.
 			if (eUser.StartDate == null)
 			{
@@ -1559,7 +1559,7 @@ namespace WebAppELS.Controllers
 
 			// Only an active user (status 0) can be moved out. A user that is already pending or
 			// moved out is rejected.
-			if (eUser.Status != 0)
+			if (eUser.Status != (int)ElsUserStatus.Active)
 			{
 				return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.ObjectNotExists, null, string.Format("Utflyttande användare har ej status aktiv (0), nuvarande status: {0}", eUser.Status.ToString()), System.Reflection.MethodBase.GetCurrentMethod().Name);
 			}
@@ -2472,7 +2472,7 @@ namespace WebAppELS.Controllers
 					// Exactly one row must be updated.
 					debPeriod.EndDate = null;
 					debPeriod.EndTime = null;
-					debPeriod.State = 1;
+					debPeriod.State = (int)PeriodState.Started;
 
 					if (!ras.UpdateOne<RaEntityFrameworkContext.Fenvatia.Models.DEBPeriod>(debPeriod, out int records))
 					{
