@@ -236,8 +236,8 @@ namespace WebAppELS.Controllers
                 foreach (var user in iwelcome.VMessageUsers)
                 {
                     messageRelation = new MessageRelation();
-                    messageRelation.State = 1;
-                    messageRelation.RelationType = 1;
+                    messageRelation.State = (int)MessageRelationState.UnsignedNew;
+                    messageRelation.RelationType = (int)MessageRelationType.User;
                     messageRelation.FkRelation = user.Id;
                     restRelations.Add(messageRelation);
                 }
@@ -248,8 +248,8 @@ namespace WebAppELS.Controllers
                 foreach (var unit in iwelcome.VMessageUnits)
                 {
                     messageRelation = new MessageRelation();
-                    messageRelation.State = 1;
-                    messageRelation.RelationType = 0;
+                    messageRelation.State = (int)MessageRelationState.UnsignedNew;
+                    messageRelation.RelationType = (int)MessageRelationType.Unit;
                     messageRelation.FkRelation = unit.Id;
                     restRelations.Add(messageRelation);
                 }
@@ -541,8 +541,8 @@ namespace WebAppELS.Controllers
                 foreach (var user in iwelcome.VMessageUsers)
                 {
                     messageRelation = new MessageRelation();
-                    messageRelation.State = 1;
-                    messageRelation.RelationType = 1;
+                    messageRelation.State = (int)MessageRelationState.UnsignedNew;
+                    messageRelation.RelationType = (int)MessageRelationType.User;
                     messageRelation.FkRelation = user.Id;
                     restRelations.Add(messageRelation);
                 }
@@ -553,8 +553,8 @@ namespace WebAppELS.Controllers
                 foreach (var unit in iwelcome.VMessageUnits)
                 {
                     messageRelation = new MessageRelation();
-                    messageRelation.State = 1;
-                    messageRelation.RelationType = 0;
+                    messageRelation.State = (int)MessageRelationState.UnsignedNew;
+                    messageRelation.RelationType = (int)MessageRelationType.Unit;
                     messageRelation.FkRelation = unit.Id;
                     restRelations.Add(messageRelation);
                 }
@@ -884,7 +884,7 @@ namespace WebAppELS.Controllers
             {
                 if (iwelcomeDto.VMessageUsers.Count == 0)
                 {
-                    deleteRelations.AddRange(messageRelations.Where(r => r.RelationType == 1));
+                    deleteRelations.AddRange(messageRelations.Where(r => r.RelationType == (int)MessageRelationType.User));
                 }
                 else
                 {
@@ -894,7 +894,7 @@ namespace WebAppELS.Controllers
                         bool found = false;
                         foreach (MessageRelation mr in messageRelations)
                         {
-                            if (mr.RelationType == 1 && user.Id == mr.FkRelation)
+                            if (mr.RelationType == (int)MessageRelationType.User && user.Id == mr.FkRelation)
                             {
                                 found = true;
                                 break;
@@ -904,8 +904,8 @@ namespace WebAppELS.Controllers
                         {
                             newRelations.Add(new MessageRelation()
                             {
-                                State = 1,
-                                RelationType = 1,
+                                State = (int)MessageRelationState.UnsignedNew,
+                                RelationType = (int)MessageRelationType.User,
                                 FkMessage = id,
                                 FkRelation = user.Id
                             });
@@ -915,7 +915,7 @@ namespace WebAppELS.Controllers
                     // Remove user
                     foreach (MessageRelation mr in messageRelations)
                     {
-                        if (mr.RelationType == 1)
+                        if (mr.RelationType == (int)MessageRelationType.User)
                         {
                             bool found = false;
                             foreach (var user in iwelcomeDto.VMessageUsers)
@@ -940,7 +940,7 @@ namespace WebAppELS.Controllers
             {
                 if (iwelcomeDto.VMessageUnits.Count == 0)
                 {
-                    deleteRelations.AddRange(messageRelations.Where(r => r.RelationType == 0));
+                    deleteRelations.AddRange(messageRelations.Where(r => r.RelationType == (int)MessageRelationType.Unit));
                 }
                 else
                 {
@@ -950,7 +950,7 @@ namespace WebAppELS.Controllers
                         bool found = false;
                         foreach (MessageRelation mr in messageRelations)
                         {
-                            if (mr.RelationType == 0 && unit.Id == mr.FkRelation)
+                            if (mr.RelationType == (int)MessageRelationType.Unit && unit.Id == mr.FkRelation)
                             {
                                 found = true;
                                 break;
@@ -960,8 +960,8 @@ namespace WebAppELS.Controllers
                         {
                             newRelations.Add(new MessageRelation()
                             {
-                                State = 1,
-                                RelationType = 0,
+                                State = (int)MessageRelationState.UnsignedNew,
+                                RelationType = (int)MessageRelationType.Unit,
                                 FkMessage = id,
                                 FkRelation = unit.Id
                             });
@@ -971,7 +971,7 @@ namespace WebAppELS.Controllers
                     // Remove unit
                     foreach (MessageRelation mr in messageRelations)
                     {
-                        if (mr.RelationType == 0)
+                        if (mr.RelationType == (int)MessageRelationType.Unit)
                         {
                             bool found = false;
                             foreach (var unit in iwelcomeDto.VMessageUnits)
