@@ -93,7 +93,7 @@ namespace WebAppELS.Controllers
 
             // Only uploads with DocumentType 4 and a non-null image are accepted. Any other type
             // is rejected before decoding.
-            if (wd.DocumentImage == null || !wd.DocumentType.Equals(4))
+            if (wd.DocumentImage == null || !wd.DocumentType.Equals((int)DocumentType.Pdf))
             {
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.InputInvalid);
             }

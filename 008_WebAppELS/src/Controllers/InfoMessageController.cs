@@ -113,7 +113,7 @@ namespace WebAppELS.Controllers
             // the client gets DocumentRef in their place to send back on Create or Put.
             if (result.Document != null)
             {
-                if (result.Document?.DocumentType == 4)
+                if (result.Document?.DocumentType == (int)DocumentType.Pdf)
                 {
                     result.Document.DocumentRef = SaveToCache(iwelcome.Document.DocumentImage);
                     result.Document.DocumentImage = null;
@@ -305,7 +305,7 @@ namespace WebAppELS.Controllers
             var content = WebConverter.ToWInfoMessage(written_infomessage);
             if (content.Document != null)
             {
-                if (content.Document?.DocumentType == 4)
+                if (content.Document?.DocumentType == (int)DocumentType.Pdf)
                 {
                     content.Document.DocumentRef = SaveToCache(written_infomessage.Document.DocumentImage);
                     content.Document.DocumentImage = null;
@@ -655,7 +655,7 @@ namespace WebAppELS.Controllers
             var content = WebConverter.ToWInfoMessage(written_infomessage);
             if (content.Document != null)
             {
-                if (content.Document?.DocumentType == 4)
+                if (content.Document?.DocumentType == (int)DocumentType.Pdf)
                 {
                     content.Document.DocumentRef = SaveToCache(written_infomessage.Document.DocumentImage);
                     content.Document.DocumentImage = null;
@@ -1095,7 +1095,7 @@ namespace WebAppELS.Controllers
             var content = WebConverter.ToWInfoMessage(written_infomessage);
             if (content.Document != null)
             {
-                if (content.Document?.DocumentType == 4)
+                if (content.Document?.DocumentType == (int)DocumentType.Pdf)
                 {
                     content.Document.DocumentRef = SaveToCache(written_infomessage.Document.DocumentImage);
                     content.Document.DocumentImage = null;

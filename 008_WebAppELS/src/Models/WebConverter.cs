@@ -563,7 +563,7 @@ namespace WebAppELS.Models
             // For document type 4 the image bytes hold UTF-8 text and are passed through as a
             // string. All other types are sent as base64. An empty or null array gives null for
             // type 4.
-            if (from.DocumentType == 4)
+            if (from.DocumentType == (int)DocumentType.Pdf)
             {
                 documentImage = from.DocumentImage == null || from.DocumentImage.Length == 0 ? null : System.Text.Encoding.UTF8.GetString(from.DocumentImage);
             }
