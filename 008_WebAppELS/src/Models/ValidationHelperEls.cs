@@ -53,7 +53,7 @@ namespace WebAppELS.Models
 			
 			// Types 5 and 6 allow an identity up to 40 characters, and letters only when AsciiCard
 			// is set; type 4 skips the identity check entirely.
-			if (valObj.Type == 5 || valObj.Type == 6)
+			if (valObj.Type == (int)CardType.NormalLongIdCard || valObj.Type == (int)CardType.BookedLongIdCard)
 			{
 				ValidateString(ref RejectList, valObj.CardIdentity,	"CardIdentity",	false, 0, 40);
 				if (!valObj.AsciiCard && !PatchHelper.IsStringDigitsOnly(valObj.CardIdentity))
@@ -61,7 +61,7 @@ namespace WebAppELS.Models
 					RejectList.Add( new reject("CardIdentity", ErrorHelper.rejectcode.Invalid));
 				}
 			}
-			else if (valObj.Type != 4)
+			else if (valObj.Type != (int)CardType.PhoneCard)
 			{
 				// All other types need an identity of at most 9 characters, digits only.
 				ValidateString(ref RejectList, valObj.CardIdentity, "CardIdentity", false, 0, 9);
@@ -125,7 +125,7 @@ namespace WebAppELS.Models
 		{
 			List<reject> RejectList = new List<reject>();
 
-			if (valObj.Type == 5 || valObj.Type == 6)
+			if (valObj.Type == (int)CardType.NormalLongIdCard || valObj.Type == (int)CardType.BookedLongIdCard)
 			{
 				ValidateString(ref RejectList, valObj.CardIdentity, "CardIdentity", false, 0, 40);
 				if (!valObj.AsciiCard && !PatchHelper.IsStringDigitsOnly(valObj.CardIdentity))
@@ -133,7 +133,7 @@ namespace WebAppELS.Models
 					RejectList.Add(new reject("CardIdentity", ErrorHelper.rejectcode.Invalid));
 				}
 			}
-			else if (valObj.Type != 4)
+			else if (valObj.Type != (int)CardType.PhoneCard)
 			{
 				ValidateString(ref RejectList, valObj.CardIdentity, "CardIdentity", false, 0, 9);
 				if (!PatchHelper.IsStringDigitsOnly(valObj.CardIdentity))
