@@ -936,31 +936,31 @@ namespace WebAppELS.Controllers
                 }
 
                 //check db
-                ec3 = raService.CheckCardIdentityDuplicate(card, out isDupPhoneShort);
+                ec3 = raService.CheckCardIdentityDuplicate(card, out bool isDupCardIdentity);
                 if (ec3 != ErrorHelper.errorcode.Ok)
                     return ErrorHelper.GetErrorResponse(ec3);
 
                 //local check
-                if (!isDupPhoneShort)
+                if (!isDupCardIdentity)
                 {
                     int dupCount = 0;
                     // Trim is called without a null test, so every card needs a non-null
                     // CardIdentity. Blank values are left out on both sides of the comparison.
-                    string localPhoneShort = wCard.CardIdentity.Trim();
-                    if (localPhoneShort.Length > 0)
+                    string localCardIdentity = wCard.CardIdentity.Trim();
+                    if (localCardIdentity.Length > 0)
                     {
-                        foreach (var settingCard in wCardRoot.Cards)
+                        foreach (var otherCard in wCardRoot.Cards)
                         {
                             // self vs self, skip
-                            if (wCard == settingCard)
+                            if (wCard == otherCard)
                                 continue;
 
                             // check dup cardidentity:
-                            // result = wCard.CardIdentity equals to settingCard.CardIdentity
-                            string settingPhoneShort = settingCard.CardIdentity.Trim();
+                            // result = wCard.CardIdentity equals to otherCard.CardIdentity
+                            string otherCardIdentity = otherCard.CardIdentity.Trim();
                             // Unlike PhoneShort, CardIdentity must match exactly after trimming.
                             // An empty value on the other card never counts toward the total.
-                            if (settingPhoneShort.Length > 0 && localPhoneShort.Equals(settingPhoneShort))
+                            if (otherCardIdentity.Length > 0 && localCardIdentity.Equals(otherCardIdentity))
                                 dupCount++;
 
                         }
@@ -969,14 +969,14 @@ namespace WebAppELS.Controllers
                     // The batch flags CardIdentity when any other card in the same batch carries
                     // the same trimmed value.
                     if(dupCount > 0)
-                        isDupPhoneShort = true;
+                        isDupCardIdentity = true;
 
                 }
 
 
                 // check for duplication
                 // result = this records cardidentity is exist in the other cards CardIdentity properties
-                if (isDupPhoneShort)
+                if (isDupCardIdentity)
                 {
                     if (wVresult.RejectList == null)
                         wVresult.RejectList = new List<reject>();
