@@ -45,34 +45,34 @@ namespace WebAppELS.Controllers
             queryHelper.AddFilter("(messagetype is null or messagetype != 2)");
 
             long count;
-            ICollection<InfoMessage> iwelcomes;
+            ICollection<InfoMessage> infoMessages;
             // A false return from the service is reported as an invalid token. A null result set
             // is treated as a database error.
-            if (!raService.SearchMessageUnit(queryHelper, out iwelcomes, out count))
+            if (!raService.SearchMessageUnit(queryHelper, out infoMessages, out count))
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
 
-            if (iwelcomes == null)
+            if (infoMessages == null)
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.DbError);
             #endregion
 
             #region Result
-            WInfoMessageRoot iwelcomeRoot = new WInfoMessageRoot();
+            WInfoMessageRoot infoMessageRoot = new WInfoMessageRoot();
 
             string countstr = query["count"];
             // Count is only filled in when the query says count=true exactly, with case mattering.
             // Any other value leaves it unset.
             if (!String.IsNullOrEmpty(countstr) && countstr.Equals("true"))
-                iwelcomeRoot.Count = count;
+                infoMessageRoot.Count = count;
 
             // With no hits, InfoMessages is left unset rather than set to an empty list.
-            if (iwelcomes.Count > 0)
-                iwelcomeRoot.InfoMessages = WebConverter.ToWInfoMessage(iwelcomes);
+            if (infoMessages.Count > 0)
+                infoMessageRoot.InfoMessages = WebConverter.ToWInfoMessage(infoMessages);
 
-            string iwelcomeRootJson = SerializationHelper.ToJson(iwelcomeRoot);
+            string infoMessageRootJson = SerializationHelper.ToJson(infoMessageRoot);
 
             return new HttpResponseMessage(HttpStatusCode.OK)
             {
-                Content = new StringContent(iwelcomeRootJson, Encoding.UTF8, "application/json")
+                Content = new StringContent(infoMessageRootJson, Encoding.UTF8, "application/json")
             };
             #endregion
         }
@@ -99,15 +99,15 @@ namespace WebAppELS.Controllers
             if (!queryHelper.valid)
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.QueryStringInvalid);
 
-            InfoMessage iwelcome;
-            if (!raService.ReadOne<InfoMessage>(queryHelper, out iwelcome))
+            InfoMessage infoMessage;
+            if (!raService.ReadOne<InfoMessage>(queryHelper, out infoMessage))
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
 
-            if (iwelcome == null)
+            if (infoMessage == null)
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.DbError);
 
 
-            WInfoMessage result = WebConverter.ToWInfoMessage(iwelcome);
+            WInfoMessage result = WebConverter.ToWInfoMessage(infoMessage);
 
             // Documents of type 4 are not returned inline. The image bytes go into the cache, and
             // the client gets DocumentRef in their place to send back on Create or Put.
@@ -115,7 +115,7 @@ namespace WebAppELS.Controllers
             {
                 if (result.Document?.DocumentType == (int)DocumentType.Pdf)
                 {
-                    result.Document.DocumentRef = SaveToCache(iwelcome.Document.DocumentImage);
+                    result.Document.DocumentRef = SaveToCache(infoMessage.Document.DocumentImage);
                     result.Document.DocumentImage = null;
                 }
             }
@@ -147,10 +147,10 @@ namespace WebAppELS.Controllers
         /// </summary>
         private byte[] LoadFromCache(string key)
         {
-            var test = HttpRuntime.Cache[key];
-            if (test == null)
+            var cached = HttpRuntime.Cache[key];
+            if (cached == null)
                 return null;
-            return (byte[])test;
+            return (byte[])cached;
         }
 
         /// <summary>
@@ -180,60 +180,60 @@ namespace WebAppELS.Controllers
             if (!queryHelper.valid)
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.QueryStringInvalid);
 
-            InfoMessage iwelcome;
-            if (!raService.ReadOne<InfoMessage>(queryHelper, out iwelcome))
+            InfoMessage infoMessage;
+            if (!raService.ReadOne<InfoMessage>(queryHelper, out infoMessage))
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
 
-            if (iwelcome == null)
+            if (infoMessage == null)
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.DbError);
 
             // The copy is written directly and not staged, unlike Create.
-            bool test = false;
+            bool signalDb = false;
             // The copy gets all three times set to yesterday. This makes the publish window start
             // and end in the past, so the copy is not shown until it is edited.
             string date = PatchHelper.GetDate(PatchHelper.SystemTime.AddDays(-1));
-            iwelcome.TimePublishStart = date;
-            iwelcome.TimePublishEnd = date;
-            iwelcome.TimeCreated = date;
+            infoMessage.TimePublishStart = date;
+            infoMessage.TimePublishEnd = date;
+            infoMessage.TimeCreated = date;
 
-            if (iwelcome.HeaderDocument != null)
+            if (infoMessage.HeaderDocument != null)
             {
                 // Id 0 makes CreateOne insert a new document row, so the copy does not share the
                 // original's document.
-                iwelcome.HeaderDocument.Id = 0;
-                iwelcome.HeaderDocument.RaStamp = "";
+                infoMessage.HeaderDocument.Id = 0;
+                infoMessage.HeaderDocument.RaStamp = "";
 
                 int id_header_doc;
-                if (!raService.CreateOne<Document>(iwelcome.HeaderDocument, out id_header_doc, test))
+                if (!raService.CreateOne<Document>(infoMessage.HeaderDocument, out id_header_doc, signalDb))
                     return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
 
                 if (id_header_doc < 1)
                     return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.DbError);
 
-                iwelcome.FkHeaderDocument = id_header_doc;
+                infoMessage.FkHeaderDocument = id_header_doc;
             }
-            iwelcome.FkDocument = 0;
-            if (iwelcome.Document != null)
+            infoMessage.FkDocument = 0;
+            if (infoMessage.Document != null)
             {
-                iwelcome.Document.Id = 0;
-                iwelcome.Document.RaStamp = "";
+                infoMessage.Document.Id = 0;
+                infoMessage.Document.RaStamp = "";
 
                 int id_doc;
-                if (!raService.CreateOne<Document>(iwelcome.Document, out id_doc, test))
+                if (!raService.CreateOne<Document>(infoMessage.Document, out id_doc, signalDb))
                     return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
 
                 if (id_doc < 1)
                     return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.DbError);
 
-                iwelcome.FkDocument = id_doc;
+                infoMessage.FkDocument = id_doc;
             }
 
             #region Relations
             ICollection<MessageRelation> restRelations = new List<MessageRelation>();
-            if (iwelcome.VMessageUsers != null && iwelcome.VMessageUsers.Count > 0)
+            if (infoMessage.VMessageUsers != null && infoMessage.VMessageUsers.Count > 0)
             {
                 MessageRelation messageRelation;
-                foreach (var user in iwelcome.VMessageUsers)
+                foreach (var user in infoMessage.VMessageUsers)
                 {
                     messageRelation = new MessageRelation();
                     messageRelation.State = (int)MessageRelationState.UnsignedNew;
@@ -242,10 +242,10 @@ namespace WebAppELS.Controllers
                     restRelations.Add(messageRelation);
                 }
             }
-            if (iwelcome.VMessageUnits != null && iwelcome.VMessageUnits.Count > 0)
+            if (infoMessage.VMessageUnits != null && infoMessage.VMessageUnits.Count > 0)
             {
                 MessageRelation messageRelation;
-                foreach (var unit in iwelcome.VMessageUnits)
+                foreach (var unit in infoMessage.VMessageUnits)
                 {
                     messageRelation = new MessageRelation();
                     messageRelation.State = (int)MessageRelationState.UnsignedNew;
@@ -256,18 +256,18 @@ namespace WebAppELS.Controllers
             }
             #endregion
 
-            iwelcome.Id = 0;
-            iwelcome.RaStamp = "";
-            iwelcome.Document = null;
-            iwelcome.HeaderDocument = null;
-            iwelcome.VMessageUsers = null;
-            iwelcome.VMessageUnits = null;
-            iwelcome.VMessageInfo = null;
+            infoMessage.Id = 0;
+            infoMessage.RaStamp = "";
+            infoMessage.Document = null;
+            infoMessage.HeaderDocument = null;
+            infoMessage.VMessageUsers = null;
+            infoMessage.VMessageUnits = null;
+            infoMessage.VMessageInfo = null;
             // A copy always gets MessageType 0, whatever the source's type was. The same is true
             // on Create.
-            iwelcome.MessageType = 0;
+            infoMessage.MessageType = 0;
             int id_infomesage;
-            if (!raService.CreateOne<InfoMessage>(iwelcome, out id_infomesage, test))
+            if (!raService.CreateOne<InfoMessage>(infoMessage, out id_infomesage, signalDb))
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
 
             if (id_infomesage < 1)
@@ -283,7 +283,7 @@ namespace WebAppELS.Controllers
                     messageRelation.FkMessage = id_infomesage;
                 }
 
-                if (!raService.SaveMany<MessageRelation>(restRelations, out number_created_ins, test))
+                if (!raService.SaveMany<MessageRelation>(restRelations, out number_created_ins, signalDb))
                     return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
 
                 if (restRelations.Count != number_created_ins)
@@ -448,86 +448,86 @@ namespace WebAppELS.Controllers
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
             #endregion
 
-            WInfoMessage iwelcomeDto = job.ToObject<WInfoMessage>();
-            if (iwelcomeDto == null)
+            WInfoMessage infoMessageDto = job.ToObject<WInfoMessage>();
+            if (infoMessageDto == null)
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.InputInvalid);
 
             // The local title is always overwritten with MessageTitel, so any local title the
             // client sends is discarded.
-            iwelcomeDto.MessageTitelLocal = iwelcomeDto.MessageTitel;
+            infoMessageDto.MessageTitelLocal = infoMessageDto.MessageTitel;
 
             // Showing on the web is refused for messages that target individual users. The reject
             // reports the ShowWeb field with value "1".
-            if (iwelcomeDto.VMessageUsers?.Count > 0 && iwelcomeDto.ShowWeb == 1)
+            if (infoMessageDto.VMessageUsers?.Count > 0 && infoMessageDto.ShowWeb == 1)
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.ValidationFailed, new List<reject>() { new reject("ShowWeb", ErrorHelper.rejectcode.Conflict, "1") });
 
-            List<reject> rejectList = ValidationHelperEls.ValidateInfoMessage(iwelcomeDto);
+            List<reject> rejectList = ValidationHelperEls.ValidateInfoMessage(infoMessageDto);
             if (rejectList != null)
                 return ValidationHelper.GetValidateError(rejectList);
 
-            if (iwelcomeDto.Document != null)
+            if (infoMessageDto.Document != null)
             {
-                rejectList = ValidationHelperEls.ValidateDocument(iwelcomeDto.Document);
+                rejectList = ValidationHelperEls.ValidateDocument(infoMessageDto.Document);
                 if (rejectList != null)
                     return ValidationHelper.GetValidateError(rejectList);
             }
 
             // A header document is mandatory on create. The body Document is optional.
-            if (iwelcomeDto.HeaderDocument == null)
+            if (infoMessageDto.HeaderDocument == null)
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.InputInvalid);
 
-            rejectList = ValidationHelperEls.ValidateDocument(iwelcomeDto.HeaderDocument);
+            rejectList = ValidationHelperEls.ValidateDocument(infoMessageDto.HeaderDocument);
             if (rejectList != null)
                 return ValidationHelper.GetValidateError(rejectList);
 
 
-            // When test is true, every create below is made as a staged write. The message is
+            // When signalDb is true, every create below is made as a staged write. The message is
             // saved with RaSecurityField "0" and cleared to null after readback.
-            bool test = true;
+            bool signalDb = true;
             // Publishing with an end time already earlier than the system date turns the staged
             // write off, so the rows are created directly. The comparison is ordinal on the date
             // strings, so it assumes GetSystemDate and TimePublishEnd share one sortable format.
-            if (!string.IsNullOrEmpty(iwelcomeDto.TimePublishEnd) && PatchHelper.GetSystemDate().CompareTo(iwelcomeDto.TimePublishEnd) == 1)
-                test = false;
+            if (!string.IsNullOrEmpty(infoMessageDto.TimePublishEnd) && PatchHelper.GetSystemDate().CompareTo(infoMessageDto.TimePublishEnd) == 1)
+                signalDb = false;
 
-            InfoMessage iwelcome = WebConverter.ToInfoMessage(iwelcomeDto);
+            InfoMessage infoMessage = WebConverter.ToInfoMessage(infoMessageDto);
 
-            if (iwelcome.HeaderDocument != null)
+            if (infoMessage.HeaderDocument != null)
             {
-                iwelcome.HeaderDocument.Id = 0;
-                iwelcome.HeaderDocument.RaStamp = "";
+                infoMessage.HeaderDocument.Id = 0;
+                infoMessage.HeaderDocument.RaStamp = "";
 
                 int id_header_doc;
-                if (!raService.CreateOne<Document>(iwelcome.HeaderDocument, out id_header_doc, test))
+                if (!raService.CreateOne<Document>(infoMessage.HeaderDocument, out id_header_doc, signalDb))
                     return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
 
                 if (id_header_doc < 1)
                     return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.DbError);
 
-                iwelcome.FkHeaderDocument = id_header_doc;
+                infoMessage.FkHeaderDocument = id_header_doc;
             }
             // FkDocument is reset to 0 first so that a message without a body document gets 0
             // rather than whatever the converter produced.
-            iwelcome.FkDocument = 0;
-            if (iwelcome.Document != null)
+            infoMessage.FkDocument = 0;
+            if (infoMessage.Document != null)
             {
-                iwelcome.Document.Id = 0;
-                iwelcome.Document.RaStamp = "";
+                infoMessage.Document.Id = 0;
+                infoMessage.Document.RaStamp = "";
 
                 // Large images are not posted inline. The client sends the key it got from an
                 // earlier response, and the bytes are taken from the server cache. An expired or
                 // unknown key gives a null image.
-                if (!string.IsNullOrEmpty(iwelcomeDto.Document.DocumentRef))
-                    iwelcome.Document.DocumentImage = LoadFromCache(iwelcomeDto.Document.DocumentRef);
+                if (!string.IsNullOrEmpty(infoMessageDto.Document.DocumentRef))
+                    infoMessage.Document.DocumentImage = LoadFromCache(infoMessageDto.Document.DocumentRef);
 
                 int id_doc;
-                if (!raService.CreateOne<Document>(iwelcome.Document, out id_doc, test))
+                if (!raService.CreateOne<Document>(infoMessage.Document, out id_doc, signalDb))
                     return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
 
                 if (id_doc < 1)
                     return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.DbError);
 
-                iwelcome.FkDocument = id_doc;
+                infoMessage.FkDocument = id_doc;
             }
 
             #region Relations
@@ -535,10 +535,10 @@ namespace WebAppELS.Controllers
             // CreateOne must not see those collections. They are written once the new message id
             // is known.
             ICollection<MessageRelation> restRelations = new List<MessageRelation>();
-            if (iwelcome.VMessageUsers != null && iwelcome.VMessageUsers.Count > 0)
+            if (infoMessage.VMessageUsers != null && infoMessage.VMessageUsers.Count > 0)
             {
                 MessageRelation messageRelation;
-                foreach (var user in iwelcome.VMessageUsers)
+                foreach (var user in infoMessage.VMessageUsers)
                 {
                     messageRelation = new MessageRelation();
                     messageRelation.State = (int)MessageRelationState.UnsignedNew;
@@ -547,10 +547,10 @@ namespace WebAppELS.Controllers
                     restRelations.Add(messageRelation);
                 }
             }
-            if (iwelcome.VMessageUnits != null && iwelcome.VMessageUnits.Count > 0)
+            if (infoMessage.VMessageUnits != null && infoMessage.VMessageUnits.Count > 0)
             {
                 MessageRelation messageRelation;
-                foreach (var unit in iwelcome.VMessageUnits)
+                foreach (var unit in infoMessage.VMessageUnits)
                 {
                     messageRelation = new MessageRelation();
                     messageRelation.State = (int)MessageRelationState.UnsignedNew;
@@ -563,33 +563,33 @@ namespace WebAppELS.Controllers
 
             // Id 0 and an empty RaStamp make CreateOne insert a new row. Navigation properties are
             // cleared so that only the message row itself is inserted.
-            iwelcome.Id = 0;
-            iwelcome.RaStamp = "";
-            iwelcome.Document = null;
-            iwelcome.HeaderDocument = null;
-            iwelcome.VMessageUsers = null;
-            iwelcome.VMessageUnits = null;
-            iwelcome.VMessageInfo = null;
-            iwelcome.MessageType = 0;
+            infoMessage.Id = 0;
+            infoMessage.RaStamp = "";
+            infoMessage.Document = null;
+            infoMessage.HeaderDocument = null;
+            infoMessage.VMessageUsers = null;
+            infoMessage.VMessageUnits = null;
+            infoMessage.VMessageInfo = null;
+            infoMessage.MessageType = 0;
 
             // A staged message carries RaSecurityField "0" until the block after readback sets it
             // to null and updates it again.
-            if (test)
-                iwelcome.RaSecurityField = "0";
+            if (signalDb)
+                infoMessage.RaSecurityField = "0";
 
             // Null times are stored as empty strings. This keeps the three time fields non-null on
             // every row this controller writes.
-            if (iwelcome.TimeCreated == null)
-                iwelcome.TimeCreated = "";
+            if (infoMessage.TimeCreated == null)
+                infoMessage.TimeCreated = "";
 
-            if (iwelcome.TimePublishStart == null)
-                iwelcome.TimePublishStart = "";
+            if (infoMessage.TimePublishStart == null)
+                infoMessage.TimePublishStart = "";
 
-            if (iwelcome.TimePublishEnd == null)
-                iwelcome.TimePublishEnd = "";
+            if (infoMessage.TimePublishEnd == null)
+                infoMessage.TimePublishEnd = "";
 
             int id_infomesage;
-            if (!raService.CreateOne<InfoMessage>(iwelcome, out id_infomesage, test))
+            if (!raService.CreateOne<InfoMessage>(infoMessage, out id_infomesage, signalDb))
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
 
             if (id_infomesage < 1)
@@ -607,7 +607,7 @@ namespace WebAppELS.Controllers
                     messageRelation.FkMessage = id_infomesage;
                 }
 
-                if (!raService.SaveMany<MessageRelation>(restRelations, out number_created_ins, test))
+                if (!raService.SaveMany<MessageRelation>(restRelations, out number_created_ins, signalDb))
                     return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
 
                 // Relations must all be saved. A partial save is reported as a database error,
@@ -630,7 +630,7 @@ namespace WebAppELS.Controllers
 
             // This second phase clears the marker set before CreateOne. If it fails, the message
             // stays stored with RaSecurityField "0".
-            if (test)
+            if (signalDb)
             {
                 written_infomessage.RaSecurityField = null;
                 int number_affected = 0;
@@ -694,11 +694,11 @@ namespace WebAppELS.Controllers
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
             #endregion
 
-            WInfoMessage iwelcomeDto = job.ToObject<WInfoMessage>();
-            if (iwelcomeDto == null)
+            WInfoMessage infoMessageDto = job.ToObject<WInfoMessage>();
+            if (infoMessageDto == null)
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.InputInvalid);
 
-            if (iwelcomeDto.VMessageUsers?.Count > 0 && iwelcomeDto.ShowWeb == 1)
+            if (infoMessageDto.VMessageUsers?.Count > 0 && infoMessageDto.ShowWeb == 1)
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.ValidationFailed, new List<reject>() { new reject("ShowWeb", ErrorHelper.rejectcode.Conflict, "1") });
 
             #region Query
@@ -706,69 +706,69 @@ namespace WebAppELS.Controllers
             if (!queryHelper.valid)
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.QueryStringInvalid);
 
-            InfoMessage iwelcome;
-            if (!raService.ReadOne<InfoMessage>(queryHelper, out iwelcome))
+            InfoMessage infoMessage;
+            if (!raService.ReadOne<InfoMessage>(queryHelper, out infoMessage))
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
 
-            if (iwelcome == null)
+            if (infoMessage == null)
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.ObjectNotExists);
             #endregion
 
             #region Patch and Validate
-            WInfoMessage translation = WebConverter.ToWInfoMessage(iwelcome);
+            WInfoMessage patched = WebConverter.ToWInfoMessage(infoMessage);
             // The request body is applied as a patch onto the current stored state. Fields absent
             // from the body therefore keep their stored values.
-            if (!PatchHelper.PatchObject<WInfoMessage>(job, ref translation))
+            if (!PatchHelper.PatchObject<WInfoMessage>(job, ref patched))
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.InputInvalid);
 
-            translation.MessageTitelLocal = translation.MessageTitel;
+            patched.MessageTitelLocal = patched.MessageTitel;
 
             // Optimistic concurrency check. The client must send back the RaStamp it last read,
             // and any mismatch with the stored stamp is refused. An empty stamp is always refused.
-            if (String.IsNullOrEmpty(iwelcomeDto.RaStamp) || !iwelcome.RaStamp.Equals(iwelcomeDto.RaStamp))
+            if (String.IsNullOrEmpty(infoMessageDto.RaStamp) || !infoMessage.RaStamp.Equals(infoMessageDto.RaStamp))
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.TimeStampInvalid);
 
             // The patch could carry a different Id, so the route id is forced back before
             // validation.
-            translation.Id = id;
-            List<reject> rejectList = ValidationHelperEls.ValidateInfoMessage(translation);
+            patched.Id = id;
+            List<reject> rejectList = ValidationHelperEls.ValidateInfoMessage(patched);
             if (rejectList != null)
                 return ValidationHelper.GetValidateError(rejectList);
             #endregion
 
             #region Data
 
-            WebConverter.CopyToInfoMessage(ref iwelcome, translation);
+            WebConverter.CopyToInfoMessage(ref infoMessage, patched);
 
             int number_affected;
             #region Header Document
             // A null HeaderDocument in the raw request deletes the stored one. This is the parsed
-            // DTO, not the patched translation, so leaving the field out of the body has the same
+            // DTO, not the patched copy, so leaving the field out of the body has the same
             // effect as sending null.
-            if (iwelcomeDto.HeaderDocument == null)
+            if (infoMessageDto.HeaderDocument == null)
             {
-                if (iwelcome.HeaderDocument != null)
+                if (infoMessage.HeaderDocument != null)
                 {
                     // Delete header document
-                    if (!raService.DeleteOne<Document>(iwelcome.HeaderDocument, out number_affected))
+                    if (!raService.DeleteOne<Document>(infoMessage.HeaderDocument, out number_affected))
                         return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
 
                     if (number_affected == -1)
                         return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.DbError);
 
-                    iwelcome.FkHeaderDocument = 0;
+                    infoMessage.FkHeaderDocument = 0;
                 }
             }
             else
             {
-                rejectList = ValidationHelperEls.ValidateDocument(iwelcomeDto.HeaderDocument);
+                rejectList = ValidationHelperEls.ValidateDocument(infoMessageDto.HeaderDocument);
                 if (rejectList != null)
                     return ValidationHelper.GetValidateError(rejectList);
 
-                if (iwelcome.HeaderDocument == null)
+                if (infoMessage.HeaderDocument == null)
                 {
                     // Create header document
-                    Document doc = WebConverter.ToDocument(iwelcomeDto.HeaderDocument);
+                    Document doc = WebConverter.ToDocument(infoMessageDto.HeaderDocument);
                     doc.Id = 0;
                     doc.RaStamp = "";
                     int doc_id;
@@ -778,15 +778,15 @@ namespace WebAppELS.Controllers
                     if (doc_id < 1)
                         return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.DbError);
 
-                    iwelcome.FkHeaderDocument = doc_id;
+                    infoMessage.FkHeaderDocument = doc_id;
                 }
                 else
                 {
                     // Update header document
-                    Document doc = WebConverter.ToDocument(iwelcomeDto.HeaderDocument);
+                    Document doc = WebConverter.ToDocument(infoMessageDto.HeaderDocument);
                     doc.RaSecurityField = "0";
-                    doc.Id = iwelcome.HeaderDocument.Id;
-                    doc.RaStamp = iwelcome.HeaderDocument.RaStamp;
+                    doc.Id = infoMessage.HeaderDocument.Id;
+                    doc.RaStamp = infoMessage.HeaderDocument.RaStamp;
 
                     if (!raService.UpdateOne<Document>(doc, out number_affected))
                         return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
@@ -802,35 +802,35 @@ namespace WebAppELS.Controllers
             #region Document
             // As with the header document, an absent or null Document in the request deletes the
             // stored document and resets FkDocument to 0.
-            if (iwelcomeDto.Document == null)
+            if (infoMessageDto.Document == null)
             {
-                if (iwelcome.Document != null)
+                if (infoMessage.Document != null)
                 {
                     // Delete document
-                    if (!raService.DeleteOne<Document>(iwelcome.Document, out number_affected))
+                    if (!raService.DeleteOne<Document>(infoMessage.Document, out number_affected))
                         return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
 
                     if (number_affected == -1)
                         return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.DbError);
 
-                    iwelcome.FkDocument = 0;
+                    infoMessage.FkDocument = 0;
                 }
             }
             else
             {
-                rejectList = ValidationHelperEls.ValidateDocument(iwelcomeDto.Document);
+                rejectList = ValidationHelperEls.ValidateDocument(infoMessageDto.Document);
                 if (rejectList != null)
                     return ValidationHelper.GetValidateError(rejectList);
 
-                if (iwelcome.Document == null)
+                if (infoMessage.Document == null)
                 {
                     // Create document
-                    Document doc = WebConverter.ToDocument(iwelcomeDto.Document);
+                    Document doc = WebConverter.ToDocument(infoMessageDto.Document);
                     doc.Id = 0;
                     doc.RaStamp = "";
 
-                    if (!string.IsNullOrEmpty(iwelcomeDto.Document.DocumentRef))
-                        doc.DocumentImage = LoadFromCache(iwelcomeDto.Document.DocumentRef);
+                    if (!string.IsNullOrEmpty(infoMessageDto.Document.DocumentRef))
+                        doc.DocumentImage = LoadFromCache(infoMessageDto.Document.DocumentRef);
 
                     int doc_id;
                     if (!raService.CreateOne<Document>(doc, out doc_id, true))
@@ -839,18 +839,18 @@ namespace WebAppELS.Controllers
                     if (doc_id < 1)
                         return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.DbError);
 
-                    iwelcome.FkDocument = doc_id;
+                    infoMessage.FkDocument = doc_id;
                 }
                 else
                 {
                     // Update document
-                    Document doc = WebConverter.ToDocument(iwelcomeDto.Document);
-                    doc.Id = iwelcome.Document.Id;
-                    doc.RaStamp = iwelcome.Document.RaStamp;
+                    Document doc = WebConverter.ToDocument(infoMessageDto.Document);
+                    doc.Id = infoMessage.Document.Id;
+                    doc.RaStamp = infoMessage.Document.RaStamp;
                     doc.RaSecurityField = "0";
 
-                    if (!string.IsNullOrEmpty(iwelcomeDto.Document.DocumentRef))
-                        doc.DocumentImage = LoadFromCache(iwelcomeDto.Document.DocumentRef) ?? iwelcome.Document.DocumentImage;
+                    if (!string.IsNullOrEmpty(infoMessageDto.Document.DocumentRef))
+                        doc.DocumentImage = LoadFromCache(infoMessageDto.Document.DocumentRef) ?? infoMessage.Document.DocumentImage;
 
                     if (!raService.UpdateOne<Document>(doc, out number_affected))
                         return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
@@ -880,16 +880,16 @@ namespace WebAppELS.Controllers
             // A null list leaves user relations untouched. An empty list removes all of them. A
             // non-empty list is synced, so missing ids are added and ids no longer listed are
             // removed. Example: stored {5,7} and sent {7,9} add 9 and delete 5.
-            if (iwelcomeDto.VMessageUsers != null)
+            if (infoMessageDto.VMessageUsers != null)
             {
-                if (iwelcomeDto.VMessageUsers.Count == 0)
+                if (infoMessageDto.VMessageUsers.Count == 0)
                 {
                     deleteRelations.AddRange(messageRelations.Where(r => r.RelationType == (int)MessageRelationType.User));
                 }
                 else
                 {
                     // Add users
-                    foreach (var user in iwelcomeDto.VMessageUsers)
+                    foreach (var user in infoMessageDto.VMessageUsers)
                     {
                         bool found = false;
                         foreach (MessageRelation mr in messageRelations)
@@ -918,7 +918,7 @@ namespace WebAppELS.Controllers
                         if (mr.RelationType == (int)MessageRelationType.User)
                         {
                             bool found = false;
-                            foreach (var user in iwelcomeDto.VMessageUsers)
+                            foreach (var user in infoMessageDto.VMessageUsers)
                             {
                                 if (user.Id == mr.FkRelation)
                                 {
@@ -936,16 +936,16 @@ namespace WebAppELS.Controllers
             }
 
             // Units follow the same three-way rule as users, with RelationType 0 in place of 1.
-            if (iwelcomeDto.VMessageUnits != null)
+            if (infoMessageDto.VMessageUnits != null)
             {
-                if (iwelcomeDto.VMessageUnits.Count == 0)
+                if (infoMessageDto.VMessageUnits.Count == 0)
                 {
                     deleteRelations.AddRange(messageRelations.Where(r => r.RelationType == (int)MessageRelationType.Unit));
                 }
                 else
                 {
                     // Add units
-                    foreach (var unit in iwelcomeDto.VMessageUnits)
+                    foreach (var unit in infoMessageDto.VMessageUnits)
                     {
                         bool found = false;
                         foreach (MessageRelation mr in messageRelations)
@@ -974,7 +974,7 @@ namespace WebAppELS.Controllers
                         if (mr.RelationType == (int)MessageRelationType.Unit)
                         {
                             bool found = false;
-                            foreach (var unit in iwelcomeDto.VMessageUnits)
+                            foreach (var unit in infoMessageDto.VMessageUnits)
                             {
                                 if (unit.Id == mr.FkRelation)
                                 {
@@ -991,23 +991,23 @@ namespace WebAppELS.Controllers
             }
 
             #endregion
-            if (iwelcome.TimeCreated == null)
-                iwelcome.TimeCreated = "";
+            if (infoMessage.TimeCreated == null)
+                infoMessage.TimeCreated = "";
 
-            if (iwelcome.TimePublishStart == null)
-                iwelcome.TimePublishStart = "";
+            if (infoMessage.TimePublishStart == null)
+                infoMessage.TimePublishStart = "";
 
-            if (iwelcome.TimePublishEnd == null)
-                iwelcome.TimePublishEnd = "";
+            if (infoMessage.TimePublishEnd == null)
+                infoMessage.TimePublishEnd = "";
 
             // Put always marks the message with "0" before writing. The readback section below
             // sets it back to null once relations and documents are saved.
-            iwelcome.RaSecurityField = "0";
+            infoMessage.RaSecurityField = "0";
 
             // The message row is updated before the relation changes are saved. A relation failure
             // after this point leaves the new message fields stored together with the old
             // relations.
-            if (!raService.UpdateOne<InfoMessage>(iwelcome, out number_affected))
+            if (!raService.UpdateOne<InfoMessage>(infoMessage, out number_affected))
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
 
             // Zero affected rows is accepted here. Only a negative count is treated as a database
@@ -1043,7 +1043,7 @@ namespace WebAppELS.Controllers
 
             // This query is not checked for validity, and ReadOne's result is used without a null
             // check. It relies on the row just updated still existing.
-            queryHelper = QueryHelper.NewQuery<InfoMessage>("Id:'" + iwelcome.Id + "'");
+            queryHelper = QueryHelper.NewQuery<InfoMessage>("Id:'" + infoMessage.Id + "'");
             InfoMessage readback_infomessage;
             if (!raService.ReadOne<InfoMessage>(queryHelper, out readback_infomessage))
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
@@ -1054,13 +1054,13 @@ namespace WebAppELS.Controllers
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
 
             // Only documents that were updated in place carry the "0" marker set above, so only
-            // those are cleared here. Newly created documents go through CreateOne with test set
+            // those are cleared here. Newly created documents go through CreateOne with signalDb set
             // to true instead.
             if (hasHeaderDocument)
             {
-                // iwelcome.HeaderDocument is the instance read at the start of Put, so its Id is
+                // infoMessage.HeaderDocument is the instance read at the start of Put, so its Id is
                 // the existing document's Id and not one from the request.
-                queryHelper = QueryHelper.NewQuery<Document>("Id:'" + iwelcome.HeaderDocument.Id + "'");
+                queryHelper = QueryHelper.NewQuery<Document>("Id:'" + infoMessage.HeaderDocument.Id + "'");
                 if (!raService.ReadOne<Document>(queryHelper, out Document temp_doc))
                     return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
                 temp_doc.RaSecurityField = null;
@@ -1070,7 +1070,7 @@ namespace WebAppELS.Controllers
 
             if (hasDocument)
             {
-                queryHelper = QueryHelper.NewQuery<Document>("Id:'" + iwelcome.Document.Id + "'");
+                queryHelper = QueryHelper.NewQuery<Document>("Id:'" + infoMessage.Document.Id + "'");
                 if (!raService.ReadOne<Document>(queryHelper, out Document temp_doc))
                     return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
                 temp_doc.RaSecurityField = null;
@@ -1137,11 +1137,11 @@ namespace WebAppELS.Controllers
             if (!queryHelper.valid)
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.QueryStringInvalid);
 
-            InfoMessage iwelcome;
-            if (!raService.ReadOne<InfoMessage>(queryHelper, out iwelcome))
+            InfoMessage infoMessage;
+            if (!raService.ReadOne<InfoMessage>(queryHelper, out infoMessage))
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
 
-            if (iwelcome == null)
+            if (infoMessage == null)
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.ObjectNotExists);
 
             #region Relations
@@ -1169,18 +1169,18 @@ namespace WebAppELS.Controllers
                     return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.DbError);
             }
 
-            if (iwelcome.HeaderDocument != null)
+            if (infoMessage.HeaderDocument != null)
             {
-                if (!raService.DeleteOne<Document>(iwelcome.HeaderDocument, out number_deleted))
+                if (!raService.DeleteOne<Document>(infoMessage.HeaderDocument, out number_deleted))
                     return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
 
                 if (number_deleted == -1)
                     return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.DbError);
             }
 
-            if (iwelcome.Document != null)
+            if (infoMessage.Document != null)
             {
-                if (!raService.DeleteOne<Document>(iwelcome.Document, out number_deleted))
+                if (!raService.DeleteOne<Document>(infoMessage.Document, out number_deleted))
                     return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
 
                 if (number_deleted == -1)
@@ -1188,7 +1188,7 @@ namespace WebAppELS.Controllers
             }
             #endregion
 
-            if (!raService.DeleteOne<InfoMessage>(iwelcome, out number_deleted))
+            if (!raService.DeleteOne<InfoMessage>(infoMessage, out number_deleted))
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
 
             if (number_deleted == -1)
@@ -1226,8 +1226,8 @@ namespace WebAppELS.Controllers
             #endregion
 
             #region Data
-            WInfoMessage iwelcomeDto = job.ToObject<WInfoMessage>();
-            if (iwelcomeDto == null)
+            WInfoMessage infoMessageDto = job.ToObject<WInfoMessage>();
+            if (infoMessageDto == null)
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.InputInvalid);
 
 
@@ -1236,7 +1236,7 @@ namespace WebAppELS.Controllers
 
             // This only runs message-level validation. Documents and the ShowWeb rule are not
             // checked, so a message that passes here can still be refused by Create or Put.
-            List<reject> rejectList = ValidationHelperEls.ValidateInfoMessage(iwelcomeDto);
+            List<reject> rejectList = ValidationHelperEls.ValidateInfoMessage(infoMessageDto);
             if (rejectList != null)
             {
                 validateresult.IsValid = false;
