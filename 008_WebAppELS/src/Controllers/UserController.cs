@@ -259,9 +259,9 @@ namespace WebAppELS.Controllers
 			}
 
 			WUserRoot root = new WUserRoot();
-			string ss = query["count"];
+			string countQuery = query["count"];
 			// The count from the search is always computed but only returned when count is "true".
-			if (!string.IsNullOrEmpty(ss) && ss.Equals("true"))
+			if (!string.IsNullOrEmpty(countQuery) && countQuery.Equals("true"))
 			{
 				root.Count = count;
 			}
@@ -1036,10 +1036,10 @@ namespace WebAppELS.Controllers
 				return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.ObjectNotExists);
 			}
 
-			string ss = SerializationHelper.ToJson(wt);
+			string json = SerializationHelper.ToJson(wt);
 			HttpResponseMessage res = new HttpResponseMessage(HttpStatusCode.OK)
 			{
-				Content = new StringContent(ss, System.Text.Encoding.UTF8, "application/json")
+				Content = new StringContent(json, System.Text.Encoding.UTF8, "application/json")
 			};
 
 			return res;
@@ -1114,10 +1114,10 @@ namespace WebAppELS.Controllers
 				return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.DbError);
 			}
 
-			string ss = SerializationHelper.ToJson(wt);
+			string json = SerializationHelper.ToJson(wt);
 			HttpResponseMessage response = new HttpResponseMessage(HttpStatusCode.OK)
 			{
-				Content = new StringContent(ss, System.Text.Encoding.UTF8, "application/json")
+				Content = new StringContent(json, System.Text.Encoding.UTF8, "application/json")
 			};
 			return response;
 		}
@@ -1907,7 +1907,7 @@ namespace WebAppELS.Controllers
 							// BlockRegInfo is saved before the patch and written back after
 							// CopyToCard. A value sent in the JSON cannot change it on the new
 							// card. A card with no BlockRegInfo ends up with 1.
-							int username = card.BlockRegInfo.HasValue ? card.BlockRegInfo.Value : 1;
+							int blockRegInfo = card.BlockRegInfo.HasValue ? card.BlockRegInfo.Value : 1;
 							WCard wc = WebConverter.ToWCard(card);
 							if (!PatchHelper.PatchObject<WCard>(jCard as JObject, ref wc))
 							{
@@ -1922,7 +1922,7 @@ namespace WebAppELS.Controllers
 							}
 
 							WebConverter.CopyToCard(ref card, wc);
-							card.BlockRegInfo = username;
+							card.BlockRegInfo = blockRegInfo;
 							ErrorHelper.errorcode dupError = ras.CheckCardPhoneShortDuplicate(card, out bool dupl);
 							if (dupError != ErrorHelper.errorcode.Ok)
 							{
