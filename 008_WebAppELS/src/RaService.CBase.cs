@@ -118,12 +118,10 @@ namespace WebAppELS
 
 
 
-                RcardServiceModel rcsm;
                 IEnumerable<RcardSystemModel> systems;
                 try
                 {
-                    rcsm = new RcardServiceModel(url, identity);
-                    systems = _provider.GetRcardSystems(rcsm);
+                    systems = _provider.GetRcardSystems(new RcardServiceModel(url, identity));
                 }
                 catch (Exception e)
                 {
@@ -183,12 +181,10 @@ namespace WebAppELS
                     online = true
                 });
             }
-            var rasc = new rcoservers
+            return new rcoservers
             {
                 server = servers.ToArray()
             };
-
-            return rasc;
         }
 
         // Connect and logon to Rc@rd and attach provider
@@ -381,8 +377,7 @@ namespace WebAppELS
                 }
                 else
                 {
-                    string talk = "DeleteOne<" + typeof(T) + ">, result:" + result.CurrentDbResultStatus + ", extrainfo:" + result.ExtraInfo;
-                    _tLogger.Error(talk);
+                    _tLogger.Error("DeleteOne<" + typeof(T) + ">, result:" + result.CurrentDbResultStatus + ", extrainfo:" + result.ExtraInfo);
                 }
             }
             catch (ApplicationException ae)
@@ -413,8 +408,7 @@ namespace WebAppELS
                 }
                 else
                 {
-                    string talk = "DeleteMany<" + typeof(T) + ">, result:" + result.CurrentDbResultStatus + ", extrainfo:" + result.ExtraInfo;
-                    _tLogger.Error(talk);
+                    _tLogger.Error("DeleteMany<" + typeof(T) + ">, result:" + result.CurrentDbResultStatus + ", extrainfo:" + result.ExtraInfo);
                 }
             }
             catch (ApplicationException ae)
@@ -514,8 +508,7 @@ namespace WebAppELS
                 }
                 else
                 {
-                    string talk = "CreateOne<" + typeof(T) + ">, result:" + result.CurrentDbResultStatus + ", extrainfo:" + result.ExtraInfo;
-                    _tLogger.Error(talk);
+                    _tLogger.Error("CreateOne<" + typeof(T) + ">, result:" + result.CurrentDbResultStatus + ", extrainfo:" + result.ExtraInfo);
                 }
             }
             catch (ApplicationException ae)
@@ -545,8 +538,7 @@ namespace WebAppELS
                 }
                 else
                 {
-                    string talk = "Save<" + typeof(T) + ">, result:" + result.CurrentDbResultStatus + ", extrainfo:" + result.ExtraInfo;
-                    _tLogger.Error(talk);
+                    _tLogger.Error("Save<" + typeof(T) + ">, result:" + result.CurrentDbResultStatus + ", extrainfo:" + result.ExtraInfo);
                 }
             }
             catch (ApplicationException ae)
@@ -576,8 +568,7 @@ namespace WebAppELS
                 }
                 else
                 {
-                    string talk = "SaveMany<" + typeof(T) + ">, result:" + result.CurrentDbResultStatus + ", extrainfo:" + result.ExtraInfo;
-                    _tLogger.Error(talk);
+                    _tLogger.Error("SaveMany<" + typeof(T) + ">, result:" + result.CurrentDbResultStatus + ", extrainfo:" + result.ExtraInfo);
                 }
             }
             catch (ApplicationException ae)
@@ -605,8 +596,7 @@ namespace WebAppELS
                 }
                 else
                 {
-                    string talk = "UpdateOne<" + typeof(T) + ">, result:" + result.CurrentDbResultStatus + ", extrainfo:" + result.ExtraInfo;
-                    _tLogger.Error(talk);
+                    _tLogger.Error("UpdateOne<" + typeof(T) + ">, result:" + result.CurrentDbResultStatus + ", extrainfo:" + result.ExtraInfo);
                 }
             }
             catch (ApplicationException ae)
