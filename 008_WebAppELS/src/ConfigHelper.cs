@@ -69,16 +69,16 @@ namespace WebAppELS
         /// Endpoint address (url) and identity of server id. For a localhost server the identity is
         /// the machine name, as in RaService.ListSystems.
         /// </summary>
-        public static bool GetEndpoint(int id, out string ip, out string port)
+        public static bool GetEndpoint(int id, out string endPointAddress, out string identity)
         {
-            ip = port = null;
+            endPointAddress = identity = null;
             rcoserversServer server = GetServer(id);
             if (server == null || string.IsNullOrEmpty(server.url))
                 return false;
-            ip = server.url;
-            port = server.identity ?? "";
-            if (ip.ToLower().Contains("localhost") || ip.Contains("127.0.0.1"))
-                port = Environment.MachineName;
+            endPointAddress = server.url;
+            identity = server.identity ?? "";
+            if (endPointAddress.ToLower().Contains("localhost") || endPointAddress.Contains("127.0.0.1"))
+                identity = Environment.MachineName;
             return true;
         }
 

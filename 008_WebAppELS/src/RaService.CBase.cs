@@ -197,8 +197,8 @@ namespace WebAppELS
 
             proxy.ApplicationId = M5ApplicationId.M5Application.ELS;
 
-            string ip;
-            string port;
+            string endPointAddress;
+            string identity;
 
             try
             {
@@ -217,7 +217,7 @@ namespace WebAppELS
 
             // Endpoint and system checks run after the provider is created. A config error is
             // therefore reported even if provider creation failed above.
-            if (!ConfigHelper.GetEndpoint(id, out ip, out port))
+            if (!ConfigHelper.GetEndpoint(id, out endPointAddress, out identity))
             {
                 _tLogger.Error($"No configuration for endpoint id: {id}");
                 return LoginError.ConfigError;
@@ -232,7 +232,7 @@ namespace WebAppELS
             //Connect
             try
             {
-                _provider.Connect(ip, port);
+                _provider.Connect(endPointAddress, identity);
             }
             catch (Exception e)
             {
@@ -281,8 +281,8 @@ namespace WebAppELS
 
             proxy.ApplicationId = M5ApplicationId.M5Application.ELS;
 
-            string ip;
-            string port;
+            string endPointAddress;
+            string identity;
 
             try
             {
@@ -307,7 +307,7 @@ namespace WebAppELS
                 _tLogger.Error(e);
             }
 
-            if (!ConfigHelper.GetEndpoint(id, out ip, out port))
+            if (!ConfigHelper.GetEndpoint(id, out endPointAddress, out identity))
             {
                 _tLogger.Error("GetEndpoint url failed");
                 return false;
@@ -317,7 +317,7 @@ namespace WebAppELS
 
             try
             {
-                _provider.Connect(ip, port);
+                _provider.Connect(endPointAddress, identity);
                 // Created only after Connect succeeds. On a failed connect the previous
                 // _dbProvider is kept.
                 _dbProvider = new DatabaseProvider(_provider.Proxy);
