@@ -69,17 +69,17 @@ namespace WebAppELS.Controllers
             }
 
 
-            ICollection<UserGroup> Query;
+            ICollection<UserGroup> userGroups;
             // A null collection means a database failure. An empty one gives an OK response with
             // no UserGroups set.
-            if (!rs.ReadMany<UserGroup>(qh, out Query))
+            if (!rs.ReadMany<UserGroup>(qh, out userGroups))
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid, null, "", "Get");
 
-            if (Query == null)
+            if (userGroups == null)
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.DbError, null, "", "Get");
 
-            if (Query.Count > 0)
-                wr.UserGroups = WebConverter.ToWUserGroup(Query);
+            if (userGroups.Count > 0)
+                wr.UserGroups = WebConverter.ToWUserGroup(userGroups);
 
             string json = SerializationHelper.ToJson(wr);
 
@@ -115,15 +115,15 @@ namespace WebAppELS.Controllers
             if (!qh.valid)
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.QueryStringInvalid, null, "", "Get");
 
-            UserGroup Query;
-            if (!rs.ReadOne<UserGroup>(qh, out Query))
+            UserGroup userGroup;
+            if (!rs.ReadOne<UserGroup>(qh, out userGroup))
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid, null, "", "Get");
 
-            if (Query == null)
+            if (userGroup == null)
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.ObjectNotExists, null, "", "Get");
 
 
-            string json = SerializationHelper.ToJson(WebConverter.ToWUserGroup(Query));
+            string json = SerializationHelper.ToJson(WebConverter.ToWUserGroup(userGroup));
 
             return new HttpResponseMessage(HttpStatusCode.OK) { Content = new StringContent(json, System.Text.Encoding.UTF8, "application/json") };
            
@@ -160,16 +160,16 @@ namespace WebAppELS.Controllers
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.OtherError, null, "", "Patch");
 
 
-            UserGroup singleQuery;
-            if (!rs.ReadOne<UserGroup>(qh, out singleQuery))
+            UserGroup userGroup;
+            if (!rs.ReadOne<UserGroup>(qh, out userGroup))
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid, null, "", "Patch");
 
-            if (singleQuery == null)
+            if (userGroup == null)
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.ObjectNotExists, null, "", "Patch");
 
             // The patch is applied to the web model built from the stored row, so fields missing
             // from the body keep their stored values.
-            WUserGroup wg = WebConverter.ToWUserGroup(singleQuery);
+            WUserGroup wg = WebConverter.ToWUserGroup(userGroup);
 
 
             // The client must send RaStamp in the body. It is compared with the stored stamp, and
@@ -180,7 +180,7 @@ namespace WebAppELS.Controllers
 
 
             //check TimeStamp
-            if (job.GetValue("RaStamp", StringComparison.OrdinalIgnoreCase) == null || string.IsNullOrEmpty(wg.RaStamp) || singleQuery.RaStamp.CompareTo(wg.RaStamp) != 0)
+            if (job.GetValue("RaStamp", StringComparison.OrdinalIgnoreCase) == null || string.IsNullOrEmpty(wg.RaStamp) || userGroup.RaStamp.CompareTo(wg.RaStamp) != 0)
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.TimeStampInvalid, null, "", "Patch");
 
             // The id from the route always wins over any Id the patch body sets.
@@ -194,13 +194,13 @@ namespace WebAppELS.Controllers
                 return ValidationHelper.GetValidateError(validations);
 
             // Convert
-            WebConverter.CopyToUserGroup(ref singleQuery, wg);
+            WebConverter.CopyToUserGroup(ref userGroup, wg);
 
             //update to DB
             int update;
             // A negative update count means a database error. A false return is reported as a
             // token error.
-            if (!rs.UpdateOne<UserGroup>(singleQuery, out update))
+            if (!rs.UpdateOne<UserGroup>(userGroup, out update))
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid, null, "", "Patch");
 
             if (update < 0)
@@ -214,17 +214,17 @@ namespace WebAppELS.Controllers
             if (!qh.valid)
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.QueryStringInvalid, null, "", "Patch");
 
-            singleQuery = null;
+            userGroup = null;
             wg = null;
 
             // Read full object and return
-            if (!rs.ReadOne<UserGroup>(qh, out singleQuery))
+            if (!rs.ReadOne<UserGroup>(qh, out userGroup))
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid, null, "", "Patch");
 
-            if (singleQuery == null)
+            if (userGroup == null)
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.ObjectNotExists, null, "", "Patch");
 
-            string json = SerializationHelper.ToJson(WebConverter.ToWUserGroup(singleQuery));
+            string json = SerializationHelper.ToJson(WebConverter.ToWUserGroup(userGroup));
 
             return new HttpResponseMessage(HttpStatusCode.OK) { Content = new StringContent(json, System.Text.Encoding.UTF8, "application/json") };
         }
