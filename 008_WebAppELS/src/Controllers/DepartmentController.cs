@@ -55,7 +55,7 @@ namespace WebAppELS.Controllers
             }
 
             long count = 0;
-            WDepartmentRoot rooms = new WDepartmentRoot();
+            WDepartmentRoot departmentRoot = new WDepartmentRoot();
             string countStr = nvc["count"];
             // Counting happens only when "count" is exactly "true". The result goes into the same
             // root object that carries the departments.
@@ -70,7 +70,7 @@ namespace WebAppELS.Controllers
                 {
                     return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.DbError);
                 }
-                rooms.Count = count;
+                departmentRoot.Count = count;
             }
 
             ICollection<Department> departments;
@@ -85,9 +85,9 @@ namespace WebAppELS.Controllers
             // Departments is set only when rows were found.
             if (departments.Count > 0)
             {
-                rooms.Departments = WebConverter.ToWDepartment(departments);
+                departmentRoot.Departments = WebConverter.ToWDepartment(departments);
             }
-            string jsonString = SerializationHelper.ToJson(rooms);
+            string jsonString = SerializationHelper.ToJson(departmentRoot);
 
             var httpResponse = new HttpResponseMessage(HttpStatusCode.OK);
             httpResponse.Content = new StringContent(jsonString, Encoding.UTF8, "application/json");
