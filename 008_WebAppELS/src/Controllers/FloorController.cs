@@ -42,10 +42,10 @@ namespace WebAppELS.Controllers
             long count = 0;
             WFloorRoot floorRoot = new WFloorRoot();
 
-            string xc = qs["count"];
+            string countQuery = qs["count"];
             // The count is computed only when the parameter is exactly "true", in lowercase. Any
             // other value leaves Count unset on the root object.
-            if (!string.IsNullOrEmpty(xc) && xc.Equals("true"))
+            if (!string.IsNullOrEmpty(countQuery) && countQuery.Equals("true"))
             {
                 if (!session.ReadCount<Floor>(q, out count))
                 {
@@ -61,15 +61,15 @@ namespace WebAppELS.Controllers
                 floorRoot.Count = count;
             }
 
-            ICollection<Floor> floor;
-            if (!session.ReadMany<Floor>(q, out floor))
+            ICollection<Floor> floors;
+            if (!session.ReadMany<Floor>(q, out floors))
             {
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
             }
 
             // A null collection is treated as a database error. An empty collection is a normal
             // result.
-            if (floor == null)
+            if (floors == null)
             {
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.DbError);
             }
@@ -78,9 +78,9 @@ namespace WebAppELS.Controllers
 
             // When no floors match, Floors is not set on the root, so the JSON may carry only the
             // count.
-            if (floor.Count > 0)
+            if (floors.Count > 0)
             {
-                floorRoot.Floors = WebConverter.ToWFloor(floor);
+                floorRoot.Floors = WebConverter.ToWFloor(floors);
             }
 
             string stwFloorRoot = SerializationHelper.ToJson(floorRoot);
