@@ -21,8 +21,8 @@ namespace WebAppELS.Controllers
         public HttpResponseMessage Get()
         {
             NameValueCollection parameterCollection = HttpUtility.ParseQueryString(Request.RequestUri.Query);
-            string stringGuid = parameterCollection["accesstoken"];
-            Token token = LoginHelper.GetToken(Request, stringGuid);
+            string accessToken = parameterCollection["accesstoken"];
+            Token token = LoginHelper.GetToken(Request, accessToken);
             if (token == null)
             {
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
@@ -113,8 +113,8 @@ namespace WebAppELS.Controllers
         public HttpResponseMessage GetRaSystem()
         {
             NameValueCollection parameterCollection = HttpUtility.ParseQueryString(Request.RequestUri.Query);
-            string stringGuid = parameterCollection["accesstoken"];
-            Token token = LoginHelper.GetToken(Request, stringGuid);
+            string accessToken = parameterCollection["accesstoken"];
+            Token token = LoginHelper.GetToken(Request, accessToken);
             if (token == null)
             {
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
