@@ -252,7 +252,7 @@ namespace WebAppELS.Controllers
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.InputInvalid);
 
             // Delete bookings
-            int u = 0;
+            int unit = 0;
             ZBookArea book;
             bool aBookingDeleted = false;
             string json;
@@ -281,7 +281,7 @@ namespace WebAppELS.Controllers
                     bookSlot.BookError = (int)BookError.NotExist;
                     continue;
                 }
-                u = (book.FkUnit == null) ? 0 : (int) book.FkUnit;
+                unit = (book.FkUnit == null) ? 0 : (int) book.FkUnit;
 
                 int affected = 0;
                 if (book.State != null && book.State == M5Bookning.RA_ZBOOKAREA_STATE_NOT_SENT)
@@ -308,11 +308,11 @@ namespace WebAppELS.Controllers
 
                 aBookingDeleted = true;
 
-                if (aBookingDeleted && u != 0)
+                if (aBookingDeleted && unit != 0)
                 {
                     // Sync bookings with the unit
                     bool success;
-                    string sBookUnit = string.Format("{0}", u);
+                    string sBookUnit = string.Format("{0}", unit);
                     if (!servObj.SyncBookings(sBookUnit, out success))
                         return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
                     if (!success)
@@ -435,10 +435,10 @@ namespace WebAppELS.Controllers
                 return ErrorHelper.errorcode.ObjectNotExists;
 
             int selectionId = bo.SelectionId;
-            int FENVATIASystem = bo.RaSystem;
+            int raSystem = bo.RaSystem;
             int unit = bo.Unit;
 
-            QueryHelper query2 = QueryHelper.NewQuery<VElsDate>(string.Format("RaSystem:'{0}'", FENVATIASystem.ToString()), null, null, null, null);
+            QueryHelper query2 = QueryHelper.NewQuery<VElsDate>(string.Format("RaSystem:'{0}'", raSystem.ToString()), null, null, null, null);
             if (!query2.valid)
                 return ErrorHelper.errorcode.OtherError;           
 
@@ -527,7 +527,7 @@ namespace WebAppELS.Controllers
                 }
 
                 // Get all current bookings
-                QueryHelper query4 = QueryHelper.NewQuery<VElsBooking>(string.Format("RaSystem:'{0}';BookDate:'{1}';PkObject:'{2}'", FENVATIASystem.ToString(), searchDay, oid.ToString()), null, "SlotIndex", null, null);
+                QueryHelper query4 = QueryHelper.NewQuery<VElsBooking>(string.Format("RaSystem:'{0}';BookDate:'{1}';PkObject:'{2}'", raSystem.ToString(), searchDay, oid.ToString()), null, "SlotIndex", null, null);
                 if (!query4.valid)
                     return ErrorHelper.errorcode.OtherError;
 
