@@ -153,7 +153,7 @@ namespace WebAppELS
             filter=filter.Replace("\"","");
 
             List<string> filters = FilterSplit(filter);
-            string cur = ""; string f="";string val=""; string spoc=""; string op="";
+            string cur = ""; string f="";string val=""; string conjunction=""; string op="";
             int opIndex=0;
 
             filter="";
@@ -253,7 +253,7 @@ namespace WebAppELS
                 }
                 else if(cur.Equals("and")||cur.Equals("or"))
                 {
-                    spoc=string.Format(" {0} ",cur);
+                    conjunction=string.Format(" {0} ",cur);
                     continue;
                 }
                 else if(cur.Equals("(") || cur.Equals(")"))
@@ -263,8 +263,8 @@ namespace WebAppELS
                 {
                     continue;
                 }
-                filter = string.Format("{0}{1}{2}", filter, spoc, cur);
-                spoc="";
+                filter = string.Format("{0}{1}{2}", filter, conjunction, cur);
+                conjunction="";
             }
 
             return filter;
@@ -276,7 +276,7 @@ namespace WebAppELS
             filter=filter.Replace("\"","");
 
             List<string> filters = FilterSplit(filter);
-            string cur = ""; string f="";string val=""; string spoc=""; string op="";
+            string cur = ""; string f="";string val=""; string conjunction=""; string op="";
             int opIndex=0;
 
             filter="";
@@ -376,7 +376,7 @@ namespace WebAppELS
                 }
                 else if(cur.Equals("and")||cur.Equals("or"))
                 {
-                    spoc=string.Format(" {0} ",cur);
+                    conjunction=string.Format(" {0} ",cur);
                     continue;
                 }
                 else if(cur.Equals("(") || cur.Equals(")"))
@@ -386,8 +386,8 @@ namespace WebAppELS
                 {
                     continue;
                 }
-                filter = string.Format("{0}{1}{2}", filter, spoc, cur);
-                spoc="";
+                filter = string.Format("{0}{1}{2}", filter, conjunction, cur);
+                conjunction="";
             }
 
             return filter;
@@ -398,19 +398,19 @@ namespace WebAppELS
             if (string.IsNullOrEmpty(filter)) return null;
             StringBuilder sb = new StringBuilder();
             List<string> list = new List<string>();
-            bool isMessage = false;
+            bool inQuotes = false;
             bool isCriteria = false;
             char last=' ';
             foreach (char c in filter)
             {
                 if (c == '\'')
                 {
-                    isMessage = !isMessage;
+                    inQuotes = !inQuotes;
                     sb.Append(c);
                 }
                 else if (c == ';')
                 {
-                    isMessage = false;
+                    inQuotes = false;
                     if (sb.Length > 0)
                     {
                         list.Add(sb.ToString());
@@ -420,7 +420,7 @@ namespace WebAppELS
                 }
                 else if (c == '¤')
                 {
-                    isMessage = false;
+                    inQuotes = false;
                     if (sb.Length > 0)
                     {
                         list.Add(sb.ToString());
@@ -444,7 +444,7 @@ namespace WebAppELS
                     {
                         if (c == '(' || c == ')')
                         {
-                            if (isMessage)
+                            if (inQuotes)
                             {
                                 sb.Append(c);
                             }
@@ -640,17 +640,17 @@ namespace WebAppELS
             if(string.IsNullOrEmpty(orderParam))return null;
             
             string order="";
-            string spoc="";
+            string separator="";
             List<string> orders = orderParam.Split(',').ToList();
             foreach (string s in orders)
             {
                 string col=s.Replace("+","").Replace("-","").Trim();
                 if(s.Trim().StartsWith("-"))
-                    order=order+spoc+col+" DESC";
+                    order=order+separator+col+" DESC";
                 else//ASC
-                    order=order+spoc+col+" ASC";
+                    order=order+separator+col+" ASC";
 
-                spoc=",";
+                separator=",";
             }
 
             return order;
