@@ -872,7 +872,7 @@ namespace WebAppELS.Controllers
                 // FkBookCardGroup 0.
                 if (_cardTemplates.Templates.Count == 1)
                 {
-                    WTemplate _accesGtoupTemplate = _cardTemplates.Templates.FirstOrDefault();
+                    WTemplate _accessGroupTemplate = _cardTemplates.Templates.FirstOrDefault();
                     //
                     DbModels.ZBookCardGroup _existingAccessGroup;
                     QueryHelper _queryHelper = QueryHelper.NewQuery<DbModels.ZBookCardGroup>(string.Format("FkUser:'{0}'", uid.ToString()));
@@ -898,20 +898,20 @@ namespace WebAppELS.Controllers
                     if (_accessGroup == 0)
                     {
                         _existingAccessGroup.FkUser = uid;
-                        _existingAccessGroup.Options = _accesGtoupTemplate.Field5 + "¤FkAccessgroups=" + _accesGtoupTemplate.Field4;
+                        _existingAccessGroup.Options = _accessGroupTemplate.Field5 + "¤FkAccessgroups=" + _accessGroupTemplate.Field4;
                         _existingAccessGroup.Name = "";
                         _existingAccessGroup.CardGroupName = "CardGroup";
-                        if (!string.IsNullOrEmpty(_accesGtoupTemplate.Name))
+                        if (!string.IsNullOrEmpty(_accessGroupTemplate.Name))
                         {
                             // The card group name is limited to 20 characters. A null or empty
                             // template name falls back to "CardGroup".
-                            if (_accesGtoupTemplate.Name.Length > 20)
+                            if (_accessGroupTemplate.Name.Length > 20)
                             {
-                                _existingAccessGroup.CardGroupName = _accesGtoupTemplate.Name.Substring(0, 20);
+                                _existingAccessGroup.CardGroupName = _accessGroupTemplate.Name.Substring(0, 20);
                             }
                             else
                             {
-                                _existingAccessGroup.CardGroupName = _accesGtoupTemplate.Name;
+                                _existingAccessGroup.CardGroupName = _accessGroupTemplate.Name;
                             }
                         }
                         if (!_raService.CreateOne<DbModels.ZBookCardGroup>(_existingAccessGroup, out _accessGroup, true))
