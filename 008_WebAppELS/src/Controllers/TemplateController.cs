@@ -159,7 +159,7 @@ namespace WebAppELS.Controllers
                 FirstName       =  "",
             };
             // Template type 3 gives user type 0, and every other template type gives user type 1.
-            _user.Type = (_userTemplate.Type == (int)CardTemplateType.ctUser) ? (byte)0 : (byte)1;   //RegUser or VisitorReg
+            _user.Type = (_userTemplate.Type == (int)CardTemplateType.ctUser) ? 0 : 1;   //RegUser or VisitorReg
             _user.StartDate = null;
             _user.EndDate = null;
             // A value of -1 in the template means no department and is stored as 0, like the
@@ -449,7 +449,7 @@ namespace WebAppELS.Controllers
                 FirstName       =  "",
             };
             // Template type 3 gives user type 0, and every other template type gives user type 1.
-            _user.Type = (_userTemplate.Type == (int)CardTemplateType.ctUser) ? (byte)0 : (byte)1;   //RegUser or VisitorReg
+            _user.Type = (_userTemplate.Type == (int)CardTemplateType.ctUser) ? 0 : 1;   //RegUser or VisitorReg
             _user.StartDate = null;
             _user.EndDate = null;
             // A value of -1 in the template means no department and is stored as 0. If Field2 is
