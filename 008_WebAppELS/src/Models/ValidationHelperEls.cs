@@ -206,8 +206,8 @@ namespace WebAppELS.Models
 			ValidateRaStamp(ref RejectList, valObj.RaStamp, "RaStamp", valObj.Id == 0 ? false : true);
 			// ShowIndex must be one of the listed values, not any number in between.
 			ValidateIntNumber(ref RejectList, valObj.ShowIndex, "ShowIndex",  new List<int> { 10, 60, 120, 180, 245 }, true);
-			// ShowWeb is cast to int? to fit the int overload; only 0 or 1 is accepted.
-			ValidateIntNumber(ref RejectList, (int?)valObj.ShowWeb, "ShowWeb", new List<int> { 0, 1 }, false);
+			// Only 0 or 1 is accepted for ShowWeb.
+			ValidateIntNumber(ref RejectList, valObj.ShowWeb, "ShowWeb", new List<int> { 0, 1 }, false);
 			ValidateShortDate(ref RejectList, valObj.TimeCreated, "TimeCreated");
 			ValidateShortDate(ref RejectList, valObj.TimePublishEnd, "TimePublishEnd");
 			ValidateShortDate(ref RejectList, valObj.TimePublishStart, "TimePublishStart");
