@@ -129,7 +129,7 @@ namespace WebAppELS.Controllers
             if (!servObj.AttachSession(tokenObj.id, tokenObj.guid))
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
 
-            WBookSlotRoot rootin = ((JToken)job).ToObject<WBookSlotRoot>();
+            WBookSlotRoot rootin = job.ToObject<WBookSlotRoot>();
             if (rootin == null || rootin.BookUserId == null || rootin.BookUserId == 0 || rootin.BookSlots == null)
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.InputInvalid);
 
@@ -247,7 +247,7 @@ namespace WebAppELS.Controllers
             if (!servObj.AttachSession(tokenObj.id, tokenObj.guid))
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.AccessTokenInvalid);
 
-            WBookSlotRoot rootin = ((JToken)job).ToObject<WBookSlotRoot>();
+            WBookSlotRoot rootin = job.ToObject<WBookSlotRoot>();
             if (rootin == null || rootin.BookSlots == null)
                 return ErrorHelper.GetErrorResponse(ErrorHelper.errorcode.InputInvalid);
 
