@@ -217,7 +217,7 @@ namespace WebAppELS.Models
             {
                 return ErrorHelper.errorcode.Ok;
             }
-            string sPhoneShort, sSplitter, sPhoneShort1, sCurPhoneShort, sFilter;
+            string sPhoneShort, sSplitter, sPhoneShort1, sCurPhoneShort;
             Card memCard;
             sPhoneShort = check.PhoneShort.Trim();
             if (sPhoneShort.Length > 6)
@@ -229,8 +229,7 @@ namespace WebAppELS.Models
             for (int i = 0; i < ch.Count() - 1; i++)
             {
                 sCurPhoneShort += ch[i];
-                sFilter = sCurPhoneShort;
-                sPhoneShort1 = sPhoneShort1 + sSplitter + "PhoneShort:'" + sFilter + "'";
+                sPhoneShort1 = sPhoneShort1 + sSplitter + "PhoneShort:'" + sCurPhoneShort + "'";
                 sSplitter = "¤";
             }
             sPhoneShort1 = sPhoneShort1 + sSplitter + "PhoneShort:'" + sPhoneShort + "*'";
