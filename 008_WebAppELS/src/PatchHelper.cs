@@ -723,8 +723,7 @@ namespace WebAppELS
             {
                 // A name with no trailing digits gets "001" appended. For example, "Door" gives
                 // "Door001".
-                var zero = 1;
-                result = name + zero.ToString().PadLeft(3, '0');
+                result = name + 1.ToString().PadLeft(3, '0');
             }
 
             return result;
