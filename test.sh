@@ -9,9 +9,10 @@ passed=0; failed=0; rc=0
 for dll in tests/*/bin/*.Tests.dll; do
   # The runner is ended once it has printed its summary: the web app's per-request WCF channels are closed by
   # finalizers, and Mono's client Close() waits a minute each, which would hold the process open long after the run.
-  log=$(mktemp)
+  # A run still without its summary after 20 minutes has hung: it is ended and counts as failed.
+  log=$(mktemp); deadline=$((SECONDS + 1200))
   mono "$runner" "$dll" -noappdomain -parallel none > "$log" 2>&1 & pid=$!
-  while kill -0 "$pid" 2>/dev/null && ! grep -q 'Total: [0-9]*, Errors' "$log"; do sleep 1; done
+  while kill -0 "$pid" 2>/dev/null && ! grep -q 'Total: [0-9]*, Errors' "$log" && [ "$SECONDS" -lt "$deadline" ]; do sleep 1; done
   sleep 1; kill -9 "$pid" 2>/dev/null || true; wait "$pid" 2>/dev/null || true
   out=$(cat "$log"); rm -f "$log"
   echo "$out"

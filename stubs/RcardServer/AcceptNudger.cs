@@ -5,9 +5,13 @@
 // queues a new client (field "accepted_clients") and sets only the first event in "accept_handles" (none if
 // the acceptor adds its event a moment later); the client then waits in the queue and the caller hangs in
 // its preamble until the next connection comes. Every few hundred ms this wakes the acceptors when clients
-// are queued.
+// are queued. It also keeps the listener's list of accepted channels (field "accepted_channels") empty: Mono
+// compares each new client's address with every channel in it, and a channel whose socket is closing, or a change
+// to the list during that compare, throws there and the new client is dropped, so its caller hangs in its
+// preamble. The list serves nothing else that the stand-in needs.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Reflection;
 using System.ServiceModel;
 using System.Threading;
@@ -36,6 +40,8 @@ namespace RcardServer
                 {
                     if (l.GetType().GetField("accepted_clients", Any) != null)
                     {
+                        var channels = l.GetType().GetField("accepted_channels", Any);
+                        channels?.SetValue(l, Activator.CreateInstance(typeof(NoChannels<>).MakeGenericType(channels.FieldType.GetGenericArguments())));
                         return new AcceptNudger(l);
                     }
                 }
@@ -66,5 +72,13 @@ namespace RcardServer
         }
 
         public void Dispose() => _timer.Dispose();
+
+        // A list of accepted channels that keeps none.
+        private sealed class NoChannels<T> : SynchronizedCollection<T>
+        {
+            protected override void InsertItem(int index, T item)
+            {
+            }
+        }
     }
 }

@@ -114,7 +114,7 @@ namespace RcardServer
                     if (!Wrapped.TryGetValue(tcp, out var wrapper))
                     {
                         var inner = (Stream)streamField.GetValue(frame);
-                        wrapper = new CloseAfterReplyStream(inner, client.Client, tcp, AcceptedChannels(tcp));
+                        wrapper = new CloseAfterReplyStream(inner, client.Client);
                         streamField.SetValue(frame, wrapper);
                         Wrapped.Add(tcp, wrapper);
                     }
@@ -155,31 +155,6 @@ namespace RcardServer
             {
                 Console.Error.WriteLine("RcardServer: tick before close not sent: " + ex.Message);
             }
-        }
-
-        // The listener's list of accepted channels (Mono's TcpChannelListener.accepted_channels). Mono compares a new
-        // client's address with every channel in it; a channel whose socket is being closed breaks that compare and
-        // the new client is dropped, so a reset channel is taken off the list first.
-        private static object AcceptedChannels(object tcp)
-        {
-            object listener = null;
-            for (var t = tcp.GetType(); t != null && listener == null; t = t.BaseType)
-            {
-                listener = t.GetField("channel_listener_base", Any | BindingFlags.DeclaredOnly)?.GetValue(tcp);
-            }
-
-            while (listener != null)
-            {
-                var list = listener.GetType().GetField("accepted_channels", Any)?.GetValue(listener);
-                if (list != null)
-                {
-                    return list;
-                }
-
-                listener = listener.GetType().GetField("inner_listener", Any)?.GetValue(listener);
-            }
-
-            return null;
         }
 
         // Walks the channel's fields (a few levels deep) to Mono's TcpDuplexSessionChannel.
@@ -244,15 +219,11 @@ namespace RcardServer
         {
             private readonly Stream _inner;
             private readonly Socket _socket;
-            private readonly object _channel;
-            private readonly object _acceptedChannels;
 
-            public CloseAfterReplyStream(Stream inner, Socket socket, object channel, object acceptedChannels)
+            public CloseAfterReplyStream(Stream inner, Socket socket)
             {
                 _inner = inner;
                 _socket = socket;
-                _channel = channel;
-                _acceptedChannels = acceptedChannels;
             }
 
             public volatile bool Armed;
@@ -277,15 +248,6 @@ namespace RcardServer
                 Buffer.BlockCopy(fault, 0, all, count, fault.Length);
                 Dead = true;
                 Armed = false;
-                try
-                {
-                    _acceptedChannels?.GetType().GetMethod("Remove")?.Invoke(_acceptedChannels, new[] { _channel });
-                }
-                catch (Exception ex)
-                {
-                    Console.Error.WriteLine("RcardServer: channel not taken off the listener: " + ex.Message);
-                }
-
                 _inner.Write(all, 0, all.Length);
                 _inner.Flush();
                 Reset();

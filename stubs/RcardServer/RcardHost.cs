@@ -43,7 +43,7 @@ namespace RcardServer
         public void Open()
         {
             _host.Open();
-            _nudger = AcceptNudger.Start(_host); // a Mono listener's lost wake-up (see AcceptNudger)
+            _nudger = AcceptNudger.Start(_host); // a Mono listener's lost wake-up and dropped clients (see AcceptNudger)
             Service.StartTicks(TimeSpan.FromSeconds(4));
         }
 
