@@ -52,6 +52,14 @@ namespace SelvaVan.Tests
         }
 
         [Fact]
+        public void ToRtf_KeepsTextWhoseFontSizeIsRelative()
+        {
+            var rtf = RtfToHtml.ToRtf("<p><span style=\"font-size:1.5em\">Stor</span></p>");
+
+            Assert.Contains(">Stor<", RtfToHtml.ToHtml(rtf));
+        }
+
+        [Fact]
         public void EmptyInput_GivesEmptyString()
         {
             Assert.Equal("", RtfToHtml.ToHtml(""));

@@ -178,8 +178,8 @@ namespace SelvaVan.html
                     var fontSize = GetStyle(curr.GetAttributeValue("style", ""), "font-size");
 
                     // RTF sizes are half points. Examples: "12pt" gives 24; "16px" gives
-                    // 16*72/96*2 = 24; a bare "11" is taken as points and gives 22. An unparsable
-                    // value throws.
+                    // 16*72/96*2 = 24; a bare "11" is taken as points and gives 22. Any other value
+                    // (em, rem, %, a keyword) keeps the parent's size.
                     if (fontSize.Length > 0)
                     {
                         if (fontSize.EndsWith("pt", StringComparison.OrdinalIgnoreCase))
@@ -193,7 +193,7 @@ namespace SelvaVan.html
                         }
                         else
                         {
-                            textElement.Format.FontSize = float.Parse(fontSize, CultureInfo.InvariantCulture) * 2;
+                            textElement.Format.FontSize = float.TryParse(fontSize, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var points) ? points * 2 : format.FontSize;
                         }
                     }
                     else
