@@ -118,6 +118,17 @@ namespace WebAppELS.Tests
                 Assert.Equal((int)ErrorHelper.rejectcode.NotUnique, (int)error["reject"][0]["code"]);
         }
 
+        [Fact]
+        public void A_card_without_a_user_takes_a_new_identity()
+        {
+            var (_, card) = Call("GET", "api/card/3"); // seed card 3 has no user
+
+            var (status, patched) = Call("PATCH", "api/card/3", new { CardIdentity = "00003003", RaStamp = (string)card["rastamp"] });
+
+            Assert.Equal(HttpStatusCode.OK, status);
+            Assert.Equal("00003003", (string)patched["cardidentity"]);
+        }
+
         [Theory]
         [InlineData("validate/phoneshort", "{'PhoneShort':'1234567'}", "phoneshort", ErrorHelper.rejectcode.TooBig)]
         [InlineData("validate/cardidentity", "{'CardIdentity':'00001001'}", "cardidentity", ErrorHelper.rejectcode.NotUnique)]

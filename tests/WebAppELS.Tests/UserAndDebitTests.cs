@@ -173,6 +173,18 @@ namespace WebAppELS.Tests
         }
 
         [Fact]
+        public void Delete_cancels_the_users_sent_bookings_on_every_unit()
+        {
+            // Seed user 3 has sent bookings on unit 12 and then on unit 1 (object 1, 20300304, slot 0).
+            const string day = "api/booking/1/start/20300304/end/20300304";
+            Assert.Equal(2, (int)Ok("GET", day)["scheduledays"][0]["scheduleslots"][0]["bookid"]);
+
+            Ok("DELETE", "api/user/3");
+
+            Assert.Equal(JTokenType.Null, Ok("GET", day)["scheduledays"][0]["scheduleslots"][0]["bookid"].Type);
+        }
+
+        [Fact]
         public void Move_out_later_and_move_in_are_pending_and_both_can_be_undone()
         {
             int id = CreateUser("5401");

@@ -68,7 +68,10 @@ namespace WebAppELS.Models
                                 }
                             }
                         }
-                        break;
+                        if (list.Any(item => item.Id == this._id))
+                        {
+                            break;
+                        }
                     }
                     Thread.Sleep(50);
                     this._sleep -= 50;
@@ -360,7 +363,7 @@ namespace WebAppELS.Models
                 {
                     if (card.Id == check.Id)
                     {
-                        dwMemberNumInEditedCard = card.FkUserNumber.Value;
+                        dwMemberNumInEditedCard = card.FkUserNumber.GetValueOrDefault();
                     }
                 }
             }
@@ -650,7 +653,7 @@ namespace WebAppELS.Models
                 {
                     return false;
                 }
-                var group = _dbProvider.SelectOne<AccessGroup>(qr.filter);
+                var group = _dbProvider.Select<AccessGroup>(qr.filter).FirstOrDefault(g => g.ELSAssigned > 0);
                 if (group != null)
                 {
                     if (group.ELSAssigned > 0)
@@ -1207,7 +1210,7 @@ namespace WebAppELS.Models
                     {
                         return ErrorHelper.errorcode.DbError;
                     }
-                    if (!sBookings.Contains(memBook.FkUnit.ToString()))
+                    if (!sBookings.Split('¤').Contains(memBook.FkUnit.ToString()))
                     {
                         if (sBookings.Length > 0)
                         {
